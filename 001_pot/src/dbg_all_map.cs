@@ -1,0 +1,12 @@
+using UnityEngine;
+using pot;
+using pot.db;
+using pot.model;
+
+
+/// <summary>
+/// Adds nothing to ui_event_list. The stage list fades to this scene by name.
+/// </summary>
+public class dbg_all_map : ui_event_list {
+
+};

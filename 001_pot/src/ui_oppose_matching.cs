@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// Lists friend candidates as opponents; the candidate set is read in onStart so onInit and onLoad
+/// work from the same data.
+/// </summary>
+public class ui_oppose_matching : ui_template {
+	[SerializeField]
+	private MatchingList matchingList;
+	
+	[SerializeField]
+	private ScrollPane scroll_pane;
+	
+	private pot.UsrLibraryFriendStatus friends;
+	
+	//------------------------------------------------------------------
+	protected override bool onStart(){
+		friends = pot.UsrData.FriendCanditate;
+		return( base.onStart() );
+	}
+
+	//------------------------------------------------------------------
+	protected override bool onInit(){
+		matchingList.create( friends, scroll_pane.client );
+		matchingList.setSelectTapedEvent( select_onTaped );
+		scroll_pane.updateBounds();
+		return( base.onInit() );
+	}
+	
+	//------------------------------------------------------------------
+	protected override bool onLoad(){
+		// Every candidate's card is queued before one load starts; onLoading holds the screen
+		// until it finishes.
+		foreach( var friend in friends.Data ){
+			RuntimeData.requestLoadCard( friend.Unit.MstUnitData );
+		}
+		StartCoroutine( RuntimeData.loadResource() );
+		return( true );
+	}
+	
+	protected override bool onLoading(){
+		return( !RuntimeData.isLoading );
+	}
+
+	//------------------------------------------------------------------
+	protected override bool onUpdate(){
+		return( base.onUpdate() );
+	}
+	
+	//------------------------------------------------------------------
+	public void select_onTaped( Control sender, int id, int status ){
+	}
+}
