@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using m2d;
 
 public class DollSurplusDialog : MonoBehaviour
 {

@@ -2,12 +2,6 @@ using UnityEngine;
 using System;
 using FiveRocksUnity;
 
-public enum GameState
-{
-	Welcome,
-	Playing,
-	Gameover
-}
 
 /// <summary>
 /// Demo game wired to FiveRocks placements and event tracking. Score, life and state are static, so

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Calrivio;
 using Calrivio.peripheral;
-using P31RestKit;
 
 /// <summary>
 /// Holds no members.

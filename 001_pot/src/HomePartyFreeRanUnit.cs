@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using POT;
 
 /// <summary>
 /// A party unit on the home screen that idles, wanders at random inside a rectangle, and plays an

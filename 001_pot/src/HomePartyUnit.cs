@@ -3,8 +3,6 @@ using UnityEngine;
 using System.Security.Cryptography;
 using Calrivio;
 using Calrivio.peripheral;
-using P31RestKit;
-using POT;
 
 /// <summary>
 /// A party unit on the turntable: faces the camera and plays random motions around its start

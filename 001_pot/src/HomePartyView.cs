@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using System.Security.Cryptography;
 using Calrivio;
 using Calrivio.peripheral;
-using POT;
-using P31RestKit;
 
 /// <summary>
 /// Draggable party turntable: a horizontal drag spins the party and table, the gear transforms turn

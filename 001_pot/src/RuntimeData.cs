@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using pot;
-using FiveRocks;
-using P31RestKit;
 
 /// <summary>
 /// Static cache and load queue for unit art, card sprites, frames, dolls, voices and SE. Requests

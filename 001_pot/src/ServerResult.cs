@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using P31RestKit;
 using System.Net;
 using pot;
 

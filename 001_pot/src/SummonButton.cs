@@ -1,5 +1,4 @@
 using UnityEngine;
-using m2d;
 
 public class SummonButton : MonoBehaviour
 {

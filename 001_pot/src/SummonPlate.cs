@@ -1,6 +1,5 @@
 using UnityEngine;
 using POpp = pot.CUIOperations;
-using m2d;
 public class SummonPlate : MonoBehaviour
 {
 	////////////////

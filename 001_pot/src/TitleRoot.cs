@@ -1,9 +1,6 @@
 using System.Security.Cryptography;
 using UnityEngine;
-using Calrivio.ui;
 using Calrivio.peripheral;
-using P31RestKit;
-using POT;
 
 /// <summary>
 /// Scene driver for logo then title, then a fade to ui_home; each phase starts its child once and

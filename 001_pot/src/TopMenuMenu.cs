@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using pot.menu;
 
 /// <summary>
 /// Menu tab; entries with a "webview:" prefix open a web page, with the text after '#' used as the

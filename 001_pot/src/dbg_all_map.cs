@@ -1,7 +1,5 @@
 using UnityEngine;
 using pot;
-using pot.db;
-using pot.model;
 
 
 /// <summary>

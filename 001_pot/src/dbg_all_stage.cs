@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using pot;
-using pot.db;
-using pot.model;
 
 /// <summary>
 /// Debug list of every quest stage. Tapping one creates an event game for that stage and opens

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using pot.net;
-using p31.wrapper;
 
 public class dbg_netinfo : SceneBase
 {

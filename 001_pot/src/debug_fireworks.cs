@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using pot.common;
-using pot.common.speechdata;
-using pot.component;
 
 /// <summary>
 /// Preview screen that cycles firework sizes and toggles the depth of the fireworks.

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Text;
 
 using pot;
-using p31.application;
 
 public class developInfo : MonoBehaviour
 {

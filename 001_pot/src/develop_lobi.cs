@@ -3,11 +3,7 @@ using UnityEngine;
 using System.Text;
 
 using pot;
-using pot.model;
-using pot.db;
-using pot.model.serializable;
 
-using anchor = pot.common.speechdata.SpriteAnchor.eAnchor;
 
 public class develop_lobi : SceneBase {
 

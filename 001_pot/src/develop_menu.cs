@@ -3,9 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 
-using pot.CharParameters;
-using pot.UserData.BattleMap;
-using pot.UserData;
 
 /// <summary>
 /// Developer menu scene whose handlers write straight into pot.Env and local settings, so most

@@ -1,6 +1,6 @@
 using MiniJSON;
 using pot;
-using RuntimeData;
+using static RuntimeData;
 using Calrivio;
 using System.Collections.Generic;
 using UnityEngine;

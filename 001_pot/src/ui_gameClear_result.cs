@@ -1,6 +1,5 @@
 using UnityEngine;
 using pot;
-using pot.quest;
 using Calrivio.peripheral;
 
 /// <summary>

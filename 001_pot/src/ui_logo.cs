@@ -1,9 +1,6 @@
 using System.Security.Cryptography;
 using UnityEngine;
-using Calrivio.ui;
 using Calrivio.peripheral;
-using P31RestKit;
-using POT;
 
 /// <summary>
 /// Logo-only scene: after the logo it goes straight to ui_opening_text, and the title phase is

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SP;
 
 /// <summary>
 /// Difficulty sheet picker. Each button opens ui_quest on the sheet matching its id: 1 for

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SP;
 
 /// <summary>
 /// Older stage picker, moving from stage to map to support-character dialog. m_mode tracks which

@@ -1,8 +1,5 @@
 using UnityEngine;
 using pot;
-using pot.backend;
-using pot.control;
-using DatasourceContext = System.Collections.Generic.Dictionary<string, pot.Datasource.jsonData_Base>;
 using hashString = System.Collections.Generic.Dictionary<string, string>;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using RuntimeData;
 using pot;
 using UnityEngine;
 using Calrivio;

@@ -1,10 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using UnityEngine;
-using Calrivio.ui;
 using Calrivio.peripheral;
-using P31RestKit;
-using POT;
 
 /// <summary>
 /// Title scene: shows version info and an ad banner, then routes the player by tutorial progress.

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using pot;
-using pot.backend;
-using pot.control;
-using DatasourceContext = System.Collections.Generic.Dictionary<string, pot.Datasource.jsonData_Base>;
 using hashString = System.Collections.Generic.Dictionary<string, string>;
 using System.Collections.Generic;
 using Kayac;

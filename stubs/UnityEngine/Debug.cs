@@ -1,0 +1,29 @@
+// Stands in for the Unity engine: the console. Logs and script exceptions are printed to standard
+// output, as Unity's console shows them.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log( object message )
+		{
+			Console.WriteLine( message );
+		}
+
+		public static void LogError( object message )
+		{
+			Console.WriteLine( "Error: " + message );
+		}
+
+		public static void LogException( Exception exception )
+		{
+			Console.WriteLine( string.Format( "{0}: {1}\n{2}", exception.GetType().Name, exception.Message, exception.StackTrace ) );
+		}
+
+		// Pauses the editor; there is no editor here.
+		public static void Break()
+		{
+		}
+	}
+}

@@ -1,0 +1,45 @@
+// Stands in for the Unity engine: a script component. The engine calls its Awake, OnEnable, Start,
+// Update, LateUpdate, OnDisable and OnDestroy as Unity does, and runs its coroutines.
+using System.Collections;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool	awoken;
+		internal bool	started;
+
+		public Coroutine StartCoroutine( IEnumerator routine )
+		{
+			if ( !gameObject.activeInHierarchy ) {
+				Debug.LogError( string.Format( "Coroutine couldn't be started because the game object '{0}' is inactive!", name ) );
+				return null;
+			}
+			return Engine.startCoroutine( this, routine );
+		}
+
+		public Coroutine StartCoroutine( string methodName )
+		{
+			MethodInfo	method	= GetType().GetMethod( methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic );
+			return StartCoroutine( ( IEnumerator )method.Invoke( this, null ) );
+		}
+
+		public void StopCoroutine( IEnumerator routine )
+		{
+			Engine.stopCoroutines( this, routine );
+		}
+
+		public void StopCoroutine( Coroutine routine )
+		{
+			if ( routine != null ) {
+				Engine.stopCoroutines( this, routine.routine );
+			}
+		}
+
+		public void StopAllCoroutines()
+		{
+			Engine.stopCoroutines( this, null );
+		}
+	}
+}

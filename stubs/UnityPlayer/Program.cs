@@ -1,0 +1,219 @@
+// Stands in for the Unity player that hosts the game: it loads scene 0 of the scene list and runs
+// frames, taking one command a line from standard input (DESIGN.md):
+//   wait SECONDS     run frames (30 a second)
+//   show             the active objects as a tree, with their text and [tap] where they can be tapped
+//   tap NAME|PATH    press and release on that object's collider, as a finger would
+//   type TEXT        finish the open on-screen keyboard with TEXT
+//   key escape       the back key
+//   quit
+// Usage: UnityPlayer [PROJECT_FOLDER (default 001_pot)] [--data FOLDER (default .player-data)]
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+namespace UnityPlayer
+{
+	static class Program
+	{
+		static int Main( string[] args )
+		{
+			string	project	= "001_pot";
+			string	data	= ".player-data";
+			for ( int i = 0; i < args.Length; i++ ) {
+				if ( args[ i ] == "--data" ) {
+					data	= args[ ++i ];
+				} else {
+					project	= args[ i ];
+				}
+			}
+			Player	player	= new Player( project, data );
+			string	line;
+			while ( !Application.quitRequested && ( line = Console.ReadLine() ) != null ) {
+				try {
+					if ( !player.command( line.Trim() ) ) {
+						break;
+					}
+				} catch ( Exception e ) {
+					Console.WriteLine( "player: " + e.Message );
+				}
+			}
+			return 0;
+		}
+	}
+
+	class Player
+	{
+		public Player( string project, string data )
+		{
+			SceneList.path		= Path.Combine( project, "scenes.txt" );
+			Resources.folder	= Path.Combine( project, "Resources" );
+			Application.dataFolder	= data;
+			Assembly.Load( "pot" );
+			SceneList.make( 0, false );
+		}
+
+		// False once the player is to stop.
+		public bool command( string line )
+		{
+			string	verb	= line.Split( ' ' )[ 0 ];
+			string	rest	= line.Substring( verb.Length ).Trim();
+			switch ( verb ) {
+			case "":
+				break;
+			case "wait":
+				frames( ( int )Math.Round( double.Parse( rest, System.Globalization.CultureInfo.InvariantCulture ) / Time.step ) );
+				break;
+			case "show":
+				foreach ( GameObject root in new System.Collections.Generic.List<GameObject>( Engine.rootObjects ) ) {
+					show( root, 0 );
+				}
+				break;
+			case "tap":
+				tap( rest );
+				break;
+			case "type":
+				if ( !TouchScreenKeyboard.finish( rest ) ) {
+					Console.WriteLine( "player: no keyboard is open" );
+				}
+				frames( 1 );
+				break;
+			case "key":
+				if ( rest != "escape" ) {
+					throw new ArgumentException( "unknown key " + rest );
+				}
+				Input.pressKey( KeyCode.Escape );
+				frames( 1 );
+				Input.releaseKey( KeyCode.Escape );
+				frames( 1 );
+				break;
+			case "quit":
+				return false;
+			default:
+				throw new ArgumentException( "unknown command " + verb );
+			}
+			return true;
+		}
+
+		static void frames( int count )
+		{
+			for ( int i = 0; i < count && !Application.quitRequested; i++ ) {
+				try {
+					Engine.runFrame();
+				} catch ( Exception e ) {
+					Debug.LogException( e );
+				}
+			}
+		}
+
+		static void show( GameObject go, int depth )
+		{
+			if ( !go.activeSelf ) {
+				return;
+			}
+			StringBuilder	sb	= new StringBuilder( new string( ' ', depth * 2 ) ).Append( go.name );
+			foreach ( Component c in go.components ) {
+				if ( c is MonoBehaviour ) {
+					sb.Append( " <" ).Append( c.GetType().Name ).Append( '>' );
+				}
+			}
+			TextMesh	text	= find<TextMesh>( go );
+			if ( text != null && !string.IsNullOrEmpty( text.text ) ) {
+				sb.Append( " \"" ).Append( text.text.Replace( "\n", "\\n" ) ).Append( '"' );
+			}
+			if ( collider( go ) != null ) {
+				sb.Append( " [tap]" );
+			}
+			Console.WriteLine( sb );
+			foreach ( Transform child in go.transform ) {
+				show( child.gameObject, depth + 1 );
+			}
+		}
+
+		static T find<T>( GameObject go ) where T : Component
+		{
+			foreach ( Component c in go.components ) {
+				if ( c is T && !c.destroyed ) {
+					return ( T )c;
+				}
+			}
+			return null;
+		}
+
+		static Collider2D collider( GameObject go )
+		{
+			Collider2D	c	= find<Collider2D>( go );
+			return c != null && c.enabled ? c : null;
+		}
+
+		// An active object by path from a root ("a/b/c"), or the first of that name in tree order.
+		static GameObject target( string name )
+		{
+			foreach ( GameObject root in Engine.rootObjects ) {
+				GameObject	found	= name.IndexOf( '/' ) >= 0 ? byPath( root, name ) : byName( root, name );
+				if ( found != null ) {
+					return found;
+				}
+			}
+			return null;
+		}
+
+		static GameObject byPath( GameObject root, string path )
+		{
+			string[]	parts	= path.Split( '/' );
+			if ( root.name != parts[ 0 ] || !root.activeSelf ) {
+				return null;
+			}
+			GameObject	at	= root;
+			for ( int i = 1; i < parts.Length && at != null; i++ ) {
+				GameObject	next	= null;
+				foreach ( Transform child in at.transform ) {
+					if ( child.gameObject.name == parts[ i ] && child.gameObject.activeSelf ) {
+						next	= child.gameObject;
+						break;
+					}
+				}
+				at	= next;
+			}
+			return at;
+		}
+
+		static GameObject byName( GameObject go, string name )
+		{
+			if ( !go.activeSelf ) {
+				return null;
+			}
+			if ( go.name == name ) {
+				return go;
+			}
+			foreach ( Transform child in go.transform ) {
+				GameObject	found	= byName( child.gameObject, name );
+				if ( found != null ) {
+					return found;
+				}
+			}
+			return null;
+		}
+
+		// Press on the collider's centre, seen through the main camera, then release a frame later.
+		static void tap( string name )
+		{
+			GameObject	go	= target( name );
+			if ( go == null ) {
+				throw new ArgumentException( "no active object " + name );
+			}
+			Collider2D	c	= collider( go );
+			if ( c == null ) {
+				throw new ArgumentException( name + " can't be tapped" );
+			}
+			Vector3	at		= c.bounds.center;
+			Camera	cam		= Camera.main;
+			Vector3	screen	= cam != null ? cam.WorldToScreenPoint( at ) : at;
+			Input.press( screen );
+			frames( 1 );
+			Input.release();
+			frames( 1 );
+		}
+	}
+}
