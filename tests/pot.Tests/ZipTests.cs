@@ -9,6 +9,9 @@ using Xunit;
 // The contents install at start-up: ui_root unpacks the downloaded archive with Calrivio.Zip.
 public class ZipTests : IDisposable
 {
+	// Master data files run to hundreds of kilobytes.
+	static readonly string deflatedText = string.Join(",", System.Linq.Enumerable.Range(0, 40000));
+
 	readonly string dir = Path.Combine(Path.GetTempPath(), "pot-zip-" + Guid.NewGuid().ToString("N"));
 
 	public ZipTests()
@@ -27,7 +30,7 @@ public class ZipTests : IDisposable
 		string path = Path.Combine(dir, "contents.zip");
 		using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
 		{
-			add(zip, "deflated.json", "{\"units\":[1,2,3]}" + new string('x', 500), CompressionLevel.Optimal);
+			add(zip, "deflated.json", deflatedText, CompressionLevel.Optimal);
 			add(zip, "stored.txt", "stored text", CompressionLevel.NoCompression);
 			zip.CreateEntry("data/");
 			add(zip, "data/unit.json", "{\"id\":101}", CompressionLevel.Optimal);
@@ -49,7 +52,7 @@ public class ZipTests : IDisposable
 
 	void assertUnpacked(string to)
 	{
-		Assert.Equal("{\"units\":[1,2,3]}" + new string('x', 500), File.ReadAllText(Path.Combine(to, "deflated.json")));
+		Assert.Equal(deflatedText, File.ReadAllText(Path.Combine(to, "deflated.json")));
 		Assert.Equal("stored text", File.ReadAllText(Path.Combine(to, "stored.txt")));
 		Assert.Equal("{\"id\":101}", File.ReadAllText(Path.Combine(to, "data/unit.json")));
 	}
