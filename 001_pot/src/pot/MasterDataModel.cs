@@ -266,6 +266,9 @@ public enum EAchievement{
 	ACHEVEMENT_2	,
 	ACHEVEMENT_3	= 4 ,
 	ACHEVEMENT_ALL	= 7 ,
+	ACHEVEMENT_NONE	= _none_ ,
+	ACHEVEMENT_SUB1	= ACHEVEMENT_2 ,
+	ACHEVEMENT_SUB2	= ACHEVEMENT_3 ,
 }
 
 public enum EnhanceCoinCoefficientKind {

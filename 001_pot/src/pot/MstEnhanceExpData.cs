@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+
+namespace pot
+{
+	/// <summary>
+	/// The experience that a material unit of a rarity gives from a level on.
+	/// </summary>
+	public class MstEnhanceExpData
+	{
+		private RarityKind rarity;
+		private int level;
+		private int exp;
+
+		public MstEnhanceExpData(Dictionary<string, object> json)
+		{
+			loadJson(json);
+		}
+
+		public RarityKind Rarity
+		{
+			get { return rarity; }
+		}
+
+		public int Level
+		{
+			get { return level; }
+		}
+
+		public int Exp
+		{
+			get { return exp; }
+		}
+
+		public void loadJson(Dictionary<string, object> json)
+		{
+			this.rarity = JsonValue.get<RarityKind>(json, "rarity", this.rarity);
+			this.level = JsonValue.get<int>(json, "level", this.level);
+			this.exp = JsonValue.get<int>(json, "exp", this.exp);
+		}
+	}
+}
