@@ -3,7 +3,8 @@ using System.Collections.Generic;
 namespace pot
 {
 	/// <summary>
-	/// The experience that a material unit of a rarity gives from a level on.
+	/// Experience of a unit of a rarity at a level: what it needs to the next level (the levelup
+	/// table), or what it gives as a material from that level on (the enhance table).
 	/// </summary>
 	public class MstEnhanceExpData
 	{

@@ -8,14 +8,14 @@ namespace pot
 	/// </summary>
 	public class MstLibraryEnhanceLevelupExpData
 	{
-		private List<MstEnhanceLevelupExpData> data = new List<MstEnhanceLevelupExpData>();
+		private List<MstEnhanceExpData> data = new List<MstEnhanceExpData>();
 
 		public MstLibraryEnhanceLevelupExpData(Dictionary<string, object> json)
 		{
 			loadJson(json);
 		}
 
-		public MstEnhanceLevelupExpData Get(RarityKind rarity, int level)
+		public MstEnhanceExpData Get(RarityKind rarity, int level)
 		{
 			return data.Find(a => a.Rarity == rarity && a.Level == level);
 		}
@@ -24,7 +24,7 @@ namespace pot
 		public int GetTotal(RarityKind rarity)
 		{
 			int total = 0;
-			foreach (MstEnhanceLevelupExpData row in data.FindAll(a => a.Rarity == rarity))
+			foreach (MstEnhanceExpData row in data.FindAll(a => a.Rarity == rarity))
 			{
 				total += row.Exp;
 			}
@@ -35,7 +35,7 @@ namespace pot
 		{
 			foreach (object obj in json["items"] as List<object>)
 			{
-				data.Add(new MstEnhanceLevelupExpData(obj as Dictionary<string, object>));
+				data.Add(new MstEnhanceExpData(obj as Dictionary<string, object>));
 			}
 		}
 	}
