@@ -799,10 +799,10 @@ public class unitBox : Control
 	public void PartyComplete (bool flag)
 	{
 		foreach (var card in cardList) {
-			if (card.Cond == unitBoxCard.CardPhase.Pending) {
+			if (card.Cond == global::unitBoxCard.CardPhase.Pending) {
 				card.GrayedChange (flag);
 			}
-			if (card.Cond == unitBoxCard.CardPhase.Selected) {
+			if (card.Cond == global::unitBoxCard.CardPhase.Selected) {
 				card.GrayedChange (!flag);
 			}
 		}

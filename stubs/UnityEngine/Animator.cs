@@ -55,6 +55,13 @@ namespace UnityEngine
 			parameters[ name ]	= value;
 		}
 
+		// An integer parameter, 0 until it is set.
+		public int GetInteger( string name )
+		{
+			object	value;
+			return parameters.TryGetValue( name, out value ) && value is int ? ( int )value : 0;
+		}
+
 		public void SetBool( string name, bool value )
 		{
 			parameters[ name ]	= value;

@@ -312,6 +312,15 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void stopCoroutinesNamed( MonoBehaviour owner, string methodName )
+		{
+			foreach ( Coroutine co in coroutines ) {
+				if ( co.owner == ( object )owner && co.methodName == methodName ) {
+					co.done	= true;
+				}
+			}
+		}
+
 		static void resumeCoroutines( bool endOfFrame )
 		{
 			foreach ( Coroutine co in coroutines.ToArray() ) {

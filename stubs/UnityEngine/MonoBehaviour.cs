@@ -22,12 +22,22 @@ namespace UnityEngine
 		public Coroutine StartCoroutine( string methodName )
 		{
 			MethodInfo	method	= GetType().GetMethod( methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic );
-			return StartCoroutine( ( IEnumerator )method.Invoke( this, null ) );
+			Coroutine	co		= StartCoroutine( ( IEnumerator )method.Invoke( this, null ) );
+			if ( co != null ) {
+				co.methodName	= methodName;
+			}
+			return co;
 		}
 
 		public void StopCoroutine( IEnumerator routine )
 		{
 			Engine.stopCoroutines( this, routine );
+		}
+
+		// Only the coroutines started by that method's name, as in Unity.
+		public void StopCoroutine( string methodName )
+		{
+			Engine.stopCoroutinesNamed( this, methodName );
 		}
 
 		public void StopCoroutine( Coroutine routine )

@@ -27,6 +27,7 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour			owner;
 		internal readonly IEnumerator			routine;
+		internal string							methodName;
 		internal readonly Stack<IEnumerator>	stack	= new Stack<IEnumerator>();
 		internal object	waitFor;
 		internal int	waitFrame;

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The players of a multiplayer battle, handed out one at a time (NextData) to be offered as
+/// friends; End once every one has been handed out.
+/// </summary>
+public class HelperFriendList
+{
+	private readonly List<HelperFriend> list = new List<HelperFriend>();
+	private int next;
+
+	public void Append(pot.UsrFriendStatus player)
+	{
+		list.Add(new HelperFriend(player));
+	}
+
+	/// <summary>
+	/// The next player, or null when none is left.
+	/// </summary>
+	public HelperFriend NextData()
+	{
+		if (End)
+		{
+			return null;
+		}
+		return list[next++];
+	}
+
+	public bool End
+	{
+		get { return next >= list.Count; }
+	}
+}
