@@ -159,8 +159,8 @@ public class SceneBase : MonoBehaviour
 	protected virtual bool onFalled()		{ return true; }
 
 	/// <summary>
-	/// ui_root gives the focus on activation and on return from a popup, and takes it when a popup
-	/// covers the scene, which then falls (onFalled) until it rises again.
+	/// ui_root gives the focus on activation and on return from a popup, and takes it while a popup
+	/// covers the scene; only the focused scene delivers the touches.
 	/// </summary>
 	public virtual bool onFocus(bool value)
 	{
@@ -168,13 +168,9 @@ public class SceneBase : MonoBehaviour
 		{
 			focused = this;
 		}
-		else
+		else if (focused == this)
 		{
-			if (focused == this)
-			{
-				focused = null;
-			}
-			onFalled();
+			focused = null;
 		}
 		return true;
 	}
