@@ -60,7 +60,7 @@ public class ScrollPane : Control
 	/// </summary>
 	public void updateBounds()
 	{
-		float bottom = window.bounds.min.y;
+		float bottom = float.MaxValue;
 		foreach (Collider2D c in client.GetComponentsInChildren<Collider2D>())
 		{
 			bottom = Mathf.Min(bottom, c.bounds.min.y);
