@@ -56,6 +56,12 @@ public class Logger
 		console.log(format, args);
 	}
 
+	// A value of any kind, as its text.
+	public static void Log(object message)
+	{
+		console.log("{0}", message);
+	}
+
 	public static void LogWarning(string format, params object[] args)
 	{
 		console.warning(format, args);

@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using System.Text;
+
+namespace pot
+{
+	/// <summary>
+	/// One party: five slots of units, held as unit ids and the units that they name.
+	/// </summary>
+	public class UsrDeckData
+	{
+		public const int SLOTS = 5;
+
+		private int deck_id;
+		private long[] unit_id = new long[SLOTS];
+		private UsrUnitData[] units = new UsrUnitData[SLOTS];
+
+		public UsrDeckData(int deck_id)
+		{
+			this.deck_id = deck_id;
+		}
+
+		public UsrDeckData(Dictionary<string, object> json)
+		{
+			loadJson(json);
+		}
+
+		public int DeckID
+		{
+			get { return deck_id; }
+		}
+
+		public UsrUnitData[] Units
+		{
+			get { return units; }
+		}
+
+		// Null empties the slot.
+		public void setUnit(int num, UsrUnitData unit)
+		{
+			unit_id[num] = unit != null ? unit.UnitID : 0;
+			units[num] = unit;
+		}
+
+		public void loadJson(Dictionary<string, object> json)
+		{
+			deck_id = JsonValue.get<int>(json, "deck_id", deck_id);
+			List<object> ids = (List<object>)json["unit_id"];
+			for (int i = 0; i < SLOTS; i++)
+			{
+				long id = i < ids.Count ? System.Convert.ToInt64(ids[i]) : 0;
+				unit_id[i] = id;
+				units[i] = id != 0 ? UsrData.GetUnit(id) : null;
+			}
+		}
+
+		public string toJson()
+		{
+			StringBuilder sb = new StringBuilder();
+			sb.Append("{");
+			sb.Append(JsonValue.encode("deck_id", deck_id));
+			sb.Append(",\"unit_id\":[");
+			sb.Append(string.Join(",", System.Array.ConvertAll(unit_id, id => id.ToString())));
+			sb.Append("]}");
+			return sb.ToString();
+		}
+	}
+}
