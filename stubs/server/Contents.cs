@@ -28,6 +28,12 @@ namespace PotServer
 			get { return Directory.GetFiles( folder, "*", SearchOption.AllDirectories ).OrderBy( f => f, StringComparer.Ordinal ); }
 		}
 
+		// The rows of a master data file, data/{name}.json.
+		public JsonArray table( string name )
+		{
+			return JsonNode.Parse( File.ReadAllText( Path.Combine( folder, name + ".json" ) ) )[ "items" ].AsArray();
+		}
+
 		// Changes whenever a data file does.
 		public int version
 		{

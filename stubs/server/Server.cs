@@ -152,6 +152,14 @@ namespace PotServer
 		public const int	NoSuchCall	= 2;
 		public const int	NoPlayer	= 3;
 		public const int	BadSession	= 4;
+		// The call's fields name what the player doesn't have.
+		public const int	BadRequest	= 5;
+		// The player can't pay for it (stamina, coins, stones, points).
+		public const int	Shortage	= 6;
+		// A limit is reached (the box or the friend list is full).
+		public const int	Full		= 7;
+		// Billing stays unpaid: no receipt is taken.
+		public const int	Unpaid		= 8;
 	}
 
 	// One call: its fields, and the calling player's state, saved when the call succeeds.
