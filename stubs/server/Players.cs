@@ -1,5 +1,6 @@
 // Stands in for the game's server: each player's state, a JSON file of its own in the state folder.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text.Json.Nodes;
 
@@ -26,6 +27,14 @@ namespace PotServer
 		{
 			string	f	= file( id );
 			return File.Exists( f ) ? JsonNode.Parse( File.ReadAllText( f ) ).AsObject() : null;
+		}
+
+		// Every player's state.
+		public IEnumerable<JsonObject> all()
+		{
+			foreach ( string f in Directory.GetFiles( folder, "player_*.json" ) ) {
+				yield return JsonNode.Parse( File.ReadAllText( f ) ).AsObject();
+			}
 		}
 
 		public void save( JsonObject player )

@@ -35,6 +35,14 @@ namespace PotServer
 			return ( int )lng( node[ key ] );
 		}
 
+		// A number of the call's fields; 0 when it is missing.
+		static int field( Call c, string key )
+		{
+			int	value;
+			int.TryParse( c[ key ], out value );
+			return value;
+		}
+
 		static void add( JsonObject obj, string key, int value )
 		{
 			obj[ key ]	= num( obj, key ) + value;
