@@ -91,7 +91,7 @@ namespace PotServer
 				}
 			}
 			JsonObject	friend	= friendId != 0 ? c.server.players.load( friendId ) : null;
-			long	gameId	= DateTime.Now.Ticks;
+			long	gameId	= DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 			c.player[ "game" ]	= new JsonObject {
 				[ "game_id" ] = gameId, [ "game_type" ] = type, [ "reference_map_id" ] = refMap, [ "map_id" ] = mapId,
 				[ "deck_id" ] = num( status( c ), "select_party" ), [ "drop" ] = drops.DeepClone(),

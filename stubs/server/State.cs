@@ -27,7 +27,11 @@ namespace PotServer
 		// A number of the state, whether it was read from a file or set by a call.
 		static long lng( JsonNode v )
 		{
-			return v == null ? 0 : ( long )double.Parse( v.ToJsonString(), CultureInfo.InvariantCulture );
+			long	value;
+			if ( v == null ) {
+				return 0;
+			}
+			return long.TryParse( v.ToJsonString(), out value ) ? value : ( long )double.Parse( v.ToJsonString(), CultureInfo.InvariantCulture );
 		}
 
 		static int num( JsonNode node, string key )
