@@ -163,6 +163,20 @@ namespace PotServer
 			unit[ "exp" ]	= level >= num( mst, "max_level" ) ? 0 : exp;
 		}
 
+		// Moves the quest progress of the map's sheet on to the map (sheet, stage and map numbers
+		// as the reference map id holds them).
+		static void advance( JsonObject s, int refMap )
+		{
+			JsonArray	items	= s[ "library_quest_advance_data" ][ "items" ].AsArray();
+			JsonNode	sheet	= items.FirstOrDefault( i => num( i, "sheet_id" ) == refMap / 1000000 );
+			if ( sheet == null ) {
+				sheet	= new JsonObject { [ "sheet_id" ] = refMap / 1000000 };
+				items.Add( sheet );
+			}
+			sheet[ "advance_stage_number" ]	= refMap % 1000000 / 100;
+			sheet[ "advance_map_number" ]	= refMap % 100;
+		}
+
 		// The maps of the sheet of that reference map, in stage_management.json's order.
 		static List<int> sheetMaps( Call c, int refMap )
 		{
@@ -225,6 +239,7 @@ namespace PotServer
 				int			next	= maps.IndexOf( refMap ) + 1;
 				if ( next > 0 && next < maps.Count && !clear.Any( r => num( r, "map_id" ) == maps[ next ] ) ) {
 					clear.Add( new JsonObject { [ "map_id" ] = maps[ next ], [ "achievement" ] = 0, [ "date_open" ] = now, [ "date_clear" ] = "0001-01-01 00:00:00" } );
+					advance( s, maps[ next ] );
 				}
 				if ( first ) {
 					JsonObject	stone	= new JsonObject { [ "item_kind" ] = ItemStone, [ "amount" ] = 1 };

@@ -140,6 +140,7 @@ public class ServerTests : IDisposable
 		Assert.Equal(6, num(result["player"]["holystone"]));
 		Assert.Equal(10, num(result["player"]["exp"]));
 		Assert.Contains(result["stage_clear"]["list"].AsArray(), m => num(m["map_id"]) == 1000102);
+		Assert.Equal(2, num(result["player"]["library_quest_advance_data"]["items"][0]["advance_map_number"]));
 		// The party takes the map exp too (an N unit needs 70 for level 2).
 		Assert.All(result["unit"].AsArray(), u => Assert.Equal(10, num(u["exp"])));
 
