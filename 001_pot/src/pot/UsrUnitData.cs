@@ -113,7 +113,7 @@ namespace pot
 				{
 					return 0;
 				}
-				MstEnhanceLevelupExpData next = MstData.LibraryEnhanceLevelupExp.Get(MstUnitData.Rarity, level);
+				MstEnhanceExpData next = MstData.LibraryEnhanceLevelupExp.Get(MstUnitData.Rarity, level);
 				return next != null ? next.Exp : 0;
 			}
 		}
