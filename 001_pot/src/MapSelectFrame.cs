@@ -73,7 +73,7 @@ public class MapSelectFrame : MonoBehaviour {
             int NowMaxButton = 0;
             foreach (var button in map_caption_list)
             {
-                if(button == null || button.Button.state == MapSelectButton.eState.block)
+                if(button == null || button.Button.state == MapSelectButton.eState.locked)
                     continue;
                 ++NowMaxButton;
             }

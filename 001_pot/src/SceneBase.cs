@@ -256,6 +256,62 @@ public class SceneBase : MonoBehaviour
 		ui_root.instance.SE(se_name);
 	}
 
+	//----- friend requests after a result
+
+	/// <summary>
+	/// When the player's friends (among the helper candidates) already fill the friend list, shows
+	/// the notice from prefab under this scene and returns true; otherwise dialog is null.
+	/// </summary>
+	protected bool FriendPlayerMaxCheck(GameObject prefab, out FriendResultDialog dialog)
+	{
+		dialog = null;
+		int friends = 0;
+		if (pot.UsrData.FriendCanditate != null)
+		{
+			foreach (pot.UsrFriendStatus f in pot.UsrData.FriendCanditate.Data)
+			{
+				if (f.FriendStatus == pot.FriendStatus.friend)
+				{
+					friends++;
+				}
+			}
+		}
+		if (friends < pot.UsrData.Status.FriendMax)
+		{
+			return false;
+		}
+		dialog = FriendResultDialog.show(prefab, "フレンド数が上限に達しているため、フレンド申請できません。");
+		dialog.transform.parent = transform;
+		return true;
+	}
+
+	/// <summary>
+	/// The notice that the other player's friend list is full, under this scene.
+	/// </summary>
+	protected void FriendFriendMaxDialog(GameObject prefab, out FriendResultDialog dialog)
+	{
+		dialog = FriendResultDialog.show(prefab, "相手のフレンド数が上限に達しているため、フレンド申請できません。");
+		dialog.transform.parent = transform;
+	}
+
+	/// <summary>
+	/// Called each frame while a notice is up: once it has closed, destroys it and returns true.
+	/// </summary>
+	protected bool FriendResultDialogUpdate(ref FriendResultDialog dialog)
+	{
+		if (dialog == null)
+		{
+			return true;
+		}
+		if (!dialog.isEnd)
+		{
+			return false;
+		}
+		dialog.destroy();
+		dialog = null;
+		return true;
+	}
+
 	//----- touches to the controls, as ui_root does while signing in
 
 	private Control focusedControl;

@@ -69,23 +69,23 @@ public class ui_GameClear : ui_template {
 	protected override bool onLoad() {
 		// With no battle data, the first owned unit stands in as the acquired unit so the screen
 		// can still run.
-		acquireData = RuntimeData.RuntimeData._battle_acquire_temp_data;
+		acquireData = RuntimeData._battle_acquire_temp_data;
 
 		if(acquireData == null) {
 			acquireData = new BattleAcquireData();
 			acquireData.acqUnit.Add(UsrData.Unit.Data[0]);
 		}
 		foreach (UsrUnitData u in acquireData.acqUnit) {
-			RuntimeData.RuntimeData.requestLoadUnit(u.MstUnitData, null);
-			RuntimeData.RuntimeData.requestLoadCard(u.MstUnitData, null);
+			RuntimeData.requestLoadUnit(u.MstUnitData, null);
+			RuntimeData.requestLoadCard(u.MstUnitData, null);
 		}
-		StartCoroutine(RuntimeData.RuntimeData.loadResource());
+		StartCoroutine(RuntimeData.loadResource());
 		return true;
 	}
 
 	protected override bool onLoading() {
 		// Init waits until every unit and card requested in onLoad has finished loading.
-		return !RuntimeData.RuntimeData.isLoading;
+		return !RuntimeData.isLoading;
 	}
 
 	protected override bool onInit() {
