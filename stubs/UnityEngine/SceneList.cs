@@ -1,8 +1,8 @@
 // Stands in for the Unity engine: the scenes of the build, read from the scene list (001_pot/
 // scenes.txt, DESIGN.md). A scene is a block "scene NAME"; each line under it is an object,
 // indented two spaces a level: "NAME : Type Type field[N] field=value". The types are the
-// components that it carries, field[N] makes an array field N placeholder elements long and
-// field=value sets a plain field. Loads happen at the end of the frame, as in Unity.
+// components that it carries, field[N] makes an array (or List) field N placeholder elements
+// long and field=value sets a plain field. Loads happen at the end of the frame, as in Unity.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -204,12 +204,14 @@ namespace UnityEngine
 		{
 			Component	owner;
 			FieldInfo	f	= findField( comps, field, out owner );
-			Type		et	= f.FieldType.GetElementType();
+			// A List<T> field is serialized as an array is.
+			bool		list	= f.FieldType.IsGenericType;
+			Type		et	= list ? f.FieldType.GetGenericArguments()[ 0 ] : f.FieldType.GetElementType();
 			Array		a	= Array.CreateInstance( et, length );
 			for ( int i = 0; i < length; i++ ) {
 				a.SetValue( Placeholders.make( et, string.Format( "{0}[{1}]", field, i ), go, 0 ), i );
 			}
-			f.SetValue( owner, a );
+			f.SetValue( owner, list ? Activator.CreateInstance( f.FieldType, a ) : a );
 		}
 
 		static void setValue( List<Component> comps, string field, string text )
