@@ -458,7 +458,7 @@ public class BaseUiLoginBonus : ui_template
 			case CommonDialog.eResult.ok:
 				DialogStepChage(eDialogStep.delete,0f);
 				break;
-			case CommonDialog.eResult.cancel:
+			case CommonDialog.eResult.cansel:
 				DialogStepChage(eDialogStep.delete,0f);
 				break;
 			default:

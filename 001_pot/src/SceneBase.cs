@@ -256,6 +256,58 @@ public class SceneBase : MonoBehaviour
 		ui_root.instance.SE(se_name);
 	}
 
+	//----- the doll box that is full
+
+	/// <summary>
+	/// Opens the surplus dialog of prefab over this scene when the player holds as many dolls as
+	/// the doll box takes or more (the summon's texts on the summon screen, the quest's on the
+	/// others; the "over" ones with how many are above the box); dialog is null while there is
+	/// room.
+	/// </summary>
+	protected void DollSurplusCheck(GameObject prefab, out DollSurplusDialog dialog)
+	{
+		dialog = null;
+		int above = pot.UsrData.Unit.Data.Count - pot.UsrData.Status.MainboxSize;
+		if (above < 0)
+		{
+			return;
+		}
+		DollSurplusDialog.TextType type;
+		if (this is ui_summon)
+		{
+			type = (above > 0) ? DollSurplusDialog.TextType.summon_over : DollSurplusDialog.TextType.summon;
+		}
+		else
+		{
+			type = (above > 0) ? DollSurplusDialog.TextType.quest_over : DollSurplusDialog.TextType.quest;
+		}
+		dialog = DollSurplusDialog.show(prefab, type, above);
+		dialog.transform.parent = transform;
+	}
+
+	/// <summary>
+	/// Once the surplus dialog has closed it is destroyed: extension goes on to the box extension
+	/// and dollbox to the doll box, both coming back here; any other answer stays.
+	/// </summary>
+	protected void DollSurplusDialogUpdate(DollSurplusDialog dialog)
+	{
+		if (dialog == null || !dialog.isEnd)
+		{
+			return;
+		}
+		DollSurplusDialog.eResult result = dialog.result;
+		dialog.destroy();
+		switch (result)
+		{
+		case DollSurplusDialog.eResult.extension:
+			fadeToEnd("ui_box_extension");
+			break;
+		case DollSurplusDialog.eResult.dollbox:
+			fadeToEnd("ui_dollbox");
+			break;
+		}
+	}
+
 	//----- touches to the controls, as ui_root does while signing in
 
 	private Control focusedControl;

@@ -111,7 +111,7 @@ public class SummonDialog : MonoBehaviour
 		return dlg;
 	}
 	
-	public static SummonDialog show(GameObject prefab , PointTypes point_type , int unit_price , int amount , int total_price , int havePoint , bool warningFlag = false)
+	public static SummonDialog show(GameObject prefab , PointTypes point_type , int unit_price , int amount , int total_price , int havePoint = 0 , bool warningFlag = false)
 	{
 		GameObject obj = Instantiate(prefab) as GameObject;
         SummonDialog dlg = obj.GetComponent<SummonDialog>();

@@ -180,7 +180,7 @@ public class ui_mail_receiving : ui_template
 	}
 	#endregion
 
-	CommonDialog.eResult dialog_result = CommonDialog.eResult.none;
+	CommonDialog.eResult dialog_result = CommonDialog.eResult._none_;
 
 	int receivingId;
 
