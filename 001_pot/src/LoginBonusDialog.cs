@@ -32,7 +32,7 @@ public class LoginBonusDialog : CommonDialog	// ログインボーナス画面
 	/// </summary>
 	private float				anime_check_val = 0.01f;
 
-	public static LoginBonusDialog show(GameObject prefab, List<pot.UsrLoginBonusItem> items, int day, string change_text)
+	public static LoginBonusDialog show(GameObject prefab, List<pot.UsrLoginBonusItem> items, int day, string change_text = "")
 	{
 		GameObject obj = MonoBehaviour.Instantiate(prefab) as GameObject;
 		LoginBonusDialog login_bonus_dialog = obj.GetComponent<LoginBonusDialog>();

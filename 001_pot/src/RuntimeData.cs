@@ -452,7 +452,7 @@ public class RuntimeData
 		}
 	}
 	
-	public static void requestLoadDoll(MstUnitData mst_unit, Event callback)
+	public static void requestLoadDoll(MstUnitData mst_unit, Event callback = null)
 	{
 		if(libraryUnitSpriteDoll.ContainsKey(mst_unit.Id)){
 			return;

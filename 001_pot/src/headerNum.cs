@@ -134,7 +134,7 @@ public class headerNum : MonoBehaviour {
 
     //------------------------------
 
-    public void setValue( int value, int digit, bool comma ) {
+    public void setValue( int value, int digit, bool comma = false ) {
 		ValueClear();
         float width= setValueFunc( value, digit, comma, false, 0f, _anchor );
     }

@@ -1024,6 +1024,9 @@ public class ui_summon : ui_template
 						// This is remembered so that onInit reopens this banner when the player
 						// comes back.
 						ui_root.instance.gachaPos = this.now_show_plate;//未来予知したガチャを表示するように記憶
+						// The result screen shows what was drawn, and this banner on the way back.
+						ui_summon_nomal.gachaData = gachaData;
+						ui_summon_nomal.summonResult = result as UsrSummonResult;
 						UsrData.loadPlayerStatus ( ( int status2 , object result2 , object obj2 ) => {
 							this.phase = PHASE.recived;
 						});

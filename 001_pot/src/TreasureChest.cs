@@ -1,0 +1,7 @@
+/// <summary>
+/// A treasure chest that a battle gave (RuntimeData.BattleAcquireData.chest); the clear screen
+/// makes its list of them.
+/// </summary>
+public class TreasureChest
+{
+}
