@@ -209,53 +209,6 @@ public class SceneBase : MonoBehaviour
 		m_state = eState.stay;
 	}
 
-	//----- hand-over to ui_root
-
-	/// <summary>
-	/// The next scene; this one is pushed so that back returns to it.
-	/// </summary>
-	protected void fadeToEnd(string nextScene)
-	{
-		root.fadeToEnd(nextScene, true);
-	}
-
-	/// <summary>
-	/// The next scene, with backScene as the only scene that back returns to.
-	/// </summary>
-	protected void fadeToEnd(string nextScene, string backScene)
-	{
-		root.fadeToEnd(nextScene, backScene);
-	}
-
-	protected void fadeToEnd2(string nextScene)
-	{
-		root.fadeToEnd2(nextScene, true);
-	}
-
-	protected void fadeToBack()
-	{
-		root.fadeToBack();
-	}
-
-	/// <summary>
-	/// Keeps this scene (and its effects) alive through the next scene change, which also skips
-	/// its fade-out.
-	/// </summary>
-	protected void SceneDestroyPass()
-	{
-		root.SceneDestroyPass();
-	}
-
-	public static void BGM(string bgm_name)
-	{
-		ui_root.instance.BGM(bgm_name);
-	}
-
-	public static void SE(string se_name)
-	{
-		ui_root.instance.SE(se_name);
-	}
-
 	//----- the doll box that is full
 
 	/// <summary>
@@ -306,6 +259,53 @@ public class SceneBase : MonoBehaviour
 			fadeToEnd("ui_dollbox");
 			break;
 		}
+	}
+
+	//----- hand-over to ui_root
+
+	/// <summary>
+	/// The next scene; this one is pushed so that back returns to it.
+	/// </summary>
+	protected void fadeToEnd(string nextScene)
+	{
+		root.fadeToEnd(nextScene, true);
+	}
+
+	/// <summary>
+	/// The next scene, with backScene as the only scene that back returns to.
+	/// </summary>
+	protected void fadeToEnd(string nextScene, string backScene)
+	{
+		root.fadeToEnd(nextScene, backScene);
+	}
+
+	protected void fadeToEnd2(string nextScene)
+	{
+		root.fadeToEnd2(nextScene, true);
+	}
+
+	protected void fadeToBack()
+	{
+		root.fadeToBack();
+	}
+
+	/// <summary>
+	/// Keeps this scene (and its effects) alive through the next scene change, which also skips
+	/// its fade-out.
+	/// </summary>
+	protected void SceneDestroyPass()
+	{
+		root.SceneDestroyPass();
+	}
+
+	public static void BGM(string bgm_name)
+	{
+		ui_root.instance.BGM(bgm_name);
+	}
+
+	public static void SE(string se_name)
+	{
+		ui_root.instance.SE(se_name);
 	}
 
 	//----- touches to the controls, as ui_root does while signing in
