@@ -251,7 +251,7 @@ public class doll_party_0 : Control {
 		int  totalDef = 0;
 		int  totalMagicDef = 0;
 		
-		for( int i = 0 ; i < 8 ; ++i ){
+		for( int i = 0 ; i < deck.Units.Length ; ++i ){
 			card[i].init( deck, i);
 			if( deck.Units[i] != null ){
 				UsrUnitData unit = deck.Units[i];
