@@ -16,28 +16,7 @@ public class dollstatus : SceneBase
 	static bool favorite;
 
 	[SerializeField]
-	private SpriteRenderer cardSprite;
-
-	[SerializeField]
-	private TextMesh nameText;
-
-	[SerializeField]
-	private TextMesh levelText;
-
-	[SerializeField]
-	private TextMesh costText;
-
-	[SerializeField]
-	private TextMesh hpText;
-
-	[SerializeField]
-	private TextMesh attackText;
-
-	[SerializeField]
-	private TextMesh defenceText;
-
-	[SerializeField]
-	private TextMesh speedText;
+	private dollstatus_layout layout;
 
 	[SerializeField]
 	private GameObject favoriteMark;
@@ -69,15 +48,7 @@ public class dollstatus : SceneBase
 
 	protected override bool onInit()
 	{
-		ResCardSprite card = RuntimeData.GetCardSprite(unit.MstID);
-		cardSprite.sprite = (card != null) ? card.Sprite : null;
-		nameText.text = unit.MstUnitData.Name;
-		levelText.text = string.Format("Lv{0}", unit.Level);
-		costText.text = unit.Cost.ToString();
-		hpText.text = unit.Ability.Hp.ToString();
-		attackText.text = unit.Ability.Attack.ToString();
-		defenceText.text = unit.Ability.Defence.ToString();
-		speedText.text = unit.Ability.Speed.ToString();
+		layout.init(unit);
 		favoriteMark.SetActive(favorite && unit.Favorite);
 		commonButtons.show(commonButtons.eState.doll);
 		return true;

@@ -2,9 +2,9 @@ using UnityEngine;
 using pot;
 
 /// <summary>
-/// The status of one doll laid out inside a screen (the enhance screen's base doll), as the
-/// status screen (dollstatus) shows it: card, name, level, cost and abilities. init draws it
-/// anew, so it follows the doll after each change.
+/// The status of one doll: card, name, level, cost and abilities, as the status screen
+/// (dollstatus) and the enhance screen (its base doll) lay it out. init draws it anew, so it
+/// follows the doll after each change.
 /// </summary>
 public class dollstatus_layout : MonoBehaviour
 {
