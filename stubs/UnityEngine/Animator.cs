@@ -1,6 +1,9 @@
 // Stands in for the Unity engine: an animator without art. A state that is played runs for one
 // second of simulated time (normalized time 0 to 1) at the animator's speed; its clip is named after
-// the state. Parameters keep what they are set to.
+// the state. The animator controllers of the prefabs are art too: the controller list
+// (001_pot/animators.txt, read by AnimatorControllers) stands in for them, giving the states that a
+// parameter's value starts, and the events that a state sends when it has run and the state that
+// follows it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -21,11 +24,21 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object>	parameters	= new Dictionary<string, object>();
-		AnimationClip	clip;
-		float			progress;
-		float			lastTime;
+		// What runs now is not copied by Instantiate: a copy starts afresh.
+		[System.NonSerialized] readonly Dictionary<string, object>	parameters	= new Dictionary<string, object>();
+		[System.NonSerialized] AnimationClip	clip;
+		[System.NonSerialized] float			progress;
+		[System.NonSerialized] float			lastTime;
+		[System.NonSerialized] bool				bound;
+		[System.NonSerialized] bool				ended;
+		[System.NonSerialized] AnimatorControllers.Controller	controller;
+		[System.NonSerialized] GameObject		owner;
 		float			m_speed	= 1;
+
+		public Animator()
+		{
+			Engine.animators.Add( this );
+		}
 
 		public float speed
 		{
@@ -42,29 +55,98 @@ namespace UnityEngine
 			lastTime	= Time.time;
 		}
 
+		// The controller of the nearest script, on this object or above, that the list names; it
+		// starts in its first state.
+		void bind()
+		{
+			if ( bound ) {
+				return;
+			}
+			bound	= true;
+			for ( Transform at = transform; at != null && controller == null; at = at.parent ) {
+				foreach ( Component c in at.gameObject.components ) {
+					if ( c is MonoBehaviour && ( controller = AnimatorControllers.find( c.GetType() ) ) != null ) {
+						owner	= at.gameObject;
+						break;
+					}
+				}
+			}
+			if ( controller != null && controller.start != null && clip == null ) {
+				Play( controller.start );
+			}
+		}
+
 		public void Play( string stateName )
 		{
 			clip		= new AnimationClip();
 			clip.name	= stateName;
 			progress	= 0;
 			lastTime	= Time.time;
+			ended		= false;
+		}
+
+		void set( string name, object value )
+		{
+			bind();
+			object	old;
+			if ( parameters.TryGetValue( name, out old ) && Equals( old, value ) ) {
+				return;
+			}
+			parameters[ name ]	= value;
+			string	next;
+			if ( controller != null && controller.transitions.TryGetValue( name + "=" + value.ToString().ToLowerInvariant(), out next ) ) {
+				Play( next );
+			}
+		}
+
+		// Once a frame: a state of the controller that has run sends its events, then its next
+		// state plays.
+		internal void tick()
+		{
+			bind();
+			if ( controller == null || clip == null || ended || !isActiveAndEnabled ) {
+				return;
+			}
+			advance();
+			if ( progress < 1 ) {
+				return;
+			}
+			ended	= true;
+			AnimatorControllers.State	state;
+			if ( !controller.states.TryGetValue( clip.name, out state ) ) {
+				return;
+			}
+			foreach ( string method in state.events ) {
+				foreach ( Component c in owner.components.ToArray() ) {
+					if ( c is MonoBehaviour && !c.destroyed ) {
+						Engine.send( ( MonoBehaviour )c, method );
+					}
+				}
+			}
+			if ( state.next != null && clip != null && clip.name == state.name && ended ) {
+				Play( state.next );
+			}
+		}
+
+		bool isActiveAndEnabled
+		{
+			get { return !destroyed && enabled && gameObject.activeInHierarchy; }
 		}
 
 		public void SetInteger( string name, int value )
 		{
-			parameters[ name ]	= value;
+			set( name, value );
 		}
 
-		// An integer parameter, 0 until it is set.
 		public int GetInteger( string name )
 		{
-			object	value;
-			return parameters.TryGetValue( name, out value ) && value is int ? ( int )value : 0;
+			object	v;
+			return parameters.TryGetValue( name, out v ) && v is int ? ( int )v : 0;
 		}
 
 		public void SetBool( string name, bool value )
 		{
-			parameters[ name ]	= value;
+			set( name, value );
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo( int layerIndex )

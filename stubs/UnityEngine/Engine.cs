@@ -12,6 +12,7 @@ namespace UnityEngine
 	{
 		static readonly List<GameObject>		roots		= new List<GameObject>();
 		static readonly List<MonoBehaviour>		behaviours	= new List<MonoBehaviour>();
+		internal static readonly List<Animator>	animators	= new List<Animator>();
 		static readonly List<Coroutine>			coroutines	= new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>>	destroys	= new List<KeyValuePair<Object, float>>();
 		static readonly List<Component>			pendingAwake	= new List<Component>();
@@ -23,6 +24,7 @@ namespace UnityEngine
 		{
 			roots.Clear();
 			behaviours.Clear();
+			animators.Clear();
 			coroutines.Clear();
 			destroys.Clear();
 			pendingAwake.Clear();
@@ -30,6 +32,7 @@ namespace UnityEngine
 			Time.reset();
 			Input.reset();
 			SceneList.reset();
+			AnimatorControllers.reset();
 		}
 
 		internal static IList<GameObject> rootObjects
@@ -65,6 +68,10 @@ namespace UnityEngine
 				}
 			}
 			resumeCoroutines( false );
+			animators.RemoveAll( a => a.destroyed );
+			foreach ( Animator a in animators.ToArray() ) {
+				a.tick();
+			}
 			foreach ( MonoBehaviour mb in now ) {
 				if ( runs( mb ) && mb.started ) {
 					send( mb, "LateUpdate" );
@@ -534,7 +541,7 @@ namespace UnityEngine
 		{
 			for ( Type t = from.GetType(); t != typeof( MonoBehaviour ) && t != typeof( Behaviour ) && t != typeof( Component ); t = t.BaseType ) {
 				foreach ( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) ) {
-					if ( !( from is MonoBehaviour ) || Placeholders.isSerialized( f ) ) {
+					if ( from is MonoBehaviour ? Placeholders.isSerialized( f ) : !f.IsNotSerialized ) {
 						f.SetValue( to, copyValue( f.GetValue( from ), map ) );
 					}
 				}
@@ -572,7 +579,7 @@ namespace UnityEngine
 				}
 				return dst;
 			}
-			if ( t.IsSerializable && !( v is Delegate ) ) {
+			if ( t.IsSerializable && !( v is Delegate ) && !t.Assembly.GetName().Name.StartsWith( "System" ) ) {
 				object	dst	= Activator.CreateInstance( t, true );
 				foreach ( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic ) ) {
 					f.SetValue( dst, copyValue( f.GetValue( v ), map ) );

@@ -51,6 +51,7 @@ namespace UnityEngine
 		internal static void fill( Component c )
 		{
 			fillObject( c, c.GetType(), c.gameObject, 0 );
+			SceneList.applyRules( c );
 		}
 
 		static void fillObject( object target, Type type, GameObject owner, int depth )

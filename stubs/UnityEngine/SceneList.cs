@@ -28,6 +28,7 @@ namespace UnityEngine
 
 		internal static string	path	= "scenes.txt";
 		static List<Scene>		scenes;
+		static Dictionary<string, List<string>>	rules;
 		static readonly List<AsyncOperation>	loading	= new List<AsyncOperation>();
 		static readonly List<KeyValuePair<int, bool>>	queued	= new List<KeyValuePair<int, bool>>();
 		static readonly Dictionary<string, Type>	types	= new Dictionary<string, Type>();
@@ -38,6 +39,7 @@ namespace UnityEngine
 		internal static void reset()
 		{
 			scenes	= null;
+			rules	= null;
 			loading.Clear();
 			queued.Clear();
 			loadedLevel		= 0;
@@ -50,8 +52,30 @@ namespace UnityEngine
 			get {
 				if ( scenes == null ) {
 					scenes	= parse( File.ReadAllLines( path ) );
+					rules	= new Dictionary<string, List<string>>();
+					foreach ( Scene block in scenes.FindAll( s => s.name == null ) ) {
+						foreach ( Node node in block.roots ) {
+							rules[ node.name ]	= node.words;
+						}
+					}
+					scenes.RemoveAll( s => s.name == null );
 				}
 				return scenes;
+			}
+		}
+
+		// The placeholders block's words for a component that a placeholder made.
+		internal static void applyRules( Component c )
+		{
+			if ( scenes == null && !File.Exists( path ) ) {
+				return;
+			}
+			List<Scene>	load	= all;
+			for ( Type t = c.GetType(); t != null && t != typeof( MonoBehaviour ); t = t.BaseType ) {
+				List<string>	words;
+				if ( rules.TryGetValue( t.Name, out words ) ) {
+					apply( new List<Component> { c }, words, c.gameObject );
+				}
 			}
 		}
 
@@ -66,6 +90,11 @@ namespace UnityEngine
 				}
 				if ( line.StartsWith( "scene " ) ) {
 					list.Add( new Scene { name = line.Substring( 6 ).Trim() } );
+					stack.Clear();
+					continue;
+				}
+				if ( line == "placeholders" ) {
+					list.Add( new Scene { name = null } );
 					stack.Clear();
 					continue;
 				}
@@ -171,18 +200,24 @@ namespace UnityEngine
 					comps.Add( node.made.GetComponent( findType( word ) ) );
 				}
 			}
-			foreach ( string word in node.words ) {
-				if ( word.IndexOf( '[' ) > 0 ) {
-					string	field	= word.Substring( 0, word.IndexOf( '[' ) );
-					int		length	= int.Parse( word.Substring( field.Length + 1 ).TrimEnd( ']' ) );
-					setArray( comps, field, length, node.made );
-				} else if ( word.IndexOf( '=' ) > 0 ) {
-					string	field	= word.Substring( 0, word.IndexOf( '=' ) );
-					setValue( comps, field, word.Substring( field.Length + 1 ) );
-				}
-			}
+			apply( comps, node.words, node.made );
 			foreach ( Node child in node.children ) {
 				addComponents( child );
+			}
+		}
+
+		// field[N], field=value and field[I].member=value, in their order.
+		static void apply( List<Component> comps, List<string> words, GameObject go )
+		{
+			foreach ( string word in words ) {
+				int	eq	= word.IndexOf( '=' );
+				if ( eq > 0 ) {
+					setValue( comps, word.Substring( 0, eq ), word.Substring( eq + 1 ) );
+				} else if ( word.IndexOf( '[' ) > 0 ) {
+					string	field	= word.Substring( 0, word.IndexOf( '[' ) );
+					int		length	= int.Parse( word.Substring( field.Length + 1 ).TrimEnd( ']' ) );
+					setArray( comps, field, length, go );
+				}
 			}
 		}
 
@@ -214,12 +249,37 @@ namespace UnityEngine
 			f.SetValue( owner, list ? Activator.CreateInstance( f.FieldType, a ) : a );
 		}
 
-		static void setValue( List<Component> comps, string field, string text )
+		static object parseValue( Type t, string text )
+		{
+			return t.IsEnum ? Enum.Parse( t, text ) : Convert.ChangeType( text, t, System.Globalization.CultureInfo.InvariantCulture );
+		}
+
+		static void setValue( List<Component> comps, string path, string text )
 		{
 			Component	owner;
-			FieldInfo	f	= findField( comps, field, out owner );
-			Type		t	= f.FieldType;
-			f.SetValue( owner, t.IsEnum ? Enum.Parse( t, text ) : Convert.ChangeType( text, t, System.Globalization.CultureInfo.InvariantCulture ) );
+			int			dot		= path.IndexOf( "]." );
+			FieldInfo	f		= findField( comps, dot < 0 ? path : path.Substring( 0, path.IndexOf( '[' ) ), out owner );
+			if ( dot < 0 ) {
+				f.SetValue( owner, parseValue( f.FieldType, text ) );
+				return;
+			}
+			int		index	= int.Parse( path.Substring( path.IndexOf( '[' ) + 1, dot - path.IndexOf( '[' ) - 1 ) );
+			object	element	= ( ( System.Collections.IList )f.GetValue( owner ) )[ index ];
+			string	member	= path.Substring( dot + 2 );
+			for ( Type t = element.GetType(); t != null; t = t.BaseType ) {
+				const BindingFlags	flags	= BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+				PropertyInfo	p	= t.GetProperty( member, flags );
+				if ( p != null && p.CanWrite ) {
+					p.SetValue( element, parseValue( p.PropertyType, text ) );
+					return;
+				}
+				FieldInfo	ef	= t.GetField( member, flags );
+				if ( ef != null ) {
+					ef.SetValue( element, parseValue( ef.FieldType, text ) );
+					return;
+				}
+			}
+			throw new ArgumentException( string.Format( "No member '{0}' on {1}", member, element.GetType().Name ) );
 		}
 
 		internal static Type findType( string name )

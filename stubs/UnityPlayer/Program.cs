@@ -49,6 +49,7 @@ namespace UnityPlayer
 		{
 			SceneList.path		= Path.Combine( project, "scenes.txt" );
 			Resources.folder	= Path.Combine( project, "Resources" );
+			AnimatorControllers.path	= Path.Combine( project, "animators.txt" );
 			Application.dataFolder	= data;
 			Assembly.Load( "pot" );
 			SceneList.make( 0, false );
