@@ -118,7 +118,7 @@ public static class MapConst {
 	public const int SET_SIZE_MAX = 9 ;
 
 	/// <summary>
-	/// Values from 16 up are multiples of 16 and sit apart from the basic kinds 0 to 4. ERROR is
+	/// Values from 16 up are multiples of 16 and sit apart from the basic kinds 0 to 5. ERROR is
 	/// 65, just past RangeUp.
 	/// </summary>
 	public enum PlaceKind {
@@ -127,6 +127,7 @@ public static class MapConst {
 		Treasure	= 2 ,
 		Wall		= 3 ,
 		EnemyPos	= 4 ,
+		HandDrop	= 5 ,
 		Landing		= 16 ,
 		Recovery	= 32 ,
 		Volcano		= 48 ,

@@ -35,6 +35,12 @@ public class Logger
 		write("", format, args);
 	}
 
+	// A value other than text, as its text.
+	public void log(object message)
+	{
+		log("{0}", message);
+	}
+
 	public void warning(string format, params object[] args)
 	{
 		write("warning: ", format, args);

@@ -386,7 +386,7 @@ public class RuntimeData
 	}
 
 	// バンドル読み込み
-	public static void requestLoadBundle(string bundleName, Event callback)
+	public static void requestLoadBundle(string bundleName, Event callback = null)
 	{
 		if(libraryBundles.ContainsKey(bundleName)){
 			return;
@@ -401,7 +401,7 @@ public class RuntimeData
 	}
 
 	// ユニット読み込み
-	public static void requestLoadUnit(MstUnitData mst_unit, Event callback)
+	public static void requestLoadUnit(MstUnitData mst_unit, Event callback = null)
 	{
 		int key = MstUnitData.ResId(mst_unit.Id); 
 		if(libraryUnitSpriteMC.ContainsKey(key)){
@@ -417,7 +417,7 @@ public class RuntimeData
 	}
 
 	// カード読み込み
-	public static void requestLoadCard(MstUnitData mst_unit, Event callback)
+	public static void requestLoadCard(MstUnitData mst_unit, Event callback = null)
 	{
 		// Card sprites are loaded from the shared "card" bundle, so its load is queued ahead of
 		// this card.
@@ -467,12 +467,12 @@ public class RuntimeData
 		}
 	}
 	
-	public static void requestLoadVoice(MstUnitData mst_unit, Event callback)
+	public static void requestLoadVoice(MstUnitData mst_unit, Event callback = null)
 	{
 		requestLoadVoice(mst_unit.ResName + ".1_cv", callback);
 		requestLoadVoice(mst_unit.ResName + ".2_cv", callback);
 	}
-	public static void requestLoadVoice(string voiceName, Event callback)
+	public static void requestLoadVoice(string voiceName, Event callback = null)
 	{
 		if(!MstData.LibraryAsset.contains(voiceName)){
 			return;

@@ -1,6 +1,8 @@
 // Stands in for the Unity engine: assets and where they come from. There is no art here: Resources
 // gives a text asset from 001_pot/Resources and a blank asset of the asked type otherwise (untyped,
-// what is not there gives null, as in Unity); an asset bundle gives blank assets by name.
+// what is not there gives null, as in Unity); an asset bundle gives blank assets by name. A bundle
+// file that is not blank holds one text asset, its text (a battle map's description): asked for a
+// text asset, such a bundle gives that text.
 using System;
 using System.IO;
 
@@ -49,6 +51,8 @@ namespace UnityEngine
 
 	public class AssetBundle : Object
 	{
+		internal byte[]	data	= new byte[ 0 ];
+
 		public Object mainAsset
 		{
 			get { return null; }
@@ -63,6 +67,9 @@ namespace UnityEngine
 		{
 			Object	asset	= ( Object )Activator.CreateInstance( type, true );
 			asset.name	= name;
+			if ( asset is TextAsset ) {
+				( ( TextAsset )asset ).data	= data;
+			}
 			return asset;
 		}
 

@@ -7,6 +7,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float	PI	= ( float )Math.PI;
+		public const float	Rad2Deg	= 180f / PI;
 
 		public static float Abs( float f ) { return Math.Abs( f ); }
 		public static float Sqrt( float f ) { return ( float )Math.Sqrt( f ); }
@@ -16,6 +17,12 @@ namespace UnityEngine
 		public static float Min( float a, float b ) { return a < b ? a : b; }
 		public static int Min( int a, int b ) { return a < b ? a : b; }
 		public static float Max( float a, float b ) { return a > b ? a : b; }
+		public static int Max( int a, int b ) { return a > b ? a : b; }
+		public static int Abs( int i ) { return Math.Abs( i ); }
+		public static float Atan2( float y, float x ) { return ( float )Math.Atan2( y, x ); }
+		public static int FloorToInt( float f ) { return ( int )Math.Floor( f ); }
+		public static int CeilToInt( float f ) { return ( int )Math.Ceiling( f ); }
+		public static int RoundToInt( float f ) { return ( int )Math.Round( f, MidpointRounding.ToEven ); }
 
 		public static float Clamp( float value, float min, float max )
 		{

@@ -82,10 +82,11 @@ namespace UnityEngine
 			get { return isDone ? 1 : 0; }
 		}
 
-		// A bundle of blank assets (there is no art here); none when the download failed.
+		// A bundle of blank assets (there is no art here), or of the text that the file holds; none
+		// when the download failed.
 		public AssetBundle assetBundle
 		{
-			get { return isDone && m_error == null ? new AssetBundle() : null; }
+			get { return isDone && m_error == null ? new AssetBundle { data = m_bytes } : null; }
 		}
 
 		public void Dispose()

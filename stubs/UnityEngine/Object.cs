@@ -97,6 +97,19 @@ namespace UnityEngine
 			}
 		}
 
+		// The first live component of that type on an active object of the scenes.
+		public static Object FindObjectOfType( Type type )
+		{
+			foreach ( GameObject root in Engine.rootObjects ) {
+				foreach ( Component c in root.GetComponentsInChildren<Component>( false ) ) {
+					if ( type.IsInstanceOfType( c ) ) {
+						return c;
+					}
+				}
+			}
+			return null;
+		}
+
 		public static Object Instantiate( Object original )
 		{
 			return Engine.instantiate( original, null, null, null );

@@ -126,6 +126,14 @@ namespace UnityEngine
 			this	= Normalize( this );
 		}
 
+		// Moves from current toward target by at most maxDistanceDelta, stopping on the target.
+		public static Vector3 MoveTowards( Vector3 current, Vector3 target, float maxDistanceDelta )
+		{
+			Vector3	d		= target - current;
+			float	dist	= d.magnitude;
+			return dist <= maxDistanceDelta || dist < 1e-6f ? target : current + d / dist * maxDistanceDelta;
+		}
+
 		public static Vector3 Cross( Vector3 a, Vector3 b )
 		{
 			return new Vector3( a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x );

@@ -1,6 +1,7 @@
 // Stands in for the game's server: the contents, a zip of the master data files under data/, with
 // contents_version.txt holding their version and a blank file for each asset bundle that the asset
-// table (data/asset.json, rows with a "file") names: there is no art here.
+// table (data/asset.json, rows with a "file") names: there is no art here. A bundle that data/
+// holds itself (a battle map's description, data/map/) goes as it is.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,7 +63,9 @@ namespace PotServer
 						add( zip, Path.GetRelativePath( folder, f ).Replace( '\\', '/' ), File.ReadAllBytes( f ) );
 					}
 					foreach ( string asset in assetFiles() ) {
-						add( zip, asset, new byte[ 0 ] );
+						if ( !File.Exists( Path.Combine( folder, asset ) ) ) {
+							add( zip, asset, new byte[ 0 ] );
+						}
 					}
 					add( zip, VersionFile, Encoding.UTF8.GetBytes( version.ToString() ) );
 				}

@@ -38,6 +38,7 @@ namespace pot
 		static MstLibrarySkillData skill_data;
 		static MstLibraryUnitData unit_data;
 		static MstLibraryDollTypeData doll_type_data;
+		static MstLibraryItemData item_data;
 		static MstLibraryQuestStageData quest_stage;
 		static MstLibraryStageManagementData stage_management_data;
 		static MstLibraryStageInstituteData stage_institute_data;
@@ -90,6 +91,7 @@ namespace pot
 		public static MstLibrarySkillData LibrarySkill { get { return skill_data; } }
 		public static MstLibraryUnitData LibraryUnit { get { return unit_data; } }
 		public static MstLibraryDollTypeData LibraryDollTypeData { get { return doll_type_data; } }
+		public static MstLibraryItemData LibraryItem { get { return item_data; } }
 		public static MstLibraryQuestStageData LibraryQuestStage { get { return quest_stage; } }
 		public static MstLibraryStageManagementData LibraryStageManagementData { get { return stage_management_data; } }
 		public static MstLibraryStageInstituteData LibraryStageInstituteData { get { return stage_institute_data; } }
@@ -161,6 +163,7 @@ namespace pot
 			skill_data = new MstLibrarySkillData(load("skill.json"));
 			unit_data = new MstLibraryUnitData(load("unit.json"));
 			doll_type_data = new MstLibraryDollTypeData(load("doll_type.json"));
+			item_data = new MstLibraryItemData(load("item.json"));
 			is_ready = true;
 
 			while (LoadWaitProc && LoadWait)
@@ -215,6 +218,7 @@ namespace pot
 			skill_data = null;
 			unit_data = null;
 			doll_type_data = null;
+			item_data = null;
 			quest_stage = null;
 			stage_management_data = null;
 			stage_institute_data = null;

@@ -27,6 +27,8 @@ namespace pot
 		private int defence;
 		private int magic_defence;
 		private int recovery;
+		// The cost of putting the doll on the battle map.
+		private int cost;
 		private int move_speed;
 		private float move_speed_value;
 		private MstCurveData hp_curve;
@@ -127,6 +129,11 @@ namespace pot
 			get { return recovery; }
 		}
 
+		public int Cost
+		{
+			get { return cost; }
+		}
+
 		// The speed that the status screens show.
 		public int MoveSpeed
 		{
@@ -189,6 +196,7 @@ namespace pot
 			this.defence = JsonValue.get<int>(json, "defence", this.defence);
 			this.magic_defence = JsonValue.get<int>(json, "magic_defence", this.magic_defence);
 			this.recovery = JsonValue.get<int>(json, "recovery", this.recovery);
+			this.cost = JsonValue.get<int>(json, "cost", this.cost);
 			this.move_speed = JsonValue.get<int>(json, "move_speed", this.move_speed);
 			this.move_speed_value = JsonValue.get<float>(json, "move_speed_value", this.move_speed_value);
 			this.hp_curve = new MstCurveData(JsonValue.get<Dictionary<string, object>>(json, "hp_curve", null), this.max_level);

@@ -8,12 +8,13 @@ namespace Calrivio
 	/// A battle map, read from its asset bundle: the map art (MapObject, the prefab "map") and the
 	/// map's description, the text asset "map":
 	///   &lt;map size="W H" grid="G" view="VW VH"&gt;
-	///     &lt;layer location="X Y"/&gt; ...
+	///     &lt;layer location="X Y"&gt; rows of cell numbers &lt;/layer&gt; ...
 	///     &lt;crystal location="CX CY"/&gt;
 	///   &lt;/map&gt;
 	/// Sizes and locations are in pixels, 64 to a world unit, except the map's size (W by H cells of
 	/// G pixels) and the crystal's location (a cell). Cells count right and down from the first
-	/// layer's location.
+	/// layer's location. A layer's text gives a number for each of its cells, a line a row from the
+	/// top and spaces between the cells; what the numbers mean is the game's.
 	/// </summary>
 	public class ResMap
 	{
@@ -38,7 +39,20 @@ namespace Calrivio
 
 		public class Layer
 		{
-			public Vector2	Location;
+			public Vector2		Location;
+			public List<int[]>	Tiles = new List<int[]>();
+
+			/// <summary>
+			/// The number of the cell (x, y); -1 outside the rows that the layer gives.
+			/// </summary>
+			public int getTile(int x, int y)
+			{
+				if (y < 0 || y >= Tiles.Count || x < 0 || x >= Tiles[y].Length)
+				{
+					return -1;
+				}
+				return Tiles[y][x];
+			}
 		}
 
 		private readonly MapAttribute		attribute	= new MapAttribute();
@@ -76,7 +90,15 @@ namespace Calrivio
 			}
 			foreach (XmlElement layer in map.GetElementsByTagName("layer"))
 			{
-				layers.Add(new Layer { Location = Parser.ParseVector2(layer.GetAttribute("location")) });
+				Layer read_layer = new Layer { Location = Parser.ParseVector2(layer.GetAttribute("location")) };
+				foreach (string row in layer.InnerText.Split('\n'))
+				{
+					if (row.Trim().Length > 0)
+					{
+						read_layer.Tiles.Add(Parser.ParseInt(row));
+					}
+				}
+				layers.Add(read_layer);
 			}
 			foreach (XmlElement crystal in map.GetElementsByTagName("crystal"))
 			{
