@@ -231,7 +231,7 @@ public class BaseCharaPrefab : MonoBehaviour {
 	/// A doll that can be moved: standing and not paralysed.
 	/// </summary>
 	public bool canPosChange {
-		get { return isAlive && !isParalysis && !hold_flag; }
+		get { return isAlive && !isParalysis; }
 	}
 
 	public void setPosition( Vector3 pos ) {

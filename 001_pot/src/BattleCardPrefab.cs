@@ -5,6 +5,7 @@ using UnityEngine;
 /// takes its doll up (MainCardScreen.onCardSelect) while the card takes touches, its doll is not
 /// on the map and the map has room. It is grayed while the cost is short of the doll's.
 /// </summary>
+[RequireComponent(typeof(BoxCollider2D))]
 public class BattleCardPrefab : Control {
 	[SerializeField]
 	private SpriteRenderer	card_sprite;

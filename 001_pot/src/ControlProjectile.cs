@@ -25,7 +25,7 @@ public class ControlProjectile {
 
 	public void Add( BaseCharaPrefab attacker, BaseCharaPrefab target, bool magic ) {
 		Projectile shot	= new Projectile();
-		shot.obj		= Object.Instantiate( main.ProjectilePrefab, attacker.EffectPos, Quaternion.identity ) as GameObject;
+		shot.obj		= Object.Instantiate( main.ProjectilePrefab, attacker.transform.position, Quaternion.identity ) as GameObject;
 		shot.obj.SetActive( true );
 		shot.obj.name	= magic ? "magic" : "arrow";
 		shot.obj.transform.parent	= main.transform;
@@ -41,7 +41,7 @@ public class ControlProjectile {
 				remove( shot );
 				continue;
 			}
-			Vector3 to		= shot.target.EffectPos;
+			Vector3 to		= shot.target.transform.position;
 			Vector3 pos		= Vector3.MoveTowards( shot.obj.transform.position, to, SPEED * Time.deltaTime );
 			shot.obj.transform.position	= pos;
 			if( pos == to ) {

@@ -5,6 +5,7 @@ using pot;
 /// A battle item in the item slots: pressing it picks it up (ItemManager.onSelect), to be used
 /// where the finger lets go.
 /// </summary>
+[RequireComponent(typeof(BoxCollider2D))]
 public class ItemObj : Control {
 	[SerializeField]
 	private SpriteRenderer	icon;

@@ -319,7 +319,7 @@ public class MainBattleChara : MonoBehaviour {
 			target.Recover( attacker.CharaPara.recovery > 0 ? attacker.CharaPara.recovery : attacker.Attack );
 			break;
 		case AttackMeans.PoisonBreathAttack:
-			GameObject effect	= Instantiate( breathEffectPrefab, attacker.EffectPos, Quaternion.identity ) as GameObject;
+			GameObject effect	= Instantiate( breathEffectPrefab, attacker.transform.position, Quaternion.identity ) as GameObject;
 			effect.SetActive( true );
 			BreathPrefab breath	= BreathPrefab.show( breathPrefab, effect, attacker, target, RangeSearch );
 			breath.gameObject.SetActive( true );

@@ -43,14 +43,15 @@ namespace PotServer
 			return null;
 		}
 
-		// The map's enemies of one list, each a unit of a level between min and max.
+		// The map's enemies of one list, each a unit of a level between min and max, in the group of
+		// its row (a summoner's enemies: the summoner's tag).
 		static JsonArray encounts( JsonNode list, List<JsonObject> enemies )
 		{
 			JsonArray	result	= new JsonArray();
 			foreach ( JsonNode e in list.AsArray() ) {
 				for ( int i = 0; i < Math.Max( 1, num( e, "num" ) ); i++ ) {
 					JsonObject	unit	= new JsonObject { [ "mst_id" ] = num( e, "mst_id" ), [ "level" ] = random.Next( num( e, "min" ), num( e, "max" ) + 1 ) };
-					result.Add( new JsonObject { [ "group" ] = ( string )e[ "group" ], [ "unit" ] = unit } );
+					result.Add( new JsonObject { [ "group" ] = ( string )( e[ "tag" ] ?? e[ "group" ] ), [ "unit" ] = unit } );
 					enemies.Add( unit );
 				}
 			}
