@@ -149,6 +149,12 @@ namespace pot
 			get { return MstUnitData.AutoSkillData; }
 		}
 
+		// The skill that the unit uses in battle.
+		public MstSkillData Skill
+		{
+			get { return MstUnitData.SkillData; }
+		}
+
 		public void SetExp(int exp)
 		{
 			this.exp = exp;
