@@ -9,9 +9,10 @@ public class HelperFriendList
 	private readonly List<HelperFriend> list = new List<HelperFriend>();
 	private int next;
 
-	public void Append(pot.UsrFriendStatus player)
+	// The room gives the player's id, name and rank, which is what a friend request needs.
+	public void Append(pot.UsrMultiPlayerInfo player)
 	{
-		list.Add(new HelperFriend(player));
+		list.Add(new HelperFriend(new pot.UsrFriendStatus(MiniJSON.Json.Deserialize(player.Json) as Dictionary<string, object>)));
 	}
 
 	/// <summary>

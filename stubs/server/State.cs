@@ -127,6 +127,7 @@ namespace PotServer
 				[ "unit_id" ] = id, [ "player_id" ] = lng( player[ "player_id" ] ), [ "mst_id" ] = mstId,
 				[ "level" ] = level, [ "exp" ] = 0, [ "cost" ] = 0, [ "favorite" ] = false,
 				[ "ex_hp" ] = 0, [ "ex_atk" ] = 0, [ "ex_def" ] = 0, [ "ex_mdef" ] = 0, [ "ex_wt" ] = 0,
+				[ "get_date" ] = Api.now,
 			};
 			player[ "units" ].AsArray().Add( u );
 			JsonArray	book	= player[ "book" ].AsArray();

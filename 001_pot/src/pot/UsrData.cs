@@ -486,7 +486,7 @@ namespace pot
 		/// Moves the player of that id to this device with the code that was made for it; the
 		/// result is true when the server took the code, and this device then is that player.
 		/// </summary>
-		public static void migrationInput(long player_id, string code, ApiService.API_EVENT callback, object usr_data)
+		public static void migrationInput(string player_id, string code, ApiService.API_EVENT callback, object usr_data)
 		{
 			Dictionary<string, object> fields = new Dictionary<string, object> {
 				{ "migration_player_id", player_id },
@@ -497,7 +497,7 @@ namespace pot
 				if (status == 1)
 				{
 					Dictionary<string, object> json = result as Dictionary<string, object>;
-					Env.PlayerID = player_id;
+					Env.PlayerID = long.Parse(player_id);
 					Env.SessionID = JsonValue.get<string>(json, "session_id", null);
 					result = true;
 				}
@@ -508,11 +508,11 @@ namespace pot
 
 		#region メール
 		// The result is the mailbox.
-		public static void loadMailbox(ApiService.API_EVENT callback)
+		public static void loadMailbox(ApiService.API_EVENT callback, object usr_data)
 		{
-			callLoad("mail/list", null, delegate(int status, object result, object usr_data) {
-				call(callback, status, status == 1 ? mail : result, usr_data);
-			}, null);
+			callLoad("mail/list", null, delegate(int status, object result, object data) {
+				call(callback, status, status == 1 ? mail : result, data);
+			}, usr_data);
 		}
 
 		// Reads the mail and takes its gift.
@@ -749,21 +749,21 @@ namespace pot
 		/// Feeds the material units to the base unit; the server spends the coins and the
 		/// materials. The result is the base unit as it came out.
 		/// </summary>
-		public static void unitEnhance(long base_id, long[] material_ids, ApiService.API_EVENT callback)
+		public static void unitEnhance(long base_id, long[] material_ids, ApiService.API_EVENT callback, object usr_data)
 		{
 			Dictionary<string, object> fields = new Dictionary<string, object> {
 				{ "base_id", base_id },
 				{ "material_ids", string.Join(",", Array.ConvertAll(material_ids, i => i.ToString())) },
 			};
-			ApiService.call("unit/enhance", fields, delegate(int status, object result, object usr_data) {
+			ApiService.call("unit/enhance", fields, delegate(int status, object result, object data) {
 				if (status == 1)
 				{
 					Dictionary<string, object> json = result as Dictionary<string, object>;
 					loadReply(json);
 					result = GetUnit(base_id);
 				}
-				call(callback, status, result, usr_data);
-			}, null);
+				call(callback, status, result, data);
+			}, usr_data);
 		}
 
 		/// <summary>

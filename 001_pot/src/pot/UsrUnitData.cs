@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Text;
 
@@ -29,6 +30,7 @@ namespace pot
 		private int ex_def;
 		private int ex_mdef;
 		private int ex_wt;
+		private DateTime get_date;
 
 		public UsrUnitData(Dictionary<string, object> json)
 		{
@@ -50,6 +52,7 @@ namespace pot
 			ex_def = src.ex_def;
 			ex_mdef = src.ex_mdef;
 			ex_wt = src.ex_wt;
+			get_date = src.get_date;
 		}
 
 		/// <summary>
@@ -126,6 +129,12 @@ namespace pot
 		public int Cost
 		{
 			get { return cost; }
+		}
+
+		// When the unit came into the box.
+		public DateTime GetDate
+		{
+			get { return get_date; }
 		}
 
 		public bool Favorite
@@ -217,6 +226,7 @@ namespace pot
 			ex_def = JsonValue.get<int>(json, "ex_def", ex_def);
 			ex_mdef = JsonValue.get<int>(json, "ex_mdef", ex_mdef);
 			ex_wt = JsonValue.get<int>(json, "ex_wt", ex_wt);
+			get_date = JsonValue.get<DateTime>(json, "get_date", get_date);
 		}
 
 		public string toJson()
