@@ -8,6 +8,7 @@ using UnityEngine;
 /// onTapedEvent and onHoldedEvent with the control's Id. A grayed or disabled control takes no
 /// tap and no hold.
 /// </summary>
+[RequireComponent(typeof(BoxCollider2D))]
 public class Control : MonoBehaviour
 {
 	public delegate void Event(Control sender, int id, int status);

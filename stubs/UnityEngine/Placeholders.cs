@@ -50,8 +50,9 @@ namespace UnityEngine
 
 		internal static void fill( Component c )
 		{
+			SceneList.applyRules( c, true );
 			fillObject( c, c.GetType(), c.gameObject, 0 );
-			SceneList.applyRules( c );
+			SceneList.applyRules( c, false );
 		}
 
 		static void fillObject( object target, Type type, GameObject owner, int depth )

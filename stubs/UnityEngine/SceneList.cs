@@ -1,8 +1,13 @@
 // Stands in for the Unity engine: the scenes of the build, read from the scene list (001_pot/
 // scenes.txt, DESIGN.md). A scene is a block "scene NAME"; each line under it is an object,
-// indented two spaces a level: "NAME : Type Type field[N] field=value". The types are the
-// components that it carries, field[N] makes an array (or List) field N placeholder elements
-// long and field=value sets a plain field. Loads happen at the end of the frame, as in Unity.
+// indented two spaces a level: "NAME : Type Type field=value field=@PATH field[N]
+// field[I].member=value". The types are the components that it carries; field=value sets a plain
+// field, field=@PATH points an object field at the object at PATH from the scene's roots (before
+// the placeholder rules fill what is still null); field[N] makes an array (or list) field N
+// placeholder elements long and field[I].member=value sets a member of an element. The word
+// "inactive" makes the object inactive. A block
+// "placeholders" holds lines "Type : field[N] ..." that apply so to every component of that class
+// (or a subclass) that a placeholder makes. Loads happen at the end of the frame, as in Unity.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +23,7 @@ namespace UnityEngine
 			public List<string>	words	= new List<string>();
 			public List<Node>	children	= new List<Node>();
 			public GameObject	made;
+			public List<Component>	comps	= new List<Component>();
 		}
 
 		class Scene
@@ -65,7 +71,7 @@ namespace UnityEngine
 		}
 
 		// The placeholders block's words for a component that a placeholder made.
-		internal static void applyRules( Component c )
+		internal static void applyRules( Component c, bool before )
 		{
 			if ( scenes == null && !File.Exists( path ) ) {
 				return;
@@ -74,7 +80,7 @@ namespace UnityEngine
 			for ( Type t = c.GetType(); t != null && t != typeof( MonoBehaviour ); t = t.BaseType ) {
 				List<string>	words;
 				if ( rules.TryGetValue( t.Name, out words ) ) {
-					apply( new List<Component> { c }, words, c.gameObject );
+					apply( new List<Component> { c }, words, c.gameObject, before );
 				}
 			}
 		}
@@ -172,8 +178,8 @@ namespace UnityEngine
 			foreach ( Node node in scene.roots ) {
 				makeObject( node, null );
 			}
-			foreach ( Node node in scene.roots ) {
-				addComponents( node );
+			for ( int step = 0; step < 4; step++ ) {
+				addComponents( scene.roots, step );
 			}
 			Engine.endBuild();
 		}
@@ -186,31 +192,50 @@ namespace UnityEngine
 				go.transform.SetParent( parent, false );
 			}
 			Placeholders.place( go );
+			go.SetActive( !node.words.Contains( "inactive" ) );
 			node.made	= go;
 			foreach ( Node child in node.children ) {
 				makeObject( child, go.transform );
 			}
 		}
 
-		static void addComponents( Node node )
+		// Over the whole scene, in steps: the components, their plain values and references, the
+		// placeholder rules for what is still null, then the arrays and their elements' values.
+		static void addComponents( List<Node> nodes, int step )
 		{
-			List<Component>	comps	= new List<Component>();
-			foreach ( string word in node.words ) {
-				if ( word.IndexOf( '[' ) < 0 && word.IndexOf( '=' ) < 0 ) {
-					comps.Add( node.made.GetComponent( findType( word ) ) );
+			foreach ( Node node in nodes ) {
+				if ( step == 0 ) {
+					node.comps.Clear();
+					foreach ( string word in node.words ) {
+						if ( word.IndexOf( '[' ) < 0 && word.IndexOf( '=' ) < 0 && word != "inactive" ) {
+							Type		t	= findType( word );
+							Component	c	= node.made.components.Find( x => t.IsInstanceOfType( x ) ) ?? Engine.addComponent( node.made, t, false );
+							c.placeholder	= true;
+							node.comps.Add( c );
+						}
+					}
+				} else if ( step == 2 ) {
+					foreach ( Component c in node.comps ) {
+						Placeholders.fill( c );
+					}
+				} else {
+					apply( node.comps, node.words, node.made, step == 1 );
 				}
-			}
-			apply( comps, node.words, node.made );
-			foreach ( Node child in node.children ) {
-				addComponents( child );
+				addComponents( node.children, step );
 			}
 		}
 
-		// field[N], field=value and field[I].member=value, in their order.
-		static void apply( List<Component> comps, List<string> words, GameObject go )
+		// Before the placeholder rules: field=value and field=@PATH (the object at that path from
+		// the scene's roots, or its component of the field's type). After them: field[N] and
+		// field[I].member=value, in their order.
+		static void apply( List<Component> comps, List<string> words, GameObject go, bool before )
 		{
 			foreach ( string word in words ) {
-				int	eq	= word.IndexOf( '=' );
+				int		eq		= word.IndexOf( '=' );
+				bool	plain	= eq > 0 && word.LastIndexOf( '[', eq ) < 0;
+				if ( plain != before ) {
+					continue;
+				}
 				if ( eq > 0 ) {
 					setValue( comps, word.Substring( 0, eq ), word.Substring( eq + 1 ) );
 				} else if ( word.IndexOf( '[' ) > 0 ) {
@@ -249,6 +274,18 @@ namespace UnityEngine
 			f.SetValue( owner, list ? Activator.CreateInstance( f.FieldType, a ) : a );
 		}
 
+		static object reference( string path, Type type )
+		{
+			string[]	parts	= path.Split( new char[] { '/' }, 2 );
+			foreach ( GameObject root in Engine.rootObjects ) {
+				if ( root.name == parts[ 0 ] && root.placeholder ) {
+					Transform	at	= parts.Length > 1 ? root.transform.Find( parts[ 1 ] ) : root.transform;
+					return type == typeof( GameObject ) ? ( object )at.gameObject : at.GetComponent( type );
+				}
+			}
+			throw new ArgumentException( "No object " + path + " in the scene list's scene" );
+		}
+
 		static object parseValue( Type t, string text )
 		{
 			return t.IsEnum ? Enum.Parse( t, text ) : Convert.ChangeType( text, t, System.Globalization.CultureInfo.InvariantCulture );
@@ -259,6 +296,10 @@ namespace UnityEngine
 			Component	owner;
 			int			dot		= path.IndexOf( "]." );
 			FieldInfo	f		= findField( comps, dot < 0 ? path : path.Substring( 0, path.IndexOf( '[' ) ), out owner );
+			if ( dot < 0 && text.StartsWith( "@" ) ) {
+				f.SetValue( owner, reference( text.Substring( 1 ), f.FieldType ) );
+				return;
+			}
 			if ( dot < 0 ) {
 				f.SetValue( owner, parseValue( f.FieldType, text ) );
 				return;

@@ -5,6 +5,7 @@
 //   tap NAME|PATH    press and release on that object's collider, as a finger would
 //   type TEXT        finish the open on-screen keyboard with TEXT
 //   key escape       the back key
+//   fields NAME|PATH the fields of that object's scripts, to see what a screen is waiting for
 //   quit
 // Usage: UnityPlayer [PROJECT_FOLDER (default 001_pot)] [--data FOLDER (default .player-data)]
 using System;
@@ -73,6 +74,9 @@ namespace UnityPlayer
 				break;
 			case "tap":
 				tap( rest );
+				break;
+			case "fields":
+				fields( rest );
 				break;
 			case "type":
 				if ( !TouchScreenKeyboard.finish( rest ) ) {
@@ -195,6 +199,26 @@ namespace UnityPlayer
 				}
 			}
 			return null;
+		}
+
+		static void fields( string name )
+		{
+			GameObject	go	= target( name );
+			if ( go == null ) {
+				throw new ArgumentException( "no active object " + name );
+			}
+			foreach ( Component c in go.components ) {
+				if ( !( c is MonoBehaviour ) ) {
+					continue;
+				}
+				Console.WriteLine( "<" + c.GetType().Name + ">" );
+				for ( Type t = c.GetType(); t != typeof( MonoBehaviour ); t = t.BaseType ) {
+					foreach ( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) ) {
+						object	v	= f.GetValue( c );
+						Console.WriteLine( "  {0}.{1} = {2}", t.Name, f.Name, v is System.Collections.ICollection ? "[" + ( ( System.Collections.ICollection )v ).Count + "]" : v );
+					}
+				}
+			}
 		}
 
 		// Press on the collider's centre, seen through the main camera, then release a frame later.
