@@ -50,13 +50,10 @@ namespace UnityEngine
 			return !isNull( o );
 		}
 
+		// The same object: lists of objects find and remove each one, destroyed or not.
 		public override bool Equals( object other )
 		{
-			Object o = other as Object;
-			if ( other != null && o == null ) {
-				return false;
-			}
-			return this == o;
+			return ReferenceEquals( this, other );
 		}
 
 		public override int GetHashCode()

@@ -14,9 +14,13 @@ namespace UnityEngine
 	{
 		static int	spots;
 
+		// Object fields that the scene list keeps null (field=null): the rules leave them so.
+		internal static readonly HashSet<KeyValuePair<object, string>>	keptNull	= new HashSet<KeyValuePair<object, string>>();
+
 		internal static void reset()
 		{
 			spots	= 0;
+			keptNull.Clear();
 		}
 
 		internal static bool canMake( Type t )
@@ -63,7 +67,7 @@ namespace UnityEngine
 						continue;
 					}
 					object	v	= f.GetValue( target );
-					if ( v is Object ? ( bool )( Object )v : v != null ) {
+					if ( ( v is Object ? ( bool )( Object )v : v != null ) || keptNull.Contains( new KeyValuePair<object, string>( target, f.Name ) ) ) {
 						continue;
 					}
 					object	made	= make( f.FieldType, f.Name, owner, depth );

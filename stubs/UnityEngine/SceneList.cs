@@ -2,8 +2,8 @@
 // scenes.txt, DESIGN.md). A scene is a block "scene NAME"; each line under it is an object,
 // indented two spaces a level: "NAME : Type Type field=value field=@PATH field[N]
 // field[I].member=value". The types are the components that it carries; field=value sets a plain
-// field, field=@PATH points an object field at the object at PATH from the scene's roots (before
-// the placeholder rules fill what is still null); field[N] makes an array (or list) field N
+// field, field=@PATH points an object field at the object at PATH from the scene's roots and
+// field=null keeps one null (before the placeholder rules fill what is still null); field[N] makes an array (or list) field N
 // placeholder elements long and field[I].member=value sets a member of an element. The word
 // "inactive" makes the object inactive. A block
 // "placeholders" holds lines "Type : field[N] ..." that apply so to every component of that class
@@ -296,6 +296,10 @@ namespace UnityEngine
 			Component	owner;
 			int			dot		= path.IndexOf( "]." );
 			FieldInfo	f		= findField( comps, dot < 0 ? path : path.Substring( 0, path.IndexOf( '[' ) ), out owner );
+			if ( dot < 0 && text == "null" && typeof( Object ).IsAssignableFrom( f.FieldType ) ) {
+				Placeholders.keptNull.Add( new KeyValuePair<object, string>( owner, f.Name ) );
+				return;
+			}
 			if ( dot < 0 && text.StartsWith( "@" ) ) {
 				f.SetValue( owner, reference( text.Substring( 1 ), f.FieldType ) );
 				return;
