@@ -10,6 +10,8 @@ namespace UnityEngine
 	{
 		internal readonly List<Component>	components	= new List<Component>();
 		internal bool	keepOnLoad;
+		// A prefab of the scene list: a template that Instantiate copies, not part of the world.
+		internal bool	prefab;
 		bool			m_activeSelf	= true;
 		Transform		m_transform;
 
@@ -47,7 +49,7 @@ namespace UnityEngine
 		{
 			get {
 				Transform parent	= m_transform.parent;
-				return m_activeSelf && !destroyed && ( parent == null || parent.gameObject.activeInHierarchy );
+				return m_activeSelf && !destroyed && !prefab && ( parent == null || parent.gameObject.activeInHierarchy );
 			}
 		}
 

@@ -5,7 +5,8 @@
 // field, field=@PATH points an object field at the object at PATH from the scene's roots and
 // field=null keeps one null (before the placeholder rules fill what is still null); field[N] makes an array (or list) field N
 // placeholder elements long and field[I].member=value sets a member of an element. The word
-// "inactive" makes the object inactive. A block
+// "inactive" makes the object inactive, and "prefab" a template that Instantiate copies and that
+// is not itself part of the world. A block
 // "placeholders" holds lines "Type : field[N] ..." that apply so to every component of that class
 // (or a subclass) that a placeholder makes. Loads happen at the end of the frame, as in Unity.
 using System;
@@ -193,6 +194,7 @@ namespace UnityEngine
 			}
 			Placeholders.place( go );
 			go.SetActive( !node.words.Contains( "inactive" ) );
+			go.prefab	= node.words.Contains( "prefab" );
 			node.made	= go;
 			foreach ( Node child in node.children ) {
 				makeObject( child, go.transform );
@@ -207,7 +209,7 @@ namespace UnityEngine
 				if ( step == 0 ) {
 					node.comps.Clear();
 					foreach ( string word in node.words ) {
-						if ( word.IndexOf( '[' ) < 0 && word.IndexOf( '=' ) < 0 && word != "inactive" ) {
+						if ( word.IndexOf( '[' ) < 0 && word.IndexOf( '=' ) < 0 && word != "inactive" && word != "prefab" ) {
 							Type		t	= findType( word );
 							Component	c	= node.made.components.Find( x => t.IsInstanceOfType( x ) ) ?? Engine.addComponent( node.made, t, false );
 							c.placeholder	= true;

@@ -114,7 +114,7 @@ namespace UnityPlayer
 
 		static void show( GameObject go, int depth )
 		{
-			if ( !go.activeSelf ) {
+			if ( !go.activeInHierarchy ) {
 				return;
 			}
 			StringBuilder	sb	= new StringBuilder( new string( ' ', depth * 2 ) ).Append( go.name );
@@ -167,14 +167,14 @@ namespace UnityPlayer
 		static GameObject byPath( GameObject root, string path )
 		{
 			string[]	parts	= path.Split( '/' );
-			if ( root.name != parts[ 0 ] || !root.activeSelf ) {
+			if ( root.name != parts[ 0 ] || !root.activeInHierarchy ) {
 				return null;
 			}
 			GameObject	at	= root;
 			for ( int i = 1; i < parts.Length && at != null; i++ ) {
 				GameObject	next	= null;
 				foreach ( Transform child in at.transform ) {
-					if ( child.gameObject.name == parts[ i ] && child.gameObject.activeSelf ) {
+					if ( child.gameObject.name == parts[ i ] && child.gameObject.activeInHierarchy ) {
 						next	= child.gameObject;
 						break;
 					}
@@ -186,7 +186,7 @@ namespace UnityPlayer
 
 		static GameObject byName( GameObject go, string name )
 		{
-			if ( !go.activeSelf ) {
+			if ( !go.activeInHierarchy ) {
 				return null;
 			}
 			if ( go.name == name ) {
