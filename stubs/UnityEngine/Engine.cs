@@ -19,9 +19,12 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo>	messages	= new Dictionary<string, MethodInfo>();
 		static int	building;
 
-		// Everything goes: used between tests and before a fresh start.
+		// Everything goes (what still refers to an object finds it destroyed): used between tests.
 		internal static void reset()
 		{
+			foreach ( GameObject root in roots ) {
+				markDestroyed( root );
+			}
 			roots.Clear();
 			behaviours.Clear();
 			animators.Clear();
@@ -401,6 +404,17 @@ namespace UnityEngine
 		}
 
 		//----- destruction
+
+		static void markDestroyed( GameObject go )
+		{
+			go.destroyed	= true;
+			foreach ( Component c in go.components ) {
+				c.destroyed	= true;
+			}
+			foreach ( Transform child in go.transform.children ) {
+				markDestroyed( child.gameObject );
+			}
+		}
 
 		internal static void queueDestroy( Object obj, float when )
 		{

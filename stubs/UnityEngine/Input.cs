@@ -39,6 +39,11 @@ namespace UnityEngine
 			buttonDown		= true;
 		}
 
+		internal static void move( Vector3 position )
+		{
+			m_mousePosition	= position;
+		}
+
 		internal static void release()
 		{
 			button		= false;

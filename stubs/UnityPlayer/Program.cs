@@ -3,13 +3,17 @@
 //   wait SECONDS     run frames (30 a second)
 //   show             the active objects as a tree, with their text and [tap] where they can be tapped
 //   tap NAME|PATH    press and release on that object's collider, as a finger would
+//   drag FROM TO     press on FROM, move the finger to TO over a third of a second, release; each
+//                    is an object (NAME|PATH, its collider's centre) or a world point X,Y
 //   type TEXT        finish the open on-screen keyboard with TEXT
 //   key escape       the back key
 //   fields NAME|PATH the fields of that object's scripts, to see what a screen is waiting for
 //   quit
 // Usage: UnityPlayer [PROJECT_FOLDER (default 001_pot)] [--data FOLDER (default .player-data)]
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -44,9 +48,9 @@ namespace UnityPlayer
 		}
 	}
 
-	class Player
+	internal class Player
 	{
-		public Player( string project, string data )
+		internal Player( string project, string data )
 		{
 			SceneList.path		= Path.Combine( project, "scenes.txt" );
 			Resources.folder	= Path.Combine( project, "Resources" );
@@ -57,7 +61,7 @@ namespace UnityPlayer
 		}
 
 		// False once the player is to stop.
-		public bool command( string line )
+		internal bool command( string line )
 		{
 			string	verb	= line.Split( ' ' )[ 0 ];
 			string	rest	= line.Substring( verb.Length ).Trim();
@@ -74,6 +78,9 @@ namespace UnityPlayer
 				break;
 			case "tap":
 				tap( rest );
+				break;
+			case "drag":
+				drag( rest.Split( ' ' )[ 0 ], rest.Split( ' ' )[ 1 ] );
 				break;
 			case "fields":
 				fields( rest );
@@ -101,7 +108,7 @@ namespace UnityPlayer
 			return true;
 		}
 
-		static void frames( int count )
+		internal static void frames( int count )
 		{
 			for ( int i = 0; i < count && !Application.quitRequested; i++ ) {
 				try {
@@ -153,7 +160,7 @@ namespace UnityPlayer
 		}
 
 		// An active object by path from a root ("a/b/c"), or the first of that name in tree order.
-		static GameObject target( string name )
+		internal static GameObject target( string name )
 		{
 			foreach ( GameObject root in Engine.rootObjects ) {
 				GameObject	found	= name.IndexOf( '/' ) >= 0 ? byPath( root, name ) : byName( root, name );
@@ -221,22 +228,48 @@ namespace UnityPlayer
 			}
 		}
 
-		// Press on the collider's centre, seen through the main camera, then release a frame later.
-		static void tap( string name )
+		// The screen point of an object's collider centre, or of a world point "X,Y", seen through
+		// the main camera.
+		static Vector3 point( string where )
 		{
-			GameObject	go	= target( name );
-			if ( go == null ) {
-				throw new ArgumentException( "no active object " + name );
+			Vector3	at;
+			string[]	xy	= where.Split( ',' );
+			if ( xy.Length == 2 && char.IsDigit( xy[ 1 ].TrimStart( '-' ).FirstOrDefault() ) ) {
+				at	= new Vector3( float.Parse( xy[ 0 ], CultureInfo.InvariantCulture ), float.Parse( xy[ 1 ], CultureInfo.InvariantCulture ), 0 );
+			} else {
+				GameObject	go	= target( where );
+				if ( go == null ) {
+					throw new ArgumentException( "no active object " + where );
+				}
+				Collider2D	c	= collider( go );
+				if ( c == null ) {
+					throw new ArgumentException( where + " can't be tapped" );
+				}
+				at	= c.bounds.center;
 			}
-			Collider2D	c	= collider( go );
-			if ( c == null ) {
-				throw new ArgumentException( name + " can't be tapped" );
-			}
-			Vector3	at		= c.bounds.center;
-			Camera	cam		= Camera.main;
-			Vector3	screen	= cam != null ? cam.WorldToScreenPoint( at ) : at;
-			Input.press( screen );
+			Camera	cam	= Camera.main;
+			return cam != null ? cam.WorldToScreenPoint( at ) : at;
+		}
+
+		// Press on the point, then release a frame later.
+		internal static void tap( string name )
+		{
+			Input.press( point( name ) );
 			frames( 1 );
+			Input.release();
+			frames( 1 );
+		}
+
+		internal static void drag( string from, string to )
+		{
+			Vector3	a	= point( from );
+			Vector3	b	= point( to );
+			Input.press( a );
+			frames( 1 );
+			for ( int i = 1; i <= 10; i++ ) {
+				Input.move( a + ( b - a ) * ( i / 10.0f ) );
+				frames( 1 );
+			}
 			Input.release();
 			frames( 1 );
 		}
