@@ -36,6 +36,7 @@ namespace UnityEngine
 			Input.reset();
 			SceneList.reset();
 			AnimatorControllers.reset();
+			Application.quitRequested	= false;
 		}
 
 		internal static IList<GameObject> rootObjects

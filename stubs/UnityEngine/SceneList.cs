@@ -4,7 +4,8 @@
 // field[I].member=value". The types are the components that it carries; field=value sets a plain
 // field, field=@PATH points an object field at the object at PATH from the scene's roots and
 // field=null keeps one null (before the placeholder rules fill what is still null); field[N] makes an array (or list) field N
-// placeholder elements long and field[I].member=value sets a member of an element. The word
+// placeholder elements long (an object listed under it named field[I] is that element) and
+// field[I].member=value sets a member of an element. The word
 // "inactive" makes the object inactive, and "prefab" a template that Instantiate copies and that
 // is not itself part of the world. A block
 // "placeholders" holds lines "Type : field[N] ..." that apply so to every component of that class
@@ -271,7 +272,10 @@ namespace UnityEngine
 			Type		et	= list ? f.FieldType.GetGenericArguments()[ 0 ] : f.FieldType.GetElementType();
 			Array		a	= Array.CreateInstance( et, length );
 			for ( int i = 0; i < length; i++ ) {
-				a.SetValue( Placeholders.make( et, string.Format( "{0}[{1}]", field, i ), go, 0 ), i );
+				// An object of the scene list named after the element is that element (not an ancestor of its type).
+				string		name	= string.Format( "{0}[{1}]", field, i );
+				Transform	listed	= go.transform.children.Find( c => c.gameObject.name == name && !c.destroyed );
+				a.SetValue( listed != null && typeof( Component ).IsAssignableFrom( et ) ? listed.GetComponent( et ) : Placeholders.make( et, name, go, 0 ), i );
 			}
 			f.SetValue( owner, list ? Activator.CreateInstance( f.FieldType, a ) : a );
 		}

@@ -52,6 +52,19 @@ public class GameWorld : ServerWorld
 		return find(name).GetComponent<TextMesh>().text;
 	}
 
+	// The scene that ui_root was asked for last: the one it is loading (whether or not the scene
+	// list holds it yet), else the one it shows.
+	public string scene
+	{
+		get
+		{
+			const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+			object req = typeof(ui_root).GetField("currentReq", flags).GetValue(ui_root.instance);
+			System.Reflection.FieldInfo name = req == null ? null : req.GetType().GetField("scene_name");
+			return name != null ? (string)name.GetValue(req) : (string)typeof(ui_root).GetField("currenSceneName", flags).GetValue(ui_root.instance);
+		}
+	}
+
 	// Runs frames until the object is there (at most a minute of game time).
 	public GameObject waitFor(string name)
 	{
