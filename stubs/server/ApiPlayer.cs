@@ -208,10 +208,11 @@ namespace PotServer
 		}
 
 		// A code with which this player can be moved to another device; a new code replaces the last.
+		// It is of digits, which is all that the client's input takes.
 		[Route( "player/migration_create" )]
 		static JsonNode migrationCreate( Call c )
 		{
-			string	code	= Guid.NewGuid().ToString( "N" ).Substring( 0, 8 );
+			string	code	= random.Next( 10000000, 100000000 ).ToString();
 			c.player[ "migration_code" ]	= code;
 			return new JsonObject { [ "code" ] = code };
 		}

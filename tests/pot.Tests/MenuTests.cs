@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using pot;
+using UnityEngine;
+using Xunit;
+
+// The menu screens of a player past the tutorial: the main menu on the home screen and the menu of
+// the shortcut bar, the screens they open and back home; the migration code and its input.
+public class MenuTests : System.IDisposable
+{
+	readonly GameWorld world = new GameWorld(true);
+
+	public void Dispose()
+	{
+		world.Dispose();
+	}
+
+	void home()
+	{
+		world.waitFor("ui_title/title/back");
+		world.run("wait 1\ntap back");
+		world.waitFor("ui_home");
+		world.run("wait 1");
+	}
+
+	// Opens the screen, then goes back home with the back button.
+	void openAndBack(string button, string screen)
+	{
+		world.run("tap " + button);
+		world.waitFor(screen);
+		world.run("wait 1\ntap ui_root/m_commonButtons/backButton");
+		world.waitFor("ui_home");
+		world.run("wait 1");
+	}
+
+	[Fact]
+	public void TheMainMenuOpensItsScreensAndBackLeadsHome()
+	{
+		home();
+		openAndBack("ui_home/buttons[0]", "ui_menu_news/dialog");
+		openAndBack("ui_home/buttons[2]", "ui_menu_ranking");
+		openAndBack("ui_home/buttons[3]", "ui_menu_property");
+		world.run("tap ui_home/buttons[6]");
+		world.waitFor("ui_menu_profile");
+		world.until(() => world.text("player_id") != "");
+		Assert.Equal(Env.PlayerID.ToString(), world.text("player_id"));
+		Assert.StartsWith("初級：はじまりの森 森の入口\n", world.text("stage_names"));
+	}
+
+	[Fact]
+	public void TheNewsShowTheServersNotice()
+	{
+		home();
+		world.run("tap ui_home/buttons[0]");
+		world.waitFor("ui_menu_news/dialog");
+		world.run("wait 1");
+		Assert.Equal("現在お知らせはありません。", world.text("ui_menu_news/dialog/textMesh"));
+	}
+
+	[Fact]
+	public void TheOptionsAreKeptWhenTheScreenIsLeft()
+	{
+		home();
+		world.run("tap ui_home/buttons[5]");
+		world.waitFor("ui_menu_option");
+		world.run("wait 1\ntap ui_menu_option/buttons[1]\ntap ui_menu_option/buttons[3]");
+		Assert.True(world.find("ui_menu_option/buttons[0]").GetComponent<OptionButton>().Black);
+		Assert.False(world.find("ui_menu_option/buttons[1]").GetComponent<OptionButton>().Black);
+		world.run("tap ui_root/m_commonButtons/backButton");
+		world.waitFor("ui_home");
+		UsrData.loadLocalSettings();
+		Assert.Equal(0f, UsrData.LocalSettings.SoundnBgmVolume);
+		Assert.Equal(0f, UsrData.LocalSettings.SoundSeVolume);
+		Assert.Equal(1f, UsrData.LocalSettings.SoundVoiceVolume);
+	}
+
+	[Fact]
+	public void TheHelpOpensAsAWebPageAndCloses()
+	{
+		home();
+		world.run("tap ui_home/buttons[7]");
+		world.waitFor("webviewDialog(Clone)/WebViewObject");
+		Assert.Equal("ヘルプ", world.text("webviewDialog(Clone)/textCaption"));
+		world.run("tap webviewDialog(Clone)/buttonClose\nwait 2");
+		Assert.Null(world.find("webviewDialog(Clone)"));
+	}
+
+	[Fact]
+	public void TheMenuMakesAMigrationCodeAndReturnsHome()
+	{
+		home();
+		world.run("tap ui_root/m_shortcutBar/items[6]\nwait 2\ntap ui_topmenu_menu/items/buttons[4]");
+		world.waitFor("ui_menu_modelchangecode");
+		world.until(() => world.find("not_publish_dialog") == null);
+		Assert.NotNull(world.find("publish_dialog"));
+		string code = (string)world.server.players.load(Env.PlayerID)["migration_code"];
+		Assert.Matches("^[0-9]{8}$", code);
+		world.run("wait 1\ntap btnOK");
+		world.until(() => world.scene == "ui_home" && world.find("ui_menu_modelchangecode") == null);
+	}
+
+	[Fact]
+	public void AnotherPlayersCodeAtTheTitleMovesThatPlayerHere()
+	{
+		var made = new PotServer.Call(world.server, new Dictionary<string, string> { { "device_id", "another" } });
+		PotServer.Api.handlers["player/create"](made);
+		made.player["migration_code"] = "12345678";
+		world.server.players.save(made.player);
+		long other = (long)made.player["player_id"];
+
+		world.waitFor("ui_title/title/back");
+		world.run("wait 1\ntap dataMigrationButton");
+		world.waitFor("dataMigrationDailogPrefab(Clone)");
+		world.run("wait 2\ntap usrId_button\ntype " + other + "\ntap code_button\ntype 1234-5678\ntap ui_data_migration/dataMigrationDailogPrefab(Clone)/buttons[0]");
+		world.waitFor("dataMigrationOkDailogPrefab(Clone)");
+		Assert.Equal(other, Env.PlayerID);
+		Assert.Equal(Env.deviceUniqueIdentifier, (string)world.server.players.load(other)["device_id"]);
+		world.run("wait 2\ntap ui_data_migration/dataMigrationOkDailogPrefab(Clone)/buttons[0]");
+		world.until(() => world.find("ui_title") == null);
+		world.waitFor("ui_title/title/back");
+		Assert.Equal(other, UsrData.Status.PlayerID);
+	}
+}
