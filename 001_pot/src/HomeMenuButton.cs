@@ -19,7 +19,10 @@ public class HomeMenuButton : CtrlButton {
 	#endregion
 
 	void Start () {
-
+		// A tap leads to the scene that the button names; back returns home.
+		onTapedEvent = delegate(Control sender, int id, int status) {
+			ui_root.instance.fadeToEnd(nextSceneName, true);
+		};
 	}
 	
 	// Update is called once per frame

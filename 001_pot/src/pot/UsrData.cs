@@ -316,7 +316,14 @@ namespace pot
 			}
 			if (json.ContainsKey("mail"))
 			{
-				mail = new UsrLibraryMailData(json);
+				if (mail == null)
+				{
+					mail = new UsrLibraryMailData(json);
+				}
+				else
+				{
+					mail.loadJson(json);
+				}
 			}
 			if (json.ContainsKey("cc_material"))
 			{
