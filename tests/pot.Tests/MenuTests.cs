@@ -3,7 +3,7 @@ using pot;
 using UnityEngine;
 using Xunit;
 
-// The menu screens of a player past the tutorial: the main menu on the home screen and the menu of
+// The menu screens of a player past the tutorial: the main menu of the home screen and the menu of
 // the shortcut bar, the screens they open and back home; the migration code and its input.
 public class MenuTests : System.IDisposable
 {
@@ -22,24 +22,32 @@ public class MenuTests : System.IDisposable
 		world.run("wait 1");
 	}
 
-	// Opens the screen, then goes back home with the back button.
+	void menu()
+	{
+		home();
+		world.run("tap ui_home/menu");
+		world.waitFor("ui_menu");
+		world.run("wait 1");
+	}
+
+	// Opens the screen, then goes back to the menu with the back button.
 	void openAndBack(string button, string screen)
 	{
 		world.run("tap " + button);
 		world.waitFor(screen);
 		world.run("wait 1\ntap ui_root/m_commonButtons/backButton");
-		world.waitFor("ui_home");
+		world.waitFor("ui_menu");
 		world.run("wait 1");
 	}
 
 	[Fact]
-	public void TheMainMenuOpensItsScreensAndBackLeadsHome()
+	public void TheMainMenuOpensItsScreensAndBackLeadsThere()
 	{
-		home();
-		openAndBack("ui_home/buttons[0]", "ui_menu_news/dialog");
-		openAndBack("ui_home/buttons[2]", "ui_menu_ranking");
-		openAndBack("ui_home/buttons[3]", "ui_menu_property");
-		world.run("tap ui_home/buttons[6]");
+		menu();
+		openAndBack("ui_menu/buttons[0]", "ui_menu_news/dialog");
+		openAndBack("ui_menu/buttons[2]", "ui_menu_ranking");
+		openAndBack("ui_menu/buttons[3]", "ui_menu_property");
+		world.run("tap ui_menu/buttons[6]");
 		world.waitFor("ui_menu_profile");
 		world.until(() => world.text("player_id") != "");
 		Assert.Equal(Env.PlayerID.ToString(), world.text("player_id"));
@@ -49,8 +57,8 @@ public class MenuTests : System.IDisposable
 	[Fact]
 	public void TheNewsShowTheServersNotice()
 	{
-		home();
-		world.run("tap ui_home/buttons[0]");
+		menu();
+		world.run("tap ui_menu/buttons[0]");
 		world.waitFor("ui_menu_news/dialog");
 		world.run("wait 1");
 		Assert.Equal("現在お知らせはありません。", world.text("ui_menu_news/dialog/textMesh"));
@@ -59,14 +67,14 @@ public class MenuTests : System.IDisposable
 	[Fact]
 	public void TheOptionsAreKeptWhenTheScreenIsLeft()
 	{
-		home();
-		world.run("tap ui_home/buttons[5]");
+		menu();
+		world.run("tap ui_menu/buttons[5]");
 		world.waitFor("ui_menu_option");
 		world.run("wait 1\ntap ui_menu_option/buttons[1]\ntap ui_menu_option/buttons[3]");
 		Assert.True(world.find("ui_menu_option/buttons[0]").GetComponent<OptionButton>().Black);
 		Assert.False(world.find("ui_menu_option/buttons[1]").GetComponent<OptionButton>().Black);
 		world.run("tap ui_root/m_commonButtons/backButton");
-		world.waitFor("ui_home");
+		world.waitFor("ui_menu");
 		UsrData.loadLocalSettings();
 		Assert.Equal(0f, UsrData.LocalSettings.SoundnBgmVolume);
 		Assert.Equal(0f, UsrData.LocalSettings.SoundSeVolume);
@@ -76,8 +84,8 @@ public class MenuTests : System.IDisposable
 	[Fact]
 	public void TheHelpOpensAsAWebPageAndCloses()
 	{
-		home();
-		world.run("tap ui_home/buttons[7]");
+		menu();
+		world.run("tap ui_menu/buttons[7]");
 		world.waitFor("webviewDialog(Clone)/WebViewObject");
 		Assert.Equal("ヘルプ", world.text("webviewDialog(Clone)/textCaption"));
 		world.run("tap webviewDialog(Clone)/buttonClose\nwait 2");
