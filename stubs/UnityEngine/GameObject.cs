@@ -12,6 +12,9 @@ namespace UnityEngine
 		internal bool	keepOnLoad;
 		// A prefab of the scene list: a template that Instantiate copies, not part of the world.
 		internal bool	prefab;
+		// Made for a Find of a missing name: art that the code reaches by name, whose sprite is a
+		// blank one of that name.
+		internal bool	namedArt;
 		bool			m_activeSelf	= true;
 		Transform		m_transform;
 
@@ -97,7 +100,11 @@ namespace UnityEngine
 				}
 			}
 			if ( placeholder && Placeholders.canMake( type ) ) {
-				return Engine.addComponent( this, type, true );
+				Component	made	= Engine.addComponent( this, type, true );
+				if ( namedArt && made is SpriteRenderer ) {
+					( ( SpriteRenderer )made ).sprite	= ( Sprite )Placeholders.make( typeof( Sprite ), name, this, 0 );
+				}
+				return made;
 			}
 			return null;
 		}

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: position, rotation and scale in a parent-child tree. Find of a
-// missing name on placeholder content gives a blank child of that name (DESIGN.md).
+// missing name on placeholder content gives a blank child of that name (DESIGN.md), whose sprite,
+// when the code asks for its renderer, is a blank one of that name.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -89,6 +90,7 @@ namespace UnityEngine
 						return null;
 					}
 					next	= Placeholders.makeChild( at, part );
+					next.gameObject.namedArt	= true;
 				}
 				at	= next;
 			}
