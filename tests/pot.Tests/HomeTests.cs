@@ -42,6 +42,43 @@ public class HomeTests : System.IDisposable
 	}
 
 	[Fact]
+	public void AGrayedMenuEntryTakesNoTap()
+	{
+		// Multiplayer opens with a map that this player hasn't cleared.
+		world.run("tap ui_root/m_shortcutBar/items[1]\nwait 2\ntap ui_topmenu_battle/items/buttons[2]\nwait 2");
+		Assert.True(world.find("ui_topmenu_battle/items/buttons[2]").GetComponent<Control>().Grayed);
+		Assert.Equal("ui_home", world.scene);
+		Assert.Equal("ui_topmenu_battle", ui_root.instance.CurrenTopMenu);
+	}
+
+	[Fact]
+	public void TheShortcutBarLeadsHomeAndToTheSummonAndBackClosesAMenu()
+	{
+		world.run("tap ui_home/menu");
+		world.waitFor("ui_menu");
+		world.run("wait 1\ntap ui_root/m_shortcutBar/items[2]\nwait 2");
+		Assert.NotNull(world.find("ui_topmenu_puppet"));
+		world.run("tap ui_root/m_commonButtons/backButton\nwait 2");
+		Assert.Null(world.find("ui_topmenu_puppet"));
+		Assert.Equal("ui_menu", world.scene);
+		world.run("wait 1\ntap ui_root/m_shortcutBar/items[0]");
+		world.until(() => world.find("ui_menu") == null && world.find("ui_home") != null);
+		world.run("wait 1\ntap ui_root/m_shortcutBar/items[3]\nwait 2");
+		Assert.Equal("ui_summon", world.scene);
+		Assert.Equal(-1, ui_root.instance.gachaPos);
+	}
+
+	[Fact]
+	public void TheMenuStartsTheTutorialAgain()
+	{
+		world.run("tap ui_root/m_shortcutBar/items[6]\nwait 2\ntap ui_topmenu_menu/items/buttons[8]\nwait 2");
+		Assert.Equal("ui_quest", world.scene);
+		Assert.True(UsrData.LocalSettings.isTutorial);
+		Assert.Equal(1, UsrData.LocalSettings.TutorialStep);
+		Assert.Equal(1, (int)world.server.players.load(Env.PlayerID)["tutorial_step"]);
+	}
+
+	[Fact]
 	public void TheBackKeyAsksBeforeTheGameEnds()
 	{
 		world.run("key escape\nwait 2\ntap m_dialogNoYes(Clone)/buttons[1]\nwait 2");
@@ -49,5 +86,21 @@ public class HomeTests : System.IDisposable
 		Assert.Null(world.find("m_dialogNoYes(Clone)"));
 		world.run("key escape\nwait 2\ntap m_dialogNoYes(Clone)/buttons[0]\nwait 2");
 		Assert.True(Application.quitRequested);
+	}
+
+	[Fact]
+	public void ANewDayReloadsTheDataAndComesBackHome()
+	{
+		// The game has run since yesterday: the day that it last saw is yesterday's.
+		typeof(ui_root).GetField("date", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(ui_root.instance, System.DateTime.Now.AddDays(-1));
+		world.waitFor("m_dialogOk(Clone)");
+		Assert.Equal(MstData.LibraryTextData["dt1001"], world.text("m_dialogOk(Clone)/textMesh"));
+		GameObject home = world.find("ui_home");
+		world.run("wait 1\ntap m_dialogOk(Clone)/buttons[0]");
+		world.until(() => home == null && world.find("ui_home") != null);
+		world.run("wait 2");
+		Assert.NotNull(world.find("ui_root/m_shortcutBar"));
+		Assert.Null(world.find("m_dialogOk(Clone)"));
+		Assert.Equal("ui_home", world.scene);
 	}
 }
