@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // The home screen of a player past the tutorial and the HUD over it: the header bar, the shortcut
-// bar and its top menus, the back key.
+// bar and its top menus, the back key, the day change, the party on its turntable.
 public class HomeTests : System.IDisposable
 {
 	readonly GameWorld world = new GameWorld(true);
@@ -102,5 +102,18 @@ public class HomeTests : System.IDisposable
 		Assert.NotNull(world.find("ui_root/m_shortcutBar"));
 		Assert.Null(world.find("m_dialogOk(Clone)"));
 		Assert.Equal("ui_home", world.scene);
+	}
+
+	[Fact]
+	public void ADragTurnsThePartyWhichSettlesOnAPlace()
+	{
+		Transform party = world.find("ui_home/party/partyBase").transform;
+		Vector3 from = world.find("ui_home/party").GetComponent<BoxCollider2D>().bounds.center;
+		world.run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag ui_home/party {0},{1}", from.x - 1, from.y));
+		float turned = party.localRotation.eulerAngles.y;
+		Assert.NotEqual(0f, turned, 1);
+		world.run("wait 3");
+		float settled = party.localRotation.eulerAngles.y % 72f;
+		Assert.True(settled < 0.5f || settled > 71.5f, "at " + party.localRotation.eulerAngles.y);
 	}
 }
