@@ -118,8 +118,18 @@ public class MenuTests : System.IDisposable
 		world.waitFor("ui_title/title/back");
 		world.run("wait 1\ntap dataMigrationButton");
 		world.waitFor("dataMigrationDailogPrefab(Clone)");
+		// A wrong code is refused, and the input opens again.
+		long mine = Env.PlayerID;
+		world.run("wait 2\ntap usrId_button\ntype " + other + "\ntap code_button\ntype 1234-5679\ntap ui_data_migration/dataMigrationDailogPrefab(Clone)/buttons[0]");
+		world.waitFor("dataMigrationOkDailogPrefab(Clone)");
+		Assert.Equal(MstData.LibraryTextData["dt4901"], world.text("ui_data_migration/dataMigrationOkDailogPrefab(Clone)/value_text"));
+		Assert.Equal(mine, Env.PlayerID);
+		world.run("wait 2\ntap ui_data_migration/dataMigrationOkDailogPrefab(Clone)/buttons[0]");
+		world.waitFor("dataMigrationDailogPrefab(Clone)");
+
 		world.run("wait 2\ntap usrId_button\ntype " + other + "\ntap code_button\ntype 1234-5678\ntap ui_data_migration/dataMigrationDailogPrefab(Clone)/buttons[0]");
 		world.waitFor("dataMigrationOkDailogPrefab(Clone)");
+		Assert.Equal(MstData.LibraryTextData["dt5001"], world.text("ui_data_migration/dataMigrationOkDailogPrefab(Clone)/value_text"));
 		Assert.Equal(other, Env.PlayerID);
 		Assert.Equal(Env.deviceUniqueIdentifier, (string)world.server.players.load(other)["device_id"]);
 		world.run("wait 2\ntap ui_data_migration/dataMigrationOkDailogPrefab(Clone)/buttons[0]");
