@@ -79,6 +79,19 @@ public class HomeTests : System.IDisposable
 	}
 
 	[Fact]
+	public void TheMenusTermsOpenAsAWebPageWhichTheBackKeyLeavesOpen()
+	{
+		world.run("tap ui_root/m_shortcutBar/items[6]\nwait 2\ntap ui_topmenu_menu/items/buttons[6]");
+		world.waitFor("webviewDialog(Clone)/WebViewObject");
+		Assert.Equal("利用規約", world.text("webviewDialog(Clone)/textCaption"));
+		Assert.Null(ui_root.instance.CurrenTopMenu);
+		world.run("key escape\nwait 1");
+		Assert.Null(world.find("m_dialogNoYes(Clone)"));
+		world.run("tap webviewDialog(Clone)/buttonClose\nwait 2");
+		Assert.Null(world.find("webviewDialog(Clone)"));
+	}
+
+	[Fact]
 	public void TheBackKeyAsksBeforeTheGameEnds()
 	{
 		world.run("key escape\nwait 2\ntap m_dialogNoYes(Clone)/buttons[1]\nwait 2");

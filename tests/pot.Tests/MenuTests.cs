@@ -44,6 +44,12 @@ public class MenuTests : System.IDisposable
 	public void TheMainMenuOpensItsScreensAndBackLeadsThere()
 	{
 		menu();
+		var lines = new System.Collections.Generic.HashSet<string>();
+		for (int i = 0; i < 50; i++)
+		{
+			lines.Add(MstData.LibraryTelopData.GetTelopData(MstLibraryTelopData.SecenKind.Menu).Sentence);
+		}
+		Assert.Contains(world.text("telopText"), lines);
 		openAndBack("ui_menu/buttons[0]", "ui_menu_news/dialog");
 		openAndBack("ui_menu/buttons[2]", "ui_menu_ranking");
 		openAndBack("ui_menu/buttons[3]", "ui_menu_property");
