@@ -62,6 +62,7 @@ public class MailTests : System.IDisposable
 		tapRow(0, "receivingButton");
 		Assert.Equal("ようこそ", world.text(Box + "mailTextDialogPrefab(Clone)/subject"));
 		Assert.Equal(stones + 5, (int)status["holystone"]);
+		Assert.Equal(stones + 5, world.find("labelStone").GetComponent<headerNum>().value);
 		world.run("tap " + Box + "mailTextDialogPrefab(Clone)/buttons[0]\nwait 2");
 		Assert.Null(world.find(Box + "mailTextDialogPrefab(Clone)"));
 
