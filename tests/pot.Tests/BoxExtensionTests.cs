@@ -21,10 +21,8 @@ public class BoxExtensionTests : System.IDisposable
 		player["status"]["holystone"] = stones;
 		player["status"]["puppetmax"] = box;
 		world.server.players.save(player);
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
-		world.run("wait 1\ntap ui_root/m_shortcutBar/items[4]\nwait 2\ntap ui_topmenu_shop/items/buttons[1]");
+		world.home();
+		world.run("tap ui_root/m_shortcutBar/items[4]\nwait 2\ntap ui_topmenu_shop/items/buttons[1]");
 		world.waitFor(Screen + "box_extension_dialog(Clone)");
 		world.run("wait 2");
 	}

@@ -65,6 +65,15 @@ public class GameWorld : ServerWorld
 		}
 	}
 
+	// From the title to the home screen, as a player past the tutorial taps through it.
+	public void home()
+	{
+		waitFor("ui_title/title/back");
+		run("wait 1\ntap back");
+		waitFor("ui_home");
+		run("wait 1");
+	}
+
 	// Runs frames until the object is there (at most a minute of game time).
 	public GameObject waitFor(string name)
 	{

@@ -10,10 +10,7 @@ public class HomeTests : System.IDisposable
 
 	public HomeTests()
 	{
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
-		world.run("wait 1");
+		world.home();
 	}
 
 	public void Dispose()

@@ -22,12 +22,10 @@ public class LoginBonusTests : System.IDisposable
 		player["login"]["continuity_day"] = 1;
 		world.server.players.save(player);
 
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
+		world.home();
 		// Day 2 of the table: 100 gacha points.
 		Assert.Equal(100, (int)world.server.players.load(Env.PlayerID)["status"]["gachapoint"]);
-		world.run("wait 1\ntap ui_home/loginBonus");
+		world.run("tap ui_home/loginBonus");
 		world.until(() => world.find("message_text") != null && world.text("message_text") != "");
 		Assert.Equal(string.Format(MstData.LibraryTextData["dt7203"], "ガチャポイント"), world.text("message_text"));
 		const string days = "ui_login_bonus_continuity/login_prefab(Clone)/";

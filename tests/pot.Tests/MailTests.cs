@@ -23,10 +23,8 @@ public class MailTests : System.IDisposable
 		player["next_mail_id"] = 3;
 		world.server.players.save(player);
 
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
-		world.run("wait 1\ntap ui_home/present");
+		world.home();
+		world.run("tap ui_home/present");
 		world.waitFor(Box + "mailList/MailPrefab(Clone)");
 		world.run("wait 1");
 	}

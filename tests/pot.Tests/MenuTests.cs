@@ -14,17 +14,9 @@ public class MenuTests : System.IDisposable
 		world.Dispose();
 	}
 
-	void home()
-	{
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
-		world.run("wait 1");
-	}
-
 	void menu()
 	{
-		home();
+		world.home();
 		world.run("tap ui_home/menu");
 		world.waitFor("ui_menu");
 		world.run("wait 1");
@@ -101,7 +93,7 @@ public class MenuTests : System.IDisposable
 	[Fact]
 	public void TheMenuMakesAMigrationCodeAndReturnsHome()
 	{
-		home();
+		world.home();
 		world.run("tap ui_root/m_shortcutBar/items[6]\nwait 2\ntap ui_topmenu_menu/items/buttons[4]");
 		world.waitFor("ui_menu_modelchangecode");
 		world.until(() => world.find("not_publish_dialog") == null);

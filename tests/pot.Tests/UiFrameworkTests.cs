@@ -16,14 +16,6 @@ public class UiFrameworkTests : System.IDisposable
 		world.Dispose();
 	}
 
-	void home()
-	{
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
-		world.run("wait 1");
-	}
-
 	static string point(Vector3 at)
 	{
 		return string.Format(CultureInfo.InvariantCulture, "{0},{1}", at.x, at.y);
@@ -32,7 +24,7 @@ public class UiFrameworkTests : System.IDisposable
 	[Fact]
 	public void AButtonFiresOnlyForATouchThatPressesAndLiftsOnItsColliderAndNotWhenDisabled()
 	{
-		home();
+		world.home();
 		world.run("tap ui_home/menu");
 		world.waitFor("ui_menu");
 		world.run("wait 1");
@@ -63,7 +55,7 @@ public class UiFrameworkTests : System.IDisposable
 			});
 		}
 		world.server.players.save(player);
-		home();
+		world.home();
 		world.run("tap ui_home/present");
 		world.waitFor("ui_mail_receiving/mailList/MailPrefab(Clone)");
 		world.run("wait 1");
@@ -144,7 +136,7 @@ public class UiFrameworkTests : System.IDisposable
 	[Fact]
 	public void AScreenRunsItsStepsInOrderAndTakesOverFromTheOneBefore()
 	{
-		home();
+		world.home();
 		GameObject before = world.find("ui_home");
 		StepScreen screen = new GameObject("steps").AddComponent<StepScreen>();
 		world.run("wait 1");
