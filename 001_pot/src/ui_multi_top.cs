@@ -127,6 +127,7 @@ public class ui_multi_top : ui_template {
     protected override bool onInit() {
         // Records this screen's object name, so a finished battle can return here.
         root.sceneBattleReturn = this.gameObject.name;
+        PhotonInitialize();
 
         commonButtons.show(global::commonButtons.eState.multi_battle);
         

@@ -15,6 +15,7 @@ namespace PotServer
 		const int	GameEvent		= 1;
 		const int	GameTutorial	= 2;
 		const int	GameVs			= 3;
+		const int	GameMulti		= 5;
 
 		static readonly Random	random	= new Random();
 
@@ -61,7 +62,8 @@ namespace PotServer
 		/// <summary>
 		/// Starts a game: a quest or event map must be open and its stamina is spent. The enemies
 		/// are numbered in order (enemy_id); a third of them drop coins in a wooden box, one in ten
-		/// drops itself as a unit in a bronze box.
+		/// drops itself as a unit in a bronze box. A multiplayer game is played with the
+		/// multiplayer party.
 		/// </summary>
 		[Route( "game/request" )]
 		static JsonNode gameRequest( Call c )
@@ -95,7 +97,7 @@ namespace PotServer
 			long	gameId	= DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 			c.player[ "game" ]	= new JsonObject {
 				[ "game_id" ] = gameId, [ "game_type" ] = type, [ "reference_map_id" ] = refMap, [ "map_id" ] = mapId,
-				[ "deck_id" ] = num( status( c ), "select_party" ), [ "drop" ] = drops.DeepClone(),
+				[ "deck_id" ] = num( status( c ), type == GameMulti ? "select_multi_party" : "select_party" ), [ "drop" ] = drops.DeepClone(),
 			};
 			return new JsonObject {
 				[ "game_id" ] = gameId, [ "encount" ] = encount, [ "summon_encount" ] = summon, [ "drop" ] = drops, [ "chip" ] = new JsonArray(),

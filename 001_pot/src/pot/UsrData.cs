@@ -38,6 +38,7 @@ namespace pot
 		static UsrClassChangeResult class_change_result;
 		static List<UsrMultiPlayerInfo> multi_player_info = new List<UsrMultiPlayerInfo>();
 		static int multi_open_map_id;
+		static MultiRoomListData multi_room;
 		static bool is_ready = false;
 
 		#region 所持データ
@@ -150,6 +151,12 @@ namespace pot
 			get { return multi_player_info; }
 		}
 
+		// The room of the multiplayer game: the host's settings and the map, or the room joined.
+		public static MultiRoomListData MultiRoom
+		{
+			get { return multi_room; }
+		}
+
 		// Clearing this map opens multiplayer.
 		public static int MultiOpenMapID
 		{
@@ -238,6 +245,7 @@ namespace pot
 			oppose_result = null;
 			class_change_result = null;
 			multi_player_info = new List<UsrMultiPlayerInfo>();
+			multi_room = null;
 			is_ready = false;
 		}
 		#endregion
@@ -600,13 +608,29 @@ namespace pot
 		{
 			game_request = new UsrGameRequest(UsrGameRequest.eGameType.eMulti, 0, 0, 0);
 			multi_player_info = new List<UsrMultiPlayerInfo> { new UsrMultiPlayerInfo() };
+			multi_room = new MultiRoomListData {
+				OwnerPlayerID = status.PlayerID,
+				IsFriend = condition == 1,
+				IsPassword = !string.IsNullOrEmpty(pin),
+				Rank = rank,
+			};
 		}
 
-		// A multiplayer game joined as a guest.
+		// A multiplayer game joined as a guest; the room comes with selectMultiRoom.
 		public static void createMultiGuest()
 		{
 			game_request = new UsrGameRequest(UsrGameRequest.eGameType.eMulti, 0, 0, 0);
 			multi_player_info = new List<UsrMultiPlayerInfo> { new UsrMultiPlayerInfo() };
+			multi_room = null;
+		}
+
+		// The room of the multiplayer game, with its map: the host's once the quest is chosen, or
+		// the one that the guest joins.
+		public static void selectMultiRoom(MultiRoomListData room)
+		{
+			multi_room = room;
+			MstStageManagementData map = MstData.LibraryStageManagementData.Get(room.ReferenceMapID);
+			game_request = new UsrGameRequest(UsrGameRequest.eGameType.eMulti, room.ReferenceMapID, map.StageId, map.MapId);
 		}
 
 		// The helpers offered for the game; the result is their list.
