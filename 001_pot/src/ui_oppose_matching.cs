@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Lists friend candidates as opponents; the candidate set is read in onStart so onInit and onLoad
-/// work from the same data.
+/// Lists friend candidates as opponents: the helpers that the server offers, asked for in onRequest,
+/// so that onLoad and onInit work from the same data.
 /// </summary>
 public class ui_oppose_matching : ui_template {
 	[SerializeField]
@@ -17,6 +17,16 @@ public class ui_oppose_matching : ui_template {
 	protected override bool onStart(){
 		friends = pot.UsrData.FriendCanditate;
 		return( base.onStart() );
+	}
+
+	// The candidates are the players that the server offers as helpers now.
+	protected override bool onRequest(){
+		pot.UsrData.gameHelper( ( status, result, usr_data ) => friends = pot.UsrData.FriendCanditate, null );
+		return( base.onRequest() );
+	}
+
+	protected override bool onRequesting(){
+		return( !ApiService.isBusy );
 	}
 
 	//------------------------------------------------------------------
