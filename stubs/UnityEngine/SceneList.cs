@@ -10,6 +10,7 @@
 // is not itself part of the world. A block
 // "placeholders" holds lines "Type : field[N] ..." that apply so to every component of that class
 // (or a subclass) that a placeholder makes. Loads happen at the end of the frame, as in Unity.
+// An event field of a UI control takes a listener with field=@PATH:METHOD.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -306,6 +307,12 @@ namespace UnityEngine
 				Placeholders.keptNull.Add( new KeyValuePair<object, string>( owner, f.Name ) );
 				return;
 			}
+			if ( dot < 0 && typeof( Events.UnityEventBase ).IsAssignableFrom( f.FieldType ) ) {
+				// A listener of the event: @PATH:METHOD.
+				string[]	call	= text.Substring( 1 ).Split( ':' );
+				( ( Events.UnityEventBase )f.GetValue( owner ) ).addPersistentListener( ( GameObject )reference( call[ 0 ], typeof( GameObject ) ), call[ 1 ] );
+				return;
+			}
 			if ( dot < 0 && text.StartsWith( "@" ) ) {
 				f.SetValue( owner, reference( text.Substring( 1 ), f.FieldType ) );
 				return;
@@ -345,7 +352,7 @@ namespace UnityEngine
 				return found;
 			}
 			foreach ( Assembly a in AppDomain.CurrentDomain.GetAssemblies() ) {
-				found	= a.GetType( name ) ?? a.GetType( "UnityEngine." + name );
+				found	= a.GetType( name ) ?? a.GetType( "UnityEngine." + name ) ?? a.GetType( "UnityEngine.UI." + name );
 				if ( found != null ) {
 					break;
 				}
