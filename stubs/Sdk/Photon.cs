@@ -134,7 +134,7 @@ public class PhotonPlayer
 public class RoomInfo
 {
 	public readonly string	name;
-	public readonly int	maxPlayers;
+	internal readonly int	maxPlayers;
 	public bool	open	= true;
 	internal readonly string	gameVersion;
 	internal readonly List<PhotonPlayer>	players	= new List<PhotonPlayer>();
