@@ -1,10 +1,11 @@
 // Stands in for the Photon realtime multiplayer service (outside code): its "cloud" runs in this
 // process. Connecting signs a local player in under the game version given (again under the same
-// user id, the same player); the players of one version see each other's open rooms. A room keeps
-// its creator's properties and its players, the first the master, up to its size; an RPC reaches
-// every player in the room that is here, through the object that each entered the room with (the
-// public or private method of that name on its scripts). The stream and message info of the
-// serialize callback are handed to nothing here, as no view is observed.
+// user id, the same player, out of the room it was in); the players of one version see each
+// other's open rooms. A room keeps its creator's properties and its players, the first the
+// master, up to its size; an RPC reaches every player in the room that is here, through the object
+// that each entered the room with (the public or private method of that name on its scripts). The
+// stream and message info of the serialize callback are handed to nothing here, as no view is
+// observed.
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -24,6 +25,8 @@ public static class PhotonService
 		}
 		current.gameVersion	= version;
 		current.authValues	= authData;
+		// A new connection is in no room.
+		LeaveRoom();
 		Debug.Log( string.Format( "PhotonService: {0} connected to the local cloud, version {1}", user, version ) );
 	}
 
