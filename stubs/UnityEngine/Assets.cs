@@ -1,6 +1,7 @@
 // Stands in for the Unity engine: assets and where they come from. There is no art here: Resources
 // gives a text asset from 001_pot/Resources and a blank asset of the asked type otherwise (untyped,
-// what is not there gives null, as in Unity); an asset bundle gives blank assets by name. A bundle
+// what is not there gives null, as in Unity); an asset bundle gives blank assets by name. A blank
+// GameObject asset is a prefab of placeholder content: a template, not part of the world. A bundle
 // file that is not blank holds one text asset, its text (a battle map's description): asked for a
 // text asset, such a bundle gives that text.
 using System;
@@ -70,6 +71,16 @@ namespace UnityEngine
 			if ( asset is TextAsset ) {
 				( ( TextAsset )asset ).data	= data;
 			}
+			return blankPrefab( asset );
+		}
+
+		internal static Object blankPrefab( Object asset )
+		{
+			GameObject	go	= asset as GameObject;
+			if ( go != null ) {
+				go.prefab		= true;
+				go.placeholder	= true;
+			}
 			return asset;
 		}
 
@@ -114,7 +125,7 @@ namespace UnityEngine
 			}
 			T	blank	= ( T )Activator.CreateInstance( typeof( T ), true );
 			blank.name	= Path.GetFileName( path );
-			return blank;
+			return ( T )AssetBundle.blankPrefab( blank );
 		}
 
 		public static AsyncOperation UnloadUnusedAssets()
