@@ -31,7 +31,7 @@ public class ControlTowerChara {
 			cp.towerExclusivePara	= new TowerExclusiveParameter();
 		}
 		cp.Hp			= cp.maxHp;
-		tcp.Init( main, cp, main.CanSkillUsed );
+		tcp.Init( main, cp );
 		tcp.OccupyMap	= map_rect;
 		map_rect.CharaPut	= false;
 		tcp.setPosition( map_rect.WorldPos );

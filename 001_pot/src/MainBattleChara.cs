@@ -77,12 +77,9 @@ public class MainBattleChara : MonoBehaviour {
 	public GameObject ProjectilePrefab				{ get { return projectilePrefab; } }
 
 	/// <summary>
-	/// Whether the dolls put from now on can use their skills.
+	/// The tutorials switch it off as they start. It takes no doll's skill away: the fifth
+	/// tutorial has the first doll that it puts use its skill.
 	/// </summary>
-	public bool CanSkillUsed {
-		get { return can_skill_used; }
-	}
-
 	public void SetCreateCanSkillUsed( bool flag ) {
 		can_skill_used	= flag;
 	}
@@ -135,7 +132,6 @@ public class MainBattleChara : MonoBehaviour {
 	}
 
 	public void doUpdate() {
-		touchUpdate();
 		foreach( BaseCharaPrefab bcp in towers.ToArray() ) {
 			bcp.doUpdate();
 		}
@@ -171,9 +167,14 @@ public class MainBattleChara : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A press on a doll selects it (onTowerSelect, null for none); a tap on it taps it.
+	/// A press on a doll selects it (onTowerSelect, null for none); a tap on it taps it. The finger
+	/// reaches the dolls in every phase of the battle (a tutorial's pause, a cut-in), not only while
+	/// the units act.
 	/// </summary>
-	private void touchUpdate() {
+	private void Update() {
+		if( map == null ) {
+			return;
+		}
 		Touch touch			= Touch.Instance;
 		MapCamera camera	= MainUpdate.Instance.mapCameraScript;
 		if( touch == null || camera == null ) {

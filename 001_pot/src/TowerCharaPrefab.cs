@@ -4,20 +4,18 @@ using pot;
 /// <summary>
 /// A doll of the player on the battle map. The finger can take it up (hold) to put it elsewhere
 /// or withdraw it; its battle window shows its range while it is open; its skill can be used
-/// (isSkillUsages) when it has one and the battle lets the dolls put now use skills. Made with new
+/// (isSkillUsages) when it has one. Made with new
 /// and setCardCharaParameter, it stands for the doll of a card that the finger has taken.
 /// </summary>
 public class TowerCharaPrefab : BaseCharaPrefab {
-	private bool			skill_usages	= true;
 	private CircleObject	range_circle;
 
 	public void setCardCharaParameter( CharaParameter cp ) {
 		base_data.charaParameter	= cp;
 	}
 
-	public void Init( MainBattleChara main, CharaParameter cp, bool skill_usages ) {
+	public void Init( MainBattleChara main, CharaParameter cp ) {
 		base.Init( main, cp, false );
-		this.skill_usages	= skill_usages;
 	}
 
 	/// <summary>
@@ -28,7 +26,7 @@ public class TowerCharaPrefab : BaseCharaPrefab {
 	}
 
 	public bool isSkillUsages {
-		get { return skill_usages && Skill != null; }
+		get { return Skill != null; }
 	}
 
 	public bool isDead {

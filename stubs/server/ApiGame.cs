@@ -58,10 +58,30 @@ namespace PotServer
 			return result;
 		}
 
+		// The client's ItemKind numbers of what an enemy carries into the battle (its chip): a skill
+		// orb, and the battle items from the holy water to the vigor ball.
+		const int	ItemOrb			= 16;
+		const int	ItemHolyWater	= 17;
+		const int	ItemVigorBall	= 21;
+
+		// The chip of enemy i: in the tutorial each enemy carries an orb, and every third a holy
+		// water instead; otherwise one in four carries an orb and one in ten a battle item.
+		static JsonObject chip( int type, int i )
+		{
+			int	kind	= 0;
+			if ( type == GameTutorial ) {
+				kind	= i % 3 == 2 ? ItemHolyWater : ItemOrb;
+			} else {
+				int	roll	= random.Next( 20 );
+				kind	= roll < 5 ? ItemOrb : roll < 7 ? random.Next( ItemHolyWater, ItemVigorBall + 1 ) : 0;
+			}
+			return kind == 0 ? null : new JsonObject { [ "enemy_id" ] = i, [ "item_kind" ] = kind, [ "amount" ] = 1 };
+		}
+
 		/// <summary>
 		/// Starts a game: a quest or event map must be open and its stamina is spent. The enemies
 		/// are numbered in order (enemy_id); a third of them drop coins in a wooden box, one in ten
-		/// drops itself as a unit in a bronze box.
+		/// drops itself (the unit as it fights) in a bronze box; some carry a chip (chip).
 		/// </summary>
 		[Route( "game/request" )]
 		static JsonNode gameRequest( Call c )
@@ -83,10 +103,15 @@ namespace PotServer
 			JsonArray	encount	= map == null ? new JsonArray() : encounts( map[ "encount" ], enemies );
 			JsonArray	summon	= map == null ? new JsonArray() : encounts( map[ "summon_encount" ], enemies );
 			JsonArray	drops	= new JsonArray();
+			JsonArray	chips	= new JsonArray();
 			for ( int i = 0; i < enemies.Count; i++ ) {
+				JsonObject	carried	= chip( type, i );
+				if ( carried != null ) {
+					chips.Add( carried );
+				}
 				int	roll	= random.Next( 30 );
 				if ( roll < 3 ) {
-					drops.Add( new JsonObject { [ "id" ] = drops.Count + 1, [ "enemy_id" ] = i, [ "item_kind" ] = ItemUnit, [ "amount" ] = 1, [ "container" ] = 2, [ "mst_id" ] = num( enemies[ i ], "mst_id" ) } );
+					drops.Add( new JsonObject { [ "id" ] = drops.Count + 1, [ "enemy_id" ] = i, [ "item_kind" ] = ItemUnit, [ "amount" ] = 1, [ "container" ] = 2, [ "mst_id" ] = num( enemies[ i ], "mst_id" ), [ "unit" ] = enemies[ i ].DeepClone() } );
 				} else if ( roll < 10 ) {
 					drops.Add( new JsonObject { [ "id" ] = drops.Count + 1, [ "enemy_id" ] = i, [ "item_kind" ] = ItemCoin, [ "amount" ] = 50 * num( enemies[ i ], "level" ), [ "container" ] = 1 } );
 				}
@@ -98,7 +123,7 @@ namespace PotServer
 				[ "deck_id" ] = num( status( c ), "select_party" ), [ "drop" ] = drops.DeepClone(),
 			};
 			return new JsonObject {
-				[ "game_id" ] = gameId, [ "encount" ] = encount, [ "summon_encount" ] = summon, [ "drop" ] = drops, [ "chip" ] = new JsonArray(),
+				[ "game_id" ] = gameId, [ "encount" ] = encount, [ "summon_encount" ] = summon, [ "drop" ] = drops, [ "chip" ] = chips,
 				[ "friend_unit" ] = friend == null ? null : friendStatus( friend, c.player )[ "unit" ]?.DeepClone(),
 				[ "player" ] = status( c ).DeepClone(),
 			};
