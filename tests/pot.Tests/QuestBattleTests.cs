@@ -58,12 +58,20 @@ public class QuestBattleTests : IDisposable
 	}
 
 	[Fact]
-	public void AQuestIsClearedItsResultRewardsThePlayerAndTheHelperIsAskedToBeAFriend()
+	public void AQuestIsClearedItsResultRanksThePlayerUpAndTheHelperIsAskedToBeAFriend()
 	{
+		// Five exp short of rank 2.
+		JsonObject player = me;
+		player["status"]["exp"] = 45;
+		world.server.players.save(player);
 		long friend = helper();
 		startQuest(1000101, friend);
 		int stones = (int)me["status"]["holystone"];
 		world.run("drag card_1 12,5\nwait 1\ndrag card_2 9,3\nwait 12\ndrag card_5 11,3\nwait 3\ndrag card_3 6,5");
+		// The pause stops the battle until the player goes on with it.
+		world.run("tap main/game_buttons/pause");
+		world.waitFor("pauseObject(Clone)/buttons[1]");
+		world.run("wait 1\ntap pauseObject(Clone)/buttons[1]");
 		world.waitFor("ui_gameClear_result");
 		for (int i = 0; i < 100 && world.find("ui_gameClear_result/friendApplyDialog(Clone)/buttons[0]") == null; i++)
 		{
@@ -75,7 +83,9 @@ public class QuestBattleTests : IDisposable
 		JsonArray clear = me["stage_clear"].AsArray();
 		Assert.False(((string)clear.First(c => (int)c["map_id"] == 1000101)["date_clear"]).StartsWith("0001"));
 		Assert.Contains(clear, c => (int)c["map_id"] == 1000102);
-		Assert.Equal(10, (int)me["status"]["exp"]);
+		Assert.Equal(2, (int)me["status"]["rank"]);
+		Assert.Equal(2, UsrData.Status.Rank);
+		Assert.Equal(5, (int)me["status"]["exp"]);
 		Assert.Equal(stones + 1, (int)me["status"]["holystone"]);
 		Assert.Contains(friend, me["friend_requests"].AsArray().Select(f => (long)f));
 	}
