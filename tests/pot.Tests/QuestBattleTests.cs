@@ -113,10 +113,18 @@ public class QuestBattleTests : IDisposable
 	}
 
 	[Fact]
-	public void ALostBattleIsGivenUpAndTheGameGoesBackToTheQuest()
+	public void ALostBattleWithoutStonesIsGivenUpAndTheGameGoesBackToTheQuest()
 	{
+		JsonObject player = me;
+		player["status"]["holystone"] = 0;
+		world.server.players.save(player);
 		lose();
-		world.run("tap main/comebackObject(Clone)/buttons[1]");
+		// The server refuses the continue: no stones, and the player goes back to the question.
+		world.run("tap main/comebackObject(Clone)/buttons[0]");
+		world.waitFor("main/stoneNoneObject(Clone)/buttons[1]");
+		world.run("wait 1\ntap main/stoneNoneObject(Clone)/buttons[1]");
+		world.waitFor("main/comebackObject(Clone)/buttons[1]");
+		world.run("wait 1\ntap main/comebackObject(Clone)/buttons[1]");
 		world.waitFor("giveupObject(Clone)/buttons[0]");
 		world.run("wait 1\ntap giveupObject(Clone)/buttons[0]");
 		world.until(() => asked("ui_quest"));
