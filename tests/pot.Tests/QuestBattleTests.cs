@@ -87,6 +87,8 @@ public class QuestBattleTests : IDisposable
 		Assert.Equal(2, UsrData.Status.Rank);
 		Assert.Equal(5, (int)me["status"]["exp"]);
 		Assert.Equal(stones + 1, (int)me["status"]["holystone"]);
+		// The result screen credits the coins that the server gave: the clear reward and the drops.
+		Assert.Equal((int)me["status"]["coin"], UsrData.Status.Coin);
 		Assert.Contains(friend, me["friend_requests"].AsArray().Select(f => (long)f));
 	}
 
