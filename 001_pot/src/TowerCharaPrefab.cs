@@ -4,8 +4,8 @@ using pot;
 /// <summary>
 /// A doll of the player on the battle map. The finger can take it up (hold) to put it elsewhere
 /// or withdraw it; its battle window shows its range while it is open; its skill can be used
-/// (isSkillUsages) when it has one. Made with new
-/// and setCardCharaParameter, it stands for the doll of a card that the finger has taken.
+/// (isSkillUsages) when it has one. Made with new and setCardCharaParameter, it stands for the
+/// doll of a card that the finger has taken.
 /// </summary>
 public class TowerCharaPrefab : BaseCharaPrefab {
 	private CircleObject	range_circle;
