@@ -84,9 +84,12 @@ public class ui_quest_party_select : ui_template
 		}
 		if (UsrData.LocalSettings.isTutorial)
 		{
+			// The helper chosen on the helper select goes with the tutorial's game.
 			int battle = (UsrData.LocalSettings.TutorialStep < 4) ? 1 : 2;
+			long friend = UsrData.GameRequest.FriendID;
 			UsrData.tutolialStep(battle == 1 ? 2 : 5, 1);
 			UsrData.createTutorialGame(MstData.CreateReferenceMapId(99, battle, 1), 99, 9900 + battle);
+			UsrData.GameRequest.FriendID = friend;
 		}
 		else if (!UsrData.Status.consumeStamina(MstData.LibraryQuestStage.getMap(UsrData.GameRequest.MapID).Stamina))
 		{
