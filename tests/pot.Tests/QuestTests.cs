@@ -268,4 +268,16 @@ public class QuestTests : System.IDisposable
 		world.run("wait 2\ntap ui_quest/dollSurplusDialogPrefab(Clone)/buttons[1]");
 		world.until(() => world.find("ui_quest/dollSurplusDialogPrefab(Clone)") == null);
 	}
+
+	[Fact]
+	public void AQuestKeptPastTheProgressOpensAtTheProgress()
+	{
+		world = new GameWorld(true);
+		UnityEngine.PlayerPrefs.SetString("LocalSettings", "{\"tutorial\":false,\"tutorial_step\":8,\"quest_play\":[{\"sheet_id\":1,\"advance_stage_number\":2,\"advance_map_number\":3}]}");
+		toDifficultySelect();
+		world.run("tap ui_quest_difficulty_select/beginner/button");
+		tapWhenReady(AdvButton);
+		world.waitFor("ui_quest_friend_select/ok_button");
+		Assert.Equal(1000101, UsrData.GameRequest.ReferenceMapID);
+	}
 }
