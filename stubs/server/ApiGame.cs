@@ -74,7 +74,13 @@ namespace PotServer
 			long.TryParse( c[ "friend_id" ], out friendId );
 			JsonObject	map	= questMap( c, mapId );
 			if ( type == GameQuest || type == GameEvent ) {
-				if ( map == null || !c.player[ "stage_clear" ].AsArray().Any( s => num( s, "map_id" ) == refMap ) ) {
+				JsonArray	clear	= c.player[ "stage_clear" ].AsArray();
+				// The first map of a sheet is open before the sheet has a record, as the client
+				// counts a sheet without progress at its first map.
+				if ( map != null && refMap % 1000000 == 101 && !clear.Any( s => num( s, "map_id" ) == refMap ) ) {
+					clear.Add( new JsonObject { [ "map_id" ] = refMap, [ "achievement" ] = 0, [ "date_open" ] = now, [ "date_clear" ] = "0001-01-01 00:00:00" } );
+				}
+				if ( map == null || !clear.Any( s => num( s, "map_id" ) == refMap ) ) {
 					throw new ApiError( Errors.BadRequest );
 				}
 				spendStamina( status( c ), num( map, "stamina" ) );

@@ -13,9 +13,16 @@ public class QuestTests : System.IDisposable
 
 	GameWorld world;
 
+	// The quest screen keeps its sheet in a static, as from the game's launch.
+	public QuestTests()
+	{
+		ui_quest.setOpenSheet(-1);
+	}
+
 	public void Dispose()
 	{
 		world.Dispose();
+		ui_quest.setOpenSheet(-1);
 	}
 
 	// A player in the tutorial at that step, here and on the server.
@@ -279,5 +286,20 @@ public class QuestTests : System.IDisposable
 		tapWhenReady(AdvButton);
 		world.waitFor("ui_quest_friend_select/ok_button");
 		Assert.Equal(1000101, UsrData.GameRequest.ReferenceMapID);
+	}
+
+	[Fact]
+	public void TheIntermediateSheetStartsAtItsFirstMap()
+	{
+		world = new GameWorld(true);
+		toDifficultySelect();
+		world.run("tap ui_quest_difficulty_select/intermediate/button");
+		tapWhenReady(AdvButton);
+		tapWhenReady("ui_quest_friend_select/ok_button");
+		start();
+
+		JsonObject player = world.server.players.load(Env.PlayerID);
+		Assert.Equal(2000101, (int)player["game"]["reference_map_id"]);
+		Assert.Equal(2, ui_quest.getOpenSheet());
 	}
 }
