@@ -162,6 +162,8 @@ public class ui_quest_difficulty_select : ui_template
 			{
 				case Tutorial4Phase.step1: // チュートリアル開始
 					isTutorial_4 = true;
+					// Only the beginner's tap of step 4 counts, not the battle menu's that led here.
+					this.root.isTutorialTap = false;
 
 					// シーン削除前に親オブジェクトをこのシーンに変更
 					newtutorial_4_2.ui_quest_difficulty_select = this;

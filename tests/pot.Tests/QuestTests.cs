@@ -172,7 +172,10 @@ public class QuestTests : System.IDisposable
 		long helper = otherPlayer();
 		toDifficultySelect();
 		tapWhenReady("newtutorial_4_2/textArea");
-		tapWhenReady("ui_quest_difficulty_select/beginner/button");
+		world.run("wait 1");
+		Assert.NotNull(world.find("newtutorial_4_2"));
+		world.run("tap ui_quest_difficulty_select/beginner/button");
+		Assert.Null(world.find("newtutorial_4_2"));
 		tapWhenReady("newtutorial_4_3/textArea");
 		world.run("wait 1\ntap newtutorial_4_3/textArea");
 		tapWhenReady(AdvButton);
