@@ -10,9 +10,10 @@ namespace Calrivio.peripheral
 	public class Touch
 	{
 		/// <summary>
-		/// A press that has travelled farther than this (in screen pixels) is a drag, not a tap.
+		/// A press that has travelled farther than this (in screen units, half a map cell) is a
+		/// drag, not a tap.
 		/// </summary>
-		const float	TAP_RANGE	= 16.0f;
+		const float	TAP_RANGE	= 0.5f;
 
 		static Touch	ms_instance;
 
