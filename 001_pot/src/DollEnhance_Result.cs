@@ -3,9 +3,9 @@ using pot;
 
 /// <summary>
 /// The result of an enhancement (scene "ui_enhance_result"): the enhance screen's base doll as it
-/// came out, in the result dialog. Its first button enhances the same doll again (the enhance
-/// screen reopens on it), the second goes back to the enhance screen from the start; the
-/// materials are gone either way. In the tutorial it hosts newtutorial_3_6, whose steps end the
+/// went in and as it came out, in the result dialog. Its first button enhances the same doll
+/// again (the enhance screen reopens on it), the second goes back to the enhance screen from the
+/// start; the materials are gone either way. In the tutorial it hosts newtutorial_3_6, whose steps end the
 /// third tutorial and lead home.
 /// </summary>
 public class DollEnhance_Result : ui_template
@@ -15,6 +15,7 @@ public class DollEnhance_Result : ui_template
 
 	public newtutorial_3_6 tutorial_scene_3_6;
 
+	private UsrUnitData before;
 	private UsrUnitData unit;
 	private DollResultDialog result_dialog;
 
@@ -24,7 +25,9 @@ public class DollEnhance_Result : ui_template
 
 	protected override bool onLoad()
 	{
-		unit = ui_dollmenu_enhance.temp_BaseUnit;
+		// The player's doll came back from the server anew; the tutorial's was enhanced in place.
+		before = ui_dollmenu_enhance.temp_BaseUnit;
+		unit = UsrData.LocalSettings.isTutorial ? before : UsrData.GetUnit(before.UnitID);
 		RuntimeData.requestLoadCard(unit.MstUnitData);
 		StartCoroutine(RuntimeData.loadResource());
 		return true;
@@ -40,7 +43,7 @@ public class DollEnhance_Result : ui_template
 		title = global::commonButtons.eState.doll_strengthen;
 		BGM("08_Doll");
 
-		result_dialog = DollResultDialog.show(dollResultDialogPrefab, null, unit);
+		result_dialog = DollResultDialog.show(dollResultDialogPrefab, before != unit ? before : null, unit);
 		result_dialog.transform.parent = transform;
 
 		if (UsrData.LocalSettings.isTutorial)

@@ -525,6 +525,8 @@ namespace UnityEngine
 			copy.SetActive( source.activeSelf );
 			copy.layer			= source.layer;
 			copy.placeholder	= source.placeholder;
+			// A prefab that a prefab holds stays a template in the copy; the copy itself is live.
+			copy.prefab			= source.prefab && map.Count > 0;
 			map[ source ]			= copy;
 			map[ source.transform ]	= copy.transform;
 			copy.transform.localPosition	= source.transform.localPosition;

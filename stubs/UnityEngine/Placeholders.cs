@@ -96,6 +96,13 @@ namespace UnityEngine
 				return child( owner, name );
 			}
 			if ( typeof( Component ).IsAssignableFrom( ft ) ) {
+				// A child of that name (one the scene list lists) that carries the component is it.
+				foreach ( Transform c in owner.transform.children ) {
+					Component	own	= c.gameObject.name == name && !c.destroyed ? c.gameObject.components.Find( x => ft.IsInstanceOfType( x ) && !x.destroyed ) : null;
+					if ( own != null ) {
+						return own;
+					}
+				}
 				for ( Transform at = owner.transform; at != null; at = at.parent ) {
 					foreach ( Component c in at.gameObject.components ) {
 						if ( ft.IsInstanceOfType( c ) && !c.destroyed ) {

@@ -123,9 +123,10 @@ namespace UnityEngine
 			return list;
 		}
 
+		// Scene names are case-insensitive, as in Unity.
 		internal static int indexOf( string name )
 		{
-			int	index	= all.FindIndex( s => s.name == name );
+			int	index	= all.FindIndex( s => string.Equals( s.name, name, StringComparison.OrdinalIgnoreCase ) );
 			if ( index < 0 ) {
 				throw new ArgumentException( string.Format( "Scene '{0}' is not in the scene list {1}", name, path ) );
 			}

@@ -3,6 +3,7 @@
 //   wait SECONDS     run frames (30 a second)
 //   show             the active objects as a tree, with their text and [tap] where they can be tapped
 //   tap NAME|PATH    press and release on that object's collider, as a finger would
+//   hold NAME|PATH   press on it, keep the finger there for a second, release
 //   drag FROM TO     press on FROM, move the finger to TO over a third of a second, release; each
 //                    is an object (NAME|PATH, its collider's centre) or a world point X,Y
 //   type TEXT        finish the open on-screen keyboard with TEXT
@@ -78,6 +79,12 @@ namespace UnityPlayer
 				break;
 			case "tap":
 				tap( rest );
+				break;
+			case "hold":
+				Input.press( point( rest ) );
+				frames( 30 );
+				Input.release();
+				frames( 1 );
 				break;
 			case "drag":
 				drag( rest.Split( ' ' )[ 0 ], rest.Split( ' ' )[ 1 ] );

@@ -125,7 +125,7 @@ namespace PotServer
 			player[ "next_unit_id" ]	= id + 1;
 			JsonObject	u	= new JsonObject {
 				[ "unit_id" ] = id, [ "player_id" ] = lng( player[ "player_id" ] ), [ "mst_id" ] = mstId,
-				[ "level" ] = level, [ "exp" ] = 0, [ "cost" ] = 0, [ "favorite" ] = false,
+				[ "level" ] = level, [ "exp" ] = 0, [ "favorite" ] = false,
 				[ "ex_hp" ] = 0, [ "ex_atk" ] = 0, [ "ex_def" ] = 0, [ "ex_mdef" ] = 0, [ "ex_wt" ] = 0,
 				[ "get_date" ] = Api.now,
 			};

@@ -20,8 +20,6 @@ namespace pot
 		private int level = 1;
 		//	レベル内の経験値						exp
 		private int exp;
-		//	コスト							cost
-		private int cost;
 		//	お気に入り						favorite
 		private bool favorite;
 		//	能力値ボーナス						ex_hp, ex_atk, ex_def, ex_mdef, ex_wt
@@ -45,7 +43,6 @@ namespace pot
 			mst_id = src.mst_id;
 			level = src.level;
 			exp = src.exp;
-			cost = src.cost;
 			favorite = src.favorite;
 			ex_hp = src.ex_hp;
 			ex_atk = src.ex_atk;
@@ -126,9 +123,10 @@ namespace pot
 			get { return level >= MstUnitData.MaxLevel; }
 		}
 
+		// The cost of its master unit.
 		public int Cost
 		{
-			get { return cost; }
+			get { return MstUnitData.Cost; }
 		}
 
 		// When the unit came into the box.
@@ -219,7 +217,6 @@ namespace pot
 			mst_id = JsonValue.get<int>(json, "mst_id", mst_id);
 			level = JsonValue.get<int>(json, "level", level);
 			exp = JsonValue.get<int>(json, "exp", exp);
-			cost = JsonValue.get<int>(json, "cost", cost);
 			favorite = JsonValue.get<bool>(json, "favorite", favorite);
 			ex_hp = JsonValue.get<int>(json, "ex_hp", ex_hp);
 			ex_atk = JsonValue.get<int>(json, "ex_atk", ex_atk);
@@ -238,7 +235,6 @@ namespace pot
 			sb.Append(JsonValue.encode("mst_id", mst_id)).Append(",");
 			sb.Append(JsonValue.encode("level", level)).Append(",");
 			sb.Append(JsonValue.encode("exp", exp)).Append(",");
-			sb.Append(JsonValue.encode("cost", cost)).Append(",");
 			sb.Append(JsonValue.encode("favorite", favorite)).Append(",");
 			sb.Append(JsonValue.encode("ex_hp", ex_hp)).Append(",");
 			sb.Append(JsonValue.encode("ex_atk", ex_atk)).Append(",");

@@ -1,0 +1,129 @@
+using System.Globalization;
+using System.Linq;
+using System.Text.Json.Nodes;
+using pot;
+using UnityEngine;
+using Xunit;
+
+// The doll screens of a player past the tutorial: the picture book, a doll's status, the party,
+// the enhance and its result, the class change, the sale and the full box.
+public class DollTests : System.IDisposable
+{
+	readonly GameWorld world = new GameWorld(true);
+
+	public void Dispose()
+	{
+		world.Dispose();
+	}
+
+	JsonObject player
+	{
+		get { return world.server.players.load(Env.PlayerID); }
+	}
+
+	// Puts more dolls of these masters into the player's box on the server, then goes through the
+	// title home.
+	void start(params int[] dolls)
+	{
+		JsonObject p = player;
+		foreach (int mst in dolls)
+		{
+			JsonObject unit = (JsonObject)p["units"][0].DeepClone();
+			unit["unit_id"] = (long)p["next_unit_id"];
+			unit["mst_id"] = mst;
+			p["next_unit_id"] = (long)p["next_unit_id"] + 1;
+			p["units"].AsArray().Add(unit);
+		}
+		world.server.players.save(p);
+		world.waitFor("ui_title/title/back");
+		world.run("wait 1\ntap back");
+		world.waitFor("ui_home");
+		world.run("wait 1");
+	}
+
+	// Taps the card of a doll box that shows the unit.
+	void tapUnit(long id)
+	{
+		unitBoxCard card = null;
+		foreach (GameObject root in Engine.rootObjects.ToList())
+		{
+			card = card ?? root.GetComponentsInChildren<unitBoxCard>(false).FirstOrDefault(c => c.UnitData.UnitID == id);
+		}
+		Vector3 at = card.GetComponent<BoxCollider2D>().bounds.center;
+		world.run(string.Format(CultureInfo.InvariantCulture, "tap {0},{1}\nwait 1", at.x, at.y));
+	}
+
+	// The doll menu of the shortcut bar, then one of its entries.
+	void dollMenu(int entry)
+	{
+		world.run("tap ui_root/m_shortcutBar/items[2]\nwait 2\ntap ui_topmenu_puppet/items/buttons[" + entry + "]\nwait 4");
+	}
+
+	[Fact]
+	public void TheBookShowsTheDollsMetAndSortsThem()
+	{
+		start();
+		world.run("tap ui_root/m_shortcutBar/items[6]\nwait 2\ntap ui_topmenu_menu/items/buttons[0]\nwait 3");
+		Assert.Equal("ui_menu_dolllist", world.scene);
+		Assert.Equal(player["book"].AsArray().Count, world.find("itemBase").transform.childCount);
+
+		world.run("tap ui_menu_dolllist/sortButton\nwait 1\ntap ui_menu_dolllist/sortDialogPrefab(Clone)/buttons[3]\nwait 1");
+		Assert.Equal(SortDialog.eResult.rarity, UsrData.LocalSettings.BookSortMode);
+		Assert.Null(world.find("sortDialogPrefab(Clone)"));
+	}
+
+	[Fact]
+	public void AHeldPartyCardShowsTheDollsStatus()
+	{
+		start();
+		dollMenu(0);
+		world.run("hold ui_dollmenu_party/party/card[0]/card\nwait 3");
+		Assert.Equal("ui_dollstatus", world.scene);
+		Assert.Equal(UsrData.Deck.GetDeck(1).Units[0].MstUnitData.Name, world.text("ui_dollstatus/layout/nameText"));
+
+		world.run("tap ui_root/m_commonButtons/backButton\nwait 3");
+		Assert.Equal("ui_dollmenu_party", world.scene);
+	}
+
+	[Fact]
+	public void APartyPlaceTakesTheDollTappedInTheBox()
+	{
+		start(31000200);
+		dollMenu(0);
+		Assert.Equal("24", world.text("ui_dollmenu_party/party/parameters/labelCost"));
+		world.run("tap ui_dollmenu_party/party/card[4]/card\nwait 3");
+		Assert.Equal("ui_party_set", world.scene);
+
+		tapUnit(5);
+		world.run("wait 3");
+		Assert.Equal("ui_dollmenu_party", world.scene);
+		Assert.Equal(5, (long)player["decks"][1]["unit_id"][4]);
+		Assert.Equal((24 + MstData.GetUnit(31000200).Cost).ToString(), world.text("ui_dollmenu_party/party/parameters/labelCost"));
+	}
+
+	[Fact]
+	public void AnEnhanceFeedsTheMaterialsToTheBaseAndShowsItBeforeAndAfter()
+	{
+		start(31000200, 31000200);
+		int coins = (int)player["status"]["coin"];
+		dollMenu(1);
+		tapUnit(1);
+		world.run("wait 3\ntap card_button[0]\nwait 3");
+		tapUnit(5);
+		tapUnit(6);
+		world.run("tap ok_button\nwait 3\ntap enhance_button\nwait 4");
+		Assert.Equal("ui_enhance_result", world.scene);
+
+		JsonArray units = player["units"].AsArray();
+		Assert.DoesNotContain(units, u => (long)u["unit_id"] >= 5);
+		int level = (int)units.First(u => (long)u["unit_id"] == 1)["level"];
+		Assert.True(level > 1);
+		Assert.True((int)player["status"]["coin"] < coins);
+		Assert.Equal("1", world.text("level_before"));
+		Assert.Equal(level.ToString(), world.text("level_after"));
+
+		world.run("tap ui_enhance_result/dollResultDialogPrefab(Clone)/buttons[1]\nwait 4");
+		Assert.Equal("ui_dollmenu_enhance", world.scene);
+		Assert.NotNull(world.find("enhanceBaseSelectDialogPrefab(Clone)"));
+	}
+}
