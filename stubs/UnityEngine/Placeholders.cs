@@ -130,6 +130,12 @@ namespace UnityEngine
 			return null;
 		}
 
+		// An element of an array or list field: a child of its own, never an ancestor.
+		internal static object makeElement( Type et, string name, GameObject owner )
+		{
+			return canMake( et ) ? child( owner, name ).gameObject.GetComponent( et ) : make( et, name, owner, 0 );
+		}
+
 		static Transform child( GameObject owner, string name )
 		{
 			foreach ( Transform c in owner.transform.children ) {

@@ -276,7 +276,7 @@ namespace UnityEngine
 				// An object of the scene list named after the element is that element (not an ancestor of its type).
 				string		name	= string.Format( "{0}[{1}]", field, i );
 				Transform	listed	= go.transform.children.Find( c => c.gameObject.name == name && !c.destroyed );
-				a.SetValue( listed != null && typeof( Component ).IsAssignableFrom( et ) ? listed.GetComponent( et ) : Placeholders.make( et, name, go, 0 ), i );
+				a.SetValue( listed != null && typeof( Component ).IsAssignableFrom( et ) ? listed.GetComponent( et ) : Placeholders.makeElement( et, name, go ), i );
 			}
 			f.SetValue( owner, list ? Activator.CreateInstance( f.FieldType, a ) : a );
 		}

@@ -102,6 +102,23 @@ public class DollTests : System.IDisposable
 	}
 
 	[Fact]
+	public void APartyPickedAllAtOnceGoesToTheServerWithTheChosenParty()
+	{
+		start(31000200);
+		dollMenu(0);
+		world.run("tap ui_dollmenu_party/party/multiplebutton\nwait 2");
+		tapUnit(2);
+		tapUnit(5);
+		world.run("tap ui_dollmenu_party/cardSelectDialogPrefab(Clone)/multipleBar/buttons[0]\nwait 2");
+		Assert.Null(world.find("cardSelectDialogPrefab(Clone)"));
+		world.run("tap ui_dollmenu_party/rightButton\nwait 1\ntap ui_root/m_shortcutBar/items[0]\nwait 3");
+
+		Assert.Equal("ui_home", world.scene);
+		Assert.Equal(new long[] { 1, 5, 3, 4, 0 }, player["decks"][1]["unit_id"].AsArray().Select(i => (long)i));
+		Assert.Equal(2, (int)player["status"]["select_party"]);
+	}
+
+	[Fact]
 	public void AnEnhanceFeedsTheMaterialsToTheBaseAndShowsItBeforeAndAfter()
 	{
 		start(31000200, 31000200);

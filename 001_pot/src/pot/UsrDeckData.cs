@@ -4,14 +4,14 @@ using System.Text;
 namespace pot
 {
 	/// <summary>
-	/// One party: five slots of units, held as unit ids and the units that they name.
+	/// One party: five slots of units. The screens may set a slot of Units directly; the party goes
+	/// to the server as the ids of the units in it.
 	/// </summary>
 	public class UsrDeckData
 	{
 		public const int SLOTS = 5;
 
 		private int deck_id;
-		private long[] unit_id = new long[SLOTS];
 		private UsrUnitData[] units = new UsrUnitData[SLOTS];
 
 		public UsrDeckData(int deck_id)
@@ -37,7 +37,6 @@ namespace pot
 		// Null empties the slot.
 		public void setUnit(int num, UsrUnitData unit)
 		{
-			unit_id[num] = unit != null ? unit.UnitID : 0;
 			units[num] = unit;
 		}
 
@@ -48,7 +47,6 @@ namespace pot
 			for (int i = 0; i < SLOTS; i++)
 			{
 				long id = i < ids.Count ? System.Convert.ToInt64(ids[i]) : 0;
-				unit_id[i] = id;
 				units[i] = id != 0 ? UsrData.GetUnit(id) : null;
 			}
 		}
@@ -59,7 +57,7 @@ namespace pot
 			sb.Append("{");
 			sb.Append(JsonValue.encode("deck_id", deck_id));
 			sb.Append(",\"unit_id\":[");
-			sb.Append(string.Join(",", System.Array.ConvertAll(unit_id, id => id.ToString())));
+			sb.Append(string.Join(",", System.Array.ConvertAll(units, u => u != null ? u.UnitID.ToString() : "0")));
 			sb.Append("]}");
 			return sb.ToString();
 		}
