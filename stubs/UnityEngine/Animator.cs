@@ -31,6 +31,7 @@ namespace UnityEngine
 		[System.NonSerialized] float			lastTime;
 		[System.NonSerialized] bool				bound;
 		[System.NonSerialized] bool				ended;
+		[System.NonSerialized] bool				asleep;
 		[System.NonSerialized] AnimatorControllers.Controller	controller;
 		[System.NonSerialized] GameObject		owner;
 		float			m_speed	= 1;
@@ -104,7 +105,16 @@ namespace UnityEngine
 		internal void tick()
 		{
 			bind();
-			if ( controller == null || clip == null || ended || !isActiveAndEnabled ) {
+			// As in Unity, an animator that is enabled again starts over in its first state.
+			if ( !isActiveAndEnabled ) {
+				asleep	= true;
+				return;
+			}
+			if ( asleep && controller != null && controller.start != null ) {
+				Play( controller.start );
+			}
+			asleep	= false;
+			if ( controller == null || clip == null || ended ) {
 				return;
 			}
 			advance();

@@ -54,6 +54,11 @@ namespace UnityEngine
 
 		internal static void fill( Component c )
 		{
+			// A sprite renderer of the scene's content shows its (blank) art.
+			SpriteRenderer	sr	= c as SpriteRenderer;
+			if ( sr != null && sr.sprite == null ) {
+				sr.sprite	= ( Sprite )make( typeof( Sprite ), c.gameObject.name, c.gameObject, 0 );
+			}
 			SceneList.applyRules( c, true );
 			fillObject( c, c.GetType(), c.gameObject, 0 );
 			SceneList.applyRules( c, false );

@@ -10,13 +10,16 @@ namespace PotServer
 {
 	public static partial class Api
 	{
-		// The gachas: id, name, price in stones, tickets and gacha points (0: not for that), and
-		// the rates of the rarities.
+		// The gachas: id (its millions are the kind, as the client reads it: 1 normal, 2 rare, 3
+		// event), name, price in stones, tickets and gacha points (0: not for that), and the rates
+		// of the rarities.
 		static readonly JsonArray	Gachas	= new JsonArray(
-			new JsonObject { [ "id" ] = 1, [ "name" ] = "ノーマル召喚", [ "content" ] = "gacha_normal", [ "holystone" ] = 0, [ "rareticket" ] = 0, [ "gachapoint" ] = 200, [ "rarity" ] = 1,
+			new JsonObject { [ "id" ] = 1000001, [ "name" ] = "ノーマル召喚", [ "content" ] = "gacha_normal", [ "holystone" ] = 0, [ "rareticket" ] = 0, [ "gachapoint" ] = 200, [ "rarity" ] = 1,
 				[ "rates" ] = new JsonObject { [ "N" ] = 70, [ "HN" ] = 25, [ "R" ] = 5 } },
-			new JsonObject { [ "id" ] = 2, [ "name" ] = "レア召喚", [ "content" ] = "gacha_rare", [ "holystone" ] = 5, [ "rareticket" ] = 1, [ "gachapoint" ] = 0, [ "rarity" ] = 3,
-				[ "rates" ] = new JsonObject { [ "R" ] = 60, [ "HR" ] = 25, [ "SR" ] = 10, [ "SSR" ] = 4, [ "L" ] = 1 } } );
+			new JsonObject { [ "id" ] = 2000001, [ "name" ] = "レア召喚", [ "content" ] = "gacha_rare", [ "holystone" ] = 5, [ "rareticket" ] = 1, [ "gachapoint" ] = 0, [ "rarity" ] = 3,
+				[ "rates" ] = new JsonObject { [ "R" ] = 60, [ "HR" ] = 25, [ "SR" ] = 10, [ "SSR" ] = 4, [ "L" ] = 1 } },
+			new JsonObject { [ "id" ] = 3000001, [ "name" ] = "イベント召喚", [ "content" ] = "gacha_event", [ "holystone" ] = 5, [ "rareticket" ] = 0, [ "gachapoint" ] = 0, [ "rarity" ] = 4,
+				[ "rates" ] = new JsonObject { [ "HR" ] = 50, [ "SR" ] = 35, [ "SSR" ] = 12, [ "L" ] = 3 } } );
 
 		[Route( "gacha/menu" )]
 		static JsonNode gachaMenu( Call c )

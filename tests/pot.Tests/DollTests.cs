@@ -143,4 +143,38 @@ public class DollTests : System.IDisposable
 		Assert.Equal("ui_dollmenu_enhance", world.scene);
 		Assert.NotNull(world.find("enhanceBaseSelectDialogPrefab(Clone)"));
 	}
+
+	[Fact]
+	public void TheDollBoxPicksABaseAndMaterialsForTheEnhanceAndShowsAHeldDoll()
+	{
+		start(31000200, 31000200);
+		dollMenu(4);
+		Assert.Equal("ui_dollbox", world.scene);
+		world.run("hold ui_dollbox/uiMaterialSelect/unitBox/itemBase/unitBoxCard(Clone)\nwait 3");
+		Assert.Equal("ui_dollstatus", world.scene);
+		world.run("tap ui_root/m_commonButtons/backButton\nwait 3");
+		Assert.Equal("ui_dollbox", world.scene);
+		Assert.NotNull(world.find("ui_dollbox/uiMaterialSelect"));
+
+		world.run("tap ui_dollbox/uiMaterialSelect/bottons[0]\nwait 3");
+		Assert.Equal("ui_dollbox", world.scene);
+		tapUnit(5);
+		tapUnit(6);
+		world.run("tap ui_dollbox/uiMaterialSelect/bottons[0]\nwait 4");
+		Assert.Equal("ui_dollmenu_enhance", world.scene);
+	}
+
+	[Fact]
+	public void TheSaleAndClassChangeMenusOpenTheirScreensAndBackLeadsHome()
+	{
+		start();
+		dollMenu(3);
+		Assert.Equal("ui_dollmenu_sale", world.scene);
+		world.run("tap ui_root/m_commonButtons/backButton\nwait 3");
+		Assert.Equal("ui_home", world.scene);
+		dollMenu(2);
+		Assert.NotNull(world.find("ui_dollmenu_classChange"));
+		world.run("tap ui_root/m_commonButtons/backButton\nwait 3");
+		Assert.Equal("ui_home", world.scene);
+	}
 }

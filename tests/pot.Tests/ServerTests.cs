@@ -153,10 +153,10 @@ public class ServerTests : IDisposable
 	{
 		create();
 		JsonArray menu = ok("gacha/menu")["summon"].AsArray();
-		Assert.Equal(2, menu.Count);
+		Assert.Equal(3, menu.Count);
 		// The normal gacha takes 200 gacha points, which a new player lacks.
-		Assert.Equal(0, call("gacha/draw", ("gacha_id", 1), ("type", 1)).Item1);
-		JsonObject draw = ok("gacha/draw", ("gacha_id", 2), ("type", 1));
+		Assert.Equal(0, call("gacha/draw", ("gacha_id", 1000001), ("type", 1)).Item1);
+		JsonObject draw = ok("gacha/draw", ("gacha_id", 2000001), ("type", 1));
 		Assert.Single(draw["puppet"].AsArray());
 		Assert.Equal(0, num(draw["player"]["holystone"]));
 		Assert.Equal(5, saved()["units"].AsArray().Count);
