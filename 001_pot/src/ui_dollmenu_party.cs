@@ -96,6 +96,8 @@ public class ui_dollmenu_party : ui_template
 
 		if (isTutorial_3_4)
 		{
+			// The menu's tap that opened this screen is spent; step 105 waits for the next one.
+			root.isTutorialTap = false;
 			PagesShow(false);
 			newtutorial_3_4.ui_dollmenu_party = this;
 			root.showMenu("newtutorial_3_4");

@@ -1742,7 +1742,7 @@ public class ui_root : MonoBehaviour, FiveRocksActionRequestHandler
                     {
                         result = false;
                         isTutorialTap = true;
-                        pot.UsrData.LocalSettings.TutorialStep = 2;
+                        pot.UsrData.LocalSettings.TutorialStep2 = 2;
                     }
                     else if (pot.UsrData.LocalSettings.isTutorial)
                     {
