@@ -123,12 +123,8 @@ public class DollTests : System.IDisposable
 	{
 		start(31000200, 31000200);
 		int coins = (int)player["status"]["coin"];
-		dollMenu(1);
-		tapUnit(1);
-		world.run("wait 3\ntap card_button[0]\nwait 3");
-		tapUnit(5);
-		tapUnit(6);
-		world.run("tap ok_button\nwait 3\ntap enhance_button\nwait 4");
+		enhance(1, 5, 6);
+		world.run("wait 2");
 		Assert.Equal("ui_enhance_result", world.scene);
 
 		JsonArray units = player["units"].AsArray();
@@ -142,6 +138,50 @@ public class DollTests : System.IDisposable
 		world.run("tap ui_enhance_result/dollResultDialogPrefab(Clone)/buttons[1]\nwait 4");
 		Assert.Equal("ui_dollmenu_enhance", world.scene);
 		Assert.NotNull(world.find("enhanceBaseSelectDialogPrefab(Clone)"));
+	}
+
+	// Picks the base and the materials on the enhance screen and taps its enhance button.
+	void enhance(long base_id, params long[] materials)
+	{
+		dollMenu(1);
+		tapUnit(base_id);
+		world.run("wait 3\ntap card_button[0]\nwait 3");
+		foreach (long id in materials)
+		{
+			tapUnit(id);
+		}
+		world.run("tap ok_button\nwait 3\ntap enhance_button\nwait 2");
+	}
+
+	[Fact]
+	public void ARareMaterialIsFedOnlyWhenThePlayerSaysYes()
+	{
+		start(25001000);
+		enhance(1, 5);
+		world.run("tap ui_dollmenu_enhance/rareDollWarningPrefab(Clone)/buttons[1]\nwait 2");
+		Assert.Null(world.find("rareDollWarningPrefab(Clone)"));
+		Assert.Equal(5, player["units"].AsArray().Count);
+
+		world.run("tap enhance_button\nwait 2\ntap ui_dollmenu_enhance/rareDollWarningPrefab(Clone)/buttons[0]\nwait 4");
+		Assert.Equal("ui_enhance_result", world.scene);
+		Assert.Equal(4, player["units"].AsArray().Count);
+	}
+
+	[Fact]
+	public void WithTooFewCoinsTheEnhanceSaysSoAndSpendsNothing()
+	{
+		JsonObject p = player;
+		p["status"]["coin"] = 10;
+		p["login"]["date"] = System.DateTime.Now.ToString("yyyy-MM-dd");
+		world.server.players.save(p);
+		start(31000200, 31000200);
+		enhance(1, 5, 6);
+		Assert.Equal(MstData.LibraryTextData["dt1502"], world.text("ui_dollmenu_enhance/noCoinDialogPrefab(Clone)/value_text"));
+		world.run("tap ui_dollmenu_enhance/noCoinDialogPrefab(Clone)/buttons[0]\nwait 2");
+		Assert.Null(world.find("noCoinDialogPrefab(Clone)"));
+		Assert.Equal("ui_dollmenu_enhance", world.scene);
+		Assert.Equal(6, player["units"].AsArray().Count);
+		Assert.Equal(10, (int)player["status"]["coin"]);
 	}
 
 	[Fact]
