@@ -99,6 +99,9 @@ public class DollTests : System.IDisposable
 		Assert.Equal("ui_dollmenu_party", world.scene);
 		Assert.Equal(5, (long)player["decks"][1]["unit_id"][4]);
 		Assert.Equal((24 + MstData.GetUnit(31000200).Cost).ToString(), world.text("ui_dollmenu_party/party/parameters/labelCost"));
+		world.run("tap ui_dollmenu_party/party/card[0]/btnRemove\nwait 1");
+		Assert.Equal((24 + MstData.GetUnit(31000200).Cost - UsrData.GetUnit(1).Cost).ToString(), world.text("ui_dollmenu_party/party/parameters/labelCost"));
+		Assert.Null(UsrData.Deck.GetDeck(1).Units[0]);
 	}
 
 	[Fact]
