@@ -5,8 +5,8 @@ using pot;
 /// The result of an enhancement (scene "ui_enhance_result"): the enhance screen's base doll as it
 /// went in and as it came out, in the result dialog. Its first button enhances the same doll
 /// again (the enhance screen reopens on it), the second goes back to the enhance screen from the
-/// start; the materials are gone either way. In the tutorial it hosts newtutorial_3_6, whose steps end the
-/// third tutorial and lead home.
+/// start; the materials are gone either way. In the tutorial it hosts newtutorial_3_6, whose steps
+/// end the third tutorial and lead home.
 /// </summary>
 public class DollEnhance_Result : ui_template
 {
