@@ -10,10 +10,7 @@ public class HomeTests : System.IDisposable
 
 	public HomeTests()
 	{
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
-		world.run("wait 1");
+		world.home();
 	}
 
 	public void Dispose()
@@ -76,6 +73,19 @@ public class HomeTests : System.IDisposable
 		Assert.True(UsrData.LocalSettings.isTutorial);
 		Assert.Equal(1, UsrData.LocalSettings.TutorialStep);
 		Assert.Equal(1, (int)world.server.players.load(Env.PlayerID)["tutorial_step"]);
+	}
+
+	[Fact]
+	public void TheMenusTermsOpenAsAWebPageWhichTheBackKeyLeavesOpen()
+	{
+		world.run("tap ui_root/m_shortcutBar/items[6]\nwait 2\ntap ui_topmenu_menu/items/buttons[6]");
+		world.waitFor("webviewDialog(Clone)/WebViewObject");
+		Assert.Equal("利用規約", world.text("webviewDialog(Clone)/textCaption"));
+		Assert.Null(ui_root.instance.CurrenTopMenu);
+		world.run("key escape\nwait 1");
+		Assert.Null(world.find("m_dialogNoYes(Clone)"));
+		world.run("tap webviewDialog(Clone)/buttonClose\nwait 2");
+		Assert.Null(world.find("webviewDialog(Clone)"));
 	}
 
 	[Fact]

@@ -23,10 +23,8 @@ public class MailTests : System.IDisposable
 		player["next_mail_id"] = 3;
 		world.server.players.save(player);
 
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
-		world.run("wait 1\ntap ui_home/present");
+		world.home();
+		world.run("tap ui_home/present");
 		world.waitFor(Box + "mailList/MailPrefab(Clone)");
 		world.run("wait 1");
 	}
@@ -62,6 +60,7 @@ public class MailTests : System.IDisposable
 		tapRow(0, "receivingButton");
 		Assert.Equal("ようこそ", world.text(Box + "mailTextDialogPrefab(Clone)/subject"));
 		Assert.Equal(stones + 5, (int)status["holystone"]);
+		Assert.Equal(stones + 5, world.find("labelStone").GetComponent<headerNum>().value);
 		world.run("tap " + Box + "mailTextDialogPrefab(Clone)/buttons[0]\nwait 2");
 		Assert.Null(world.find(Box + "mailTextDialogPrefab(Clone)"));
 

@@ -14,17 +14,9 @@ public class MenuTests : System.IDisposable
 		world.Dispose();
 	}
 
-	void home()
-	{
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
-		world.run("wait 1");
-	}
-
 	void menu()
 	{
-		home();
+		world.home();
 		world.run("tap ui_home/menu");
 		world.waitFor("ui_menu");
 		world.run("wait 1");
@@ -44,6 +36,12 @@ public class MenuTests : System.IDisposable
 	public void TheMainMenuOpensItsScreensAndBackLeadsThere()
 	{
 		menu();
+		var lines = new System.Collections.Generic.HashSet<string>();
+		for (int i = 0; i < 50; i++)
+		{
+			lines.Add(MstData.LibraryTelopData.GetTelopData(MstLibraryTelopData.SecenKind.Menu).Sentence);
+		}
+		Assert.Contains(world.text("telopText"), lines);
 		openAndBack("ui_menu/buttons[0]", "ui_menu_news/dialog");
 		openAndBack("ui_menu/buttons[2]", "ui_menu_ranking");
 		openAndBack("ui_menu/buttons[3]", "ui_menu_property");
@@ -95,7 +93,7 @@ public class MenuTests : System.IDisposable
 	[Fact]
 	public void TheMenuMakesAMigrationCodeAndReturnsHome()
 	{
-		home();
+		world.home();
 		world.run("tap ui_root/m_shortcutBar/items[6]\nwait 2\ntap ui_topmenu_menu/items/buttons[4]");
 		world.waitFor("ui_menu_modelchangecode");
 		world.until(() => world.find("not_publish_dialog") == null);
@@ -118,8 +116,18 @@ public class MenuTests : System.IDisposable
 		world.waitFor("ui_title/title/back");
 		world.run("wait 1\ntap dataMigrationButton");
 		world.waitFor("dataMigrationDailogPrefab(Clone)");
+		// A wrong code is refused, and the input opens again.
+		long mine = Env.PlayerID;
+		world.run("wait 2\ntap usrId_button\ntype " + other + "\ntap code_button\ntype 1234-5679\ntap ui_data_migration/dataMigrationDailogPrefab(Clone)/buttons[0]");
+		world.waitFor("dataMigrationOkDailogPrefab(Clone)");
+		Assert.Equal(MstData.LibraryTextData["dt4901"], world.text("ui_data_migration/dataMigrationOkDailogPrefab(Clone)/value_text"));
+		Assert.Equal(mine, Env.PlayerID);
+		world.run("wait 2\ntap ui_data_migration/dataMigrationOkDailogPrefab(Clone)/buttons[0]");
+		world.waitFor("dataMigrationDailogPrefab(Clone)");
+
 		world.run("wait 2\ntap usrId_button\ntype " + other + "\ntap code_button\ntype 1234-5678\ntap ui_data_migration/dataMigrationDailogPrefab(Clone)/buttons[0]");
 		world.waitFor("dataMigrationOkDailogPrefab(Clone)");
+		Assert.Equal(MstData.LibraryTextData["dt5001"], world.text("ui_data_migration/dataMigrationOkDailogPrefab(Clone)/value_text"));
 		Assert.Equal(other, Env.PlayerID);
 		Assert.Equal(Env.deviceUniqueIdentifier, (string)world.server.players.load(other)["device_id"]);
 		world.run("wait 2\ntap ui_data_migration/dataMigrationOkDailogPrefab(Clone)/buttons[0]");
