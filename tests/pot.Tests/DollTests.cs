@@ -35,14 +35,11 @@ public class DollTests : System.IDisposable
 			p["units"].AsArray().Add(unit);
 		}
 		world.server.players.save(p);
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
-		world.run("wait 1");
+		world.home();
 	}
 
 	// Taps the card of a doll box that shows the unit.
-	void tapUnit(long id)
+	internal static void tapUnit(GameWorld world, long id)
 	{
 		unitBoxCard card = null;
 		foreach (GameObject root in Engine.rootObjects.ToList())
@@ -51,6 +48,11 @@ public class DollTests : System.IDisposable
 		}
 		Vector3 at = card.GetComponent<BoxCollider2D>().bounds.center;
 		world.run(string.Format(CultureInfo.InvariantCulture, "tap {0},{1}\nwait 1", at.x, at.y));
+	}
+
+	void tapUnit(long id)
+	{
+		tapUnit(world, id);
 	}
 
 	// The doll menu of the shortcut bar, then one of its entries.

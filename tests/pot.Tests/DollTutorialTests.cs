@@ -1,5 +1,3 @@
-using System.Globalization;
-using System.Linq;
 using System.Text.Json.Nodes;
 using pot;
 using UnityEngine;
@@ -24,10 +22,7 @@ public class DollTutorialTests : System.IDisposable
 		p["tutorial_step"] = step;
 		world.server.players.save(p);
 		PlayerPrefs.SetString("LocalSettings", "{\"tutorial\":true,\"tutorial_step\":" + step + ",\"tutorial_step2\":1,\"tutorial_sub_step\":" + subStep + ",\"tutorial_first\":1}");
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
-		world.run("wait 1");
+		world.home();
 	}
 
 	void tapText(string tutorial, int times)
@@ -38,16 +33,9 @@ public class DollTutorialTests : System.IDisposable
 		}
 	}
 
-	// Taps the card of a doll box that shows the unit.
 	void tapUnit(long id)
 	{
-		unitBoxCard card = null;
-		foreach (GameObject root in Engine.rootObjects.ToList())
-		{
-			card = card ?? root.GetComponentsInChildren<unitBoxCard>(false).FirstOrDefault(c => c.UnitData.UnitID == id);
-		}
-		Vector3 at = card.GetComponent<BoxCollider2D>().bounds.center;
-		world.run(string.Format(CultureInfo.InvariantCulture, "tap {0},{1}\nwait 1", at.x, at.y));
+		DollTests.tapUnit(world, id);
 	}
 
 	[Fact]

@@ -27,10 +27,8 @@ public class SummonTests : IDisposable
 		JsonObject p = player;
 		status((JsonObject)p["status"]);
 		world.server.players.save(p);
-		world.waitFor("ui_title/title/back");
-		world.run("wait 1\ntap back");
-		world.waitFor("ui_home");
-		world.run("wait 1\ntap ui_root/m_shortcutBar/items[3]\nwait 4");
+		world.home();
+		world.run("tap ui_root/m_shortcutBar/items[3]\nwait 4");
 		Assert.Equal("ui_summon", world.scene);
 	}
 
