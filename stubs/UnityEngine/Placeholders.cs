@@ -54,6 +54,11 @@ namespace UnityEngine
 
 		internal static void fill( Component c )
 		{
+			// A sprite renderer of the scene's content shows its (blank) art.
+			SpriteRenderer	sr	= c as SpriteRenderer;
+			if ( sr != null && sr.sprite == null ) {
+				sr.sprite	= ( Sprite )make( typeof( Sprite ), c.gameObject.name, c.gameObject, 0 );
+			}
 			SceneList.applyRules( c, true );
 			fillObject( c, c.GetType(), c.gameObject, 0 );
 			SceneList.applyRules( c, false );
@@ -96,6 +101,13 @@ namespace UnityEngine
 				return child( owner, name );
 			}
 			if ( typeof( Component ).IsAssignableFrom( ft ) ) {
+				// A child of that name (one the scene list lists) that carries the component is it.
+				foreach ( Transform c in owner.transform.children ) {
+					Component	own	= c.gameObject.name == name && !c.destroyed ? c.gameObject.components.Find( x => ft.IsInstanceOfType( x ) && !x.destroyed ) : null;
+					if ( own != null ) {
+						return own;
+					}
+				}
 				for ( Transform at = owner.transform; at != null; at = at.parent ) {
 					foreach ( Component c in at.gameObject.components ) {
 						if ( ft.IsInstanceOfType( c ) && !c.destroyed ) {
@@ -121,6 +133,12 @@ namespace UnityEngine
 				return o;
 			}
 			return null;
+		}
+
+		// An element of an array or list field: a child of its own, never an ancestor.
+		internal static object makeElement( Type et, string name, GameObject owner )
+		{
+			return canMake( et ) ? child( owner, name ).gameObject.GetComponent( et ) : make( et, name, owner, 0 );
 		}
 
 		static Transform child( GameObject owner, string name )

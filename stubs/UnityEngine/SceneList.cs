@@ -124,9 +124,10 @@ namespace UnityEngine
 			return list;
 		}
 
+		// Scene names are case-insensitive, as in Unity.
 		internal static int indexOf( string name )
 		{
-			int	index	= all.FindIndex( s => s.name == name );
+			int	index	= all.FindIndex( s => string.Equals( s.name, name, StringComparison.OrdinalIgnoreCase ) );
 			if ( index < 0 ) {
 				throw new ArgumentException( string.Format( "Scene '{0}' is not in the scene list {1}", name, path ) );
 			}
@@ -276,7 +277,7 @@ namespace UnityEngine
 				// An object of the scene list named after the element is that element (not an ancestor of its type).
 				string		name	= string.Format( "{0}[{1}]", field, i );
 				Transform	listed	= go.transform.children.Find( c => c.gameObject.name == name && !c.destroyed );
-				a.SetValue( listed != null && typeof( Component ).IsAssignableFrom( et ) ? listed.GetComponent( et ) : Placeholders.make( et, name, go, 0 ), i );
+				a.SetValue( listed != null && typeof( Component ).IsAssignableFrom( et ) ? listed.GetComponent( et ) : Placeholders.makeElement( et, name, go ), i );
 			}
 			f.SetValue( owner, list ? Activator.CreateInstance( f.FieldType, a ) : a );
 		}
