@@ -105,12 +105,14 @@ namespace UnityEngine
 		internal void tick()
 		{
 			bind();
-			// As in Unity, an animator that is enabled again starts over in its first state.
+			// As in Unity, an animator that is enabled again starts over: its parameters are reset
+			// and it plays its first state.
 			if ( !isActiveAndEnabled ) {
 				asleep	= true;
 				return;
 			}
 			if ( asleep && controller != null && controller.start != null ) {
+				parameters.Clear();
 				Play( controller.start );
 			}
 			asleep	= false;
