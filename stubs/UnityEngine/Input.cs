@@ -76,11 +76,6 @@ namespace UnityEngine
 			get { return m_mousePosition; }
 		}
 
-		public static bool GetMouseButton( int button )
-		{
-			return button == 0 && Input.button;
-		}
-
 		public static bool GetMouseButtonDown( int button )
 		{
 			return button == 0 && buttonDown;

@@ -46,10 +46,5 @@ namespace UnityEngine
 				Engine.stopCoroutines( this, routine.routine );
 			}
 		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.stopCoroutines( this, null );
-		}
 	}
 }

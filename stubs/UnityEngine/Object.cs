@@ -75,14 +75,6 @@ namespace UnityEngine
 			Engine.queueDestroy( obj, Time.time + t );
 		}
 
-		public static void DestroyImmediate( Object obj )
-		{
-			if ( isNull( obj ) ) {
-				return;
-			}
-			Engine.destroyNow( obj );
-		}
-
 		public static void DontDestroyOnLoad( Object target )
 		{
 			GameObject go = target as GameObject;
