@@ -76,10 +76,10 @@ namespace UnityEngine
 		// The placeholders block's words for a component that a placeholder made.
 		internal static void applyRules( Component c, bool before )
 		{
-			if ( scenes == null && !File.Exists( path ) ) {
+			// Reading the list (all) fills the rules; without a list there are none.
+			if ( scenes == null && ( !File.Exists( path ) || all == null ) ) {
 				return;
 			}
-			List<Scene>	load	= all;
 			for ( Type t = c.GetType(); t != null && t != typeof( MonoBehaviour ); t = t.BaseType ) {
 				List<string>	words;
 				if ( rules.TryGetValue( t.Name, out words ) ) {
