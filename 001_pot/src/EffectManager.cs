@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Makes the effects of the "EFFECTS" asset bundle, which RuntimeData loads at start: effect
 /// effect_id in its variant (the attribute of what it shows, 1 for the plain one), placed at pos
-/// under parent.
+/// under parent. An effect ends itself once its particles have died out (EffectSelf), as its
+/// callers leave it to (the class change's result waits for it to be gone).
 /// </summary>
 public static class EffectManager
 {
@@ -20,6 +21,7 @@ public static class EffectManager
 		effect.transform.SetParent(parent, false);
 		effect.transform.localPosition = pos;
 		effect.transform.localRotation = rot;
+		effect.AddComponent<EffectSelf>();
 		return effect;
 	}
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Put on an effect made at run time (ui_root's tap effect): the effect removes itself once its
-/// particles have died out.
+/// Put on an effect made at run time (ui_root's tap effect, EffectManager's effects): the effect
+/// removes itself once its particles have died out.
 /// </summary>
 public class EffectSelf : MonoBehaviour
 {

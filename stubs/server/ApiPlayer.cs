@@ -17,7 +17,8 @@ namespace PotServer
 
 		/// <summary>
 		/// A new player at rank 1, with a full stamina, the starting coins and stones, the
-		/// tutorial's units in party 1, the first map open and a welcome mail.
+		/// tutorial's units in party 1, the materials of one class change (that of the fire doll
+		/// 11000200), the first map open and a welcome mail.
 		/// </summary>
 		[Route( "player/create" )]
 		static JsonNode create( Call c )
@@ -59,7 +60,8 @@ namespace PotServer
 				[ "book" ]				= new JsonArray(),
 				[ "mails" ]				= new JsonArray(),
 				[ "next_mail_id" ]		= 1,
-				[ "cc_materials" ]		= new JsonArray(),
+				[ "cc_materials" ]		= new JsonArray( new JsonObject { [ "cc_material" ] = "thread", [ "num" ] = 2 },
+											new JsonObject { [ "cc_material" ] = "rainbow_dorry", [ "num" ] = 1 } ),
 				[ "stage_clear" ]		= new JsonArray( new JsonObject { [ "map_id" ] = FirstMap, [ "achievement" ] = 0, [ "date_open" ] = now, [ "date_clear" ] = "0001-01-01 00:00:00" } ),
 				[ "friends" ]			= new JsonArray(),
 				[ "friend_requests" ]	= new JsonArray(),

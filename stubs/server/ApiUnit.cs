@@ -1,6 +1,7 @@
 // Stands in for the game's server: the units. An enhance feeds material units to a base unit for
-// exp and coins, by the master tables as the client's StatusCalculate counts them; a box extension
-// buys room with stones.
+// exp and coins, by the master tables as the client's StatusCalculate counts them; a class change
+// turns a unit into its class-changed master unit for materials and coins; a box extension buys
+// room with stones.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,6 +58,49 @@ namespace PotServer
 			}
 			addUnitExp( c, b, exp );
 			return playerData( c );
+		}
+
+		/// <summary>
+		/// Changes base_id into its class-changed master unit: the unit of the same attribute and
+		/// number at the next rarity (the second digit of a master id). It spends the materials of
+		/// class_change_material.json for the unit's rarity and attribute and the coins of
+		/// class_change_coin.json for its rarity; a unit without that master or without materials
+		/// doesn't change. The unit keeps its id, level and exp. The reply holds the unit before and
+		/// after, and the player's data less the materials, which the client takes off itself.
+		/// </summary>
+		[Route( "unit/class_change" )]
+		static JsonNode classChange( Call c )
+		{
+			long	baseId;
+			long.TryParse( c[ "base_id" ], out baseId );
+			JsonObject	b		= unit( c, baseId );
+			JsonObject	bm		= masterUnit( c, num( b, "mst_id" ) );
+			JsonObject	am		= row( c, "unit", "id", ( num( b, "mst_id" ) + 1000000 ).ToString() );
+			JsonObject	coin	= row( c, "class_change_coin", "rarity", ( string )bm[ "rarity" ] );
+			List<JsonNode>	needs	= c.server.contents.table( "class_change_material" )
+				.Where( r => ( string )r[ "rarity" ] == ( string )bm[ "rarity" ] && ( string )r[ "attribute" ] == ( string )bm[ "zokusei" ] && num( r, "amount" ) > 0 ).ToList();
+			if ( am == null || coin == null || needs.Count == 0 ) {
+				throw new ApiError( Errors.BadRequest );
+			}
+			JsonArray	held	= c.player[ "cc_materials" ].AsArray();
+			List<JsonObject>	have	= needs.Select( r => held.FirstOrDefault( m => ( string )m[ "cc_material" ] == ( string )r[ "material_kind" ] ) as JsonObject ).ToList();
+			for ( int i = 0; i < needs.Count; i++ ) {
+				if ( have[ i ] == null || num( have[ i ], "num" ) < num( needs[ i ], "amount" ) ) {
+					throw new ApiError( Errors.Shortage );
+				}
+			}
+			spend( status( c ), "coin", num( coin, "coin" ) );
+			for ( int i = 0; i < needs.Count; i++ ) {
+				add( have[ i ], "num", -num( needs[ i ], "amount" ) );
+			}
+			JsonNode	before	= b.DeepClone();
+			b[ "mst_id" ]	= num( am, "id" );
+			addBook( c.player, num( am, "id" ) );
+			JsonObject	reply	= playerData( c );
+			reply.Remove( "cc_material" );
+			reply[ "before" ]	= before;
+			reply[ "after" ]	= b.DeepClone();
+			return reply;
 		}
 
 		// Makes the box bigger for the stones that use_stone.json sets, up to limit.json's max_dollbox.

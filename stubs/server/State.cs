@@ -130,11 +130,17 @@ namespace PotServer
 				[ "get_date" ] = Api.now,
 			};
 			player[ "units" ].AsArray().Add( u );
+			addBook( player, mstId );
+			return u;
+		}
+
+		// The master unit in the player's book, once.
+		static void addBook( JsonObject player, int mstId )
+		{
 			JsonArray	book	= player[ "book" ].AsArray();
 			if ( !book.Any( b => lng( b ) == mstId ) ) {
 				book.Add( mstId );
 			}
-			return u;
 		}
 
 		/// <summary>

@@ -5,7 +5,8 @@ using Xunit;
 
 // The player's data calls behind the doll screens and the summon, through UsrData against the
 // server stand-in, by a player signed in at the title: the gacha's price and rates, the enhance's
-// exp, levels and coins as the client shows them, and the parties as the screens set them.
+// exp, levels and coins as the client shows them, the class change's materials and coins, and the
+// parties as the screens set them.
 public class DollDataTests : System.IDisposable
 {
 	readonly GameWorld world = new GameWorld(true);
@@ -88,6 +89,42 @@ public class DollDataTests : System.IDisposable
 		Assert.Equal(coins, (int)player["status"]["coin"]);
 		Assert.Equal(4, UsrData.Unit.Data.Count);
 		Assert.Same(enhanced, UsrData.Deck.GetDeck(1).Units[0]);
+	}
+
+	// Sets the coins and the threads that the player holds on the server.
+	void holds(int coins, int threads)
+	{
+		JsonObject p = player;
+		p["status"]["coin"] = coins;
+		p["cc_materials"][0]["num"] = threads;
+		p["login"]["date"] = System.DateTime.Now.ToString("yyyy-MM-dd");
+		world.server.players.save(p);
+	}
+
+	[Fact]
+	public void AClassChangeTakesTheMaterialsAndCoinsOfTheDollsRarityAndAttribute()
+	{
+		holds(1000, 1);
+		signIn(5, 50);
+		// A doll without a master of the next rarity doesn't change; too few materials, then too
+		// few coins, are refused and spend nothing.
+		Assert.Equal(0, call(done => UsrData.unitClassChange(3, done, null)));
+		Assert.Equal(0, call(done => UsrData.unitClassChange(2, done, null)));
+		holds(999, 2);
+		Assert.Equal(0, call(done => UsrData.unitClassChange(2, done, null)));
+		Assert.Equal(new[] { 2, 1 }, player["cc_materials"].AsArray().Select(m => (int)m["num"]));
+
+		holds(1000, 2);
+		Assert.Equal(1, call(done => UsrData.unitClassChange(2, done, null)));
+		JsonObject p = player;
+		Assert.Equal(0, (int)p["status"]["coin"]);
+		Assert.All(p["cc_materials"].AsArray(), m => Assert.Equal(0, (int)m["num"]));
+		Assert.Contains(12000200, p["book"].AsArray().Select(b => (int)b));
+		Assert.Equal(11000200, UsrData.ClassChangeResult.BeforeUnitData.MstID);
+		Assert.Equal(12000200, UsrData.ClassChangeResult.AfterUnitData.MstID);
+		Assert.Equal(12000200, UsrData.GetUnit(2).MstID);
+		Assert.Same(UsrData.GetUnit(2), UsrData.Deck.GetDeck(1).Units[1]);
+		Assert.Equal(0, UsrData.Status.Coin);
 	}
 
 	[Fact]

@@ -210,6 +210,58 @@ public class DollTests : System.IDisposable
 	}
 
 	[Fact]
+	public void AClassChangeSpendsTheMaterialsAndCoinsAndShowsTheChangedDoll()
+	{
+		start();
+		int coins = (int)player["status"]["coin"];
+		dollMenu(2);
+		tapUnit(2);
+		world.run("tap ok_button\nwait 2");
+		Assert.Equal("ui_classChange_result", world.scene);
+		world.run("wait 8");
+		Assert.Equal("ui_dollstatus", world.scene);
+		Assert.Equal(MstData.GetUnit(12000200).Name, world.text("ui_dollstatus/layout/nameText"));
+
+		JsonObject p = player;
+		Assert.Equal(12000200, (int)p["units"].AsArray().First(u => (long)u["unit_id"] == 2)["mst_id"]);
+		Assert.Equal(coins - 1000, (int)p["status"]["coin"]);
+		Assert.All(p["cc_materials"].AsArray(), m => Assert.Equal(0, (int)m["num"]));
+		Assert.All(UsrData.CcMaterial.Data, m => Assert.Equal(0, m.Num));
+
+		world.run("tap ui_root/m_commonButtons/backButton\nwait 4");
+		Assert.Equal("ui_dollmenu_classChange", world.scene);
+		Assert.NotNull(world.find("classChangeBaseSelectDialogPrefab(Clone)"));
+	}
+
+	[Fact]
+	public void WithTooFewMaterialsOrCoinsTheClassChangeSendsNothing()
+	{
+		JsonObject p = player;
+		p["status"]["coin"] = 10;
+		p["cc_materials"][0]["num"] = 1;
+		p["login"]["date"] = System.DateTime.Now.ToString("yyyy-MM-dd");
+		world.server.players.save(p);
+		start();
+		dollMenu(2);
+		tapUnit(2);
+		world.run("tap ok_button\nwait 2");
+		Assert.NotNull(world.find("ui_dollmenu_classChange/material_dialog"));
+		Assert.Null(world.find("noCoinDialogPrefab(Clone)"));
+
+		// With the materials (as the client holds them), the coins are short; back picks again.
+		UsrData.CcMaterial.Get(CC_Material.thread).Num = 2;
+		world.run("tap ui_root/m_commonButtons/backButton\nwait 2");
+		tapUnit(2);
+		world.run("tap ok_button\nwait 2");
+		Assert.Equal(MstData.LibraryTextData["dt1502"], world.text("ui_dollmenu_classChange/noCoinDialogPrefab(Clone)/value_text"));
+		world.run("tap ui_dollmenu_classChange/noCoinDialogPrefab(Clone)/buttons[0]\nwait 2");
+		Assert.Null(world.find("noCoinDialogPrefab(Clone)"));
+		Assert.NotNull(world.find("ui_dollmenu_classChange/material_dialog"));
+		Assert.Equal(11000200, (int)player["units"][1]["mst_id"]);
+		Assert.Equal(10, (int)player["status"]["coin"]);
+	}
+
+	[Fact]
 	public void TheSaleAndClassChangeMenusOpenTheirScreensAndBackLeadsHome()
 	{
 		start();

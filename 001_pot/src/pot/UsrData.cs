@@ -798,6 +798,27 @@ namespace pot
 		}
 
 		/// <summary>
+		/// Changes the unit into its class-changed unit; the server spends the materials and the
+		/// coins. ClassChangeResult holds the unit before and after; the materials leave CcMaterial
+		/// on the result screen.
+		/// </summary>
+		public static void unitClassChange(long base_id, ApiService.API_EVENT callback, object usr_data)
+		{
+			Dictionary<string, object> fields = new Dictionary<string, object> {
+				{ "base_id", base_id },
+			};
+			ApiService.call("unit/class_change", fields, delegate(int status, object result, object data) {
+				if (status == 1)
+				{
+					Dictionary<string, object> json = result as Dictionary<string, object>;
+					loadReply(json);
+					class_change_result = new UsrClassChangeResult(json);
+				}
+				call(callback, status, result, data);
+			}, usr_data);
+		}
+
+		/// <summary>
 		/// The tutorial's enhance, of units that aren't the player's: it is worked out here and
 		/// nothing goes to the server. Each material gives the exp of a level 1 unit of the base's
 		/// rarity.
