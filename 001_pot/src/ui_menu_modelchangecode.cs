@@ -24,6 +24,8 @@ public class ui_menu_modelchangecode : SceneBase
 
 	//!migration/createAuthInfo　のレスポンスで失敗時かどうか.
 	private bool code_error;
+	//!migration/createAuthInfo　のレスポンスで受け取った引き継ぎコード.
+	private string code;
 
 	/// <summary>
 	/// リクエスト解析遵守査プレートためのオーバーライドメソッド.
@@ -39,6 +41,7 @@ public class ui_menu_modelchangecode : SceneBase
 				case 1:
 				{
 					code_error = false;
+					code = JsonValue.get<string>(result as System.Collections.Generic.Dictionary<string, object>, "code", string.Empty);
 					break;
 				}
 				//!/migration/createAuthの実行中にエラー
@@ -94,7 +97,7 @@ public class ui_menu_modelchangecode : SceneBase
 		}
 
 		//!文章の中身を取得
-		publish_text.text = pot.MstData.LibraryTextData["mn-8"];
+		publish_text.text = pot.MstData.LibraryTextData["mn-8"] + "\n" + pot.MstData.LibraryTextData["dt4801"] + " " + pot.Env.PlayerID + "\n" + pot.MstData.LibraryTextData["dt4802"] + " " + code;
 		not_publish_text.text = pot.MstData.LibraryTextData["mn-9"];
 		
 		btnOK.onTapedEvent = delegate(Control sender, int id, int status)

@@ -6,7 +6,7 @@ using UnityEngine;
 // scene list, and the player's commands (wait, tap, drag, type, key).
 public class GameWorld : ServerWorld
 {
-	readonly UnityPlayer.Player player;
+	UnityPlayer.Player player;
 
 	public GameWorld() : this(false)
 	{
@@ -16,10 +16,7 @@ public class GameWorld : ServerWorld
 	// the tutorial, as after a first run through it.
 	public GameWorld(bool tutorialDone)
 	{
-		pot.MstData.releaseAll();
-		pot.UsrData.releaseAll();
-		RuntimeData.releaseAll();
-		ui_root.startMode = 0;
+		releaseAll();
 		if (tutorialDone)
 		{
 			System.Collections.Generic.Dictionary<string, object> made = null;
@@ -30,6 +27,24 @@ public class GameWorld : ServerWorld
 			PlayerPrefs.SetString("LocalSettings", "{\"tutorial\":false,\"tutorial_step\":8,\"tutorial_first\":1}");
 		}
 		player = new UnityPlayer.Player(Path.Combine(RepoRoot, "001_pot"), Application.dataFolder);
+	}
+
+	static void releaseAll()
+	{
+		pot.MstData.releaseAll();
+		pot.UsrData.releaseAll();
+		RuntimeData.releaseAll();
+		ui_root.startMode = 0;
+	}
+
+	// The game started anew on another device, with a data folder of its own, against the same server.
+	public void newDevice()
+	{
+		Engine.reset();
+		PlayerPrefs.reset();
+		releaseAll();
+		pot.Env.PlayerID = 0;
+		player = new UnityPlayer.Player(Path.Combine(RepoRoot, "001_pot"), Path.Combine(dir, "device"));
 	}
 
 	// One player command a line.

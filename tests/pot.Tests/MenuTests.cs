@@ -91,48 +91,42 @@ public class MenuTests : System.IDisposable
 	}
 
 	[Fact]
-	public void TheMenuMakesAMigrationCodeAndReturnsHome()
+	public void TheMenuShowsAMigrationCodeThatMovesThePlayerToAnotherDevice()
 	{
 		world.home();
 		world.run("tap ui_root/m_shortcutBar/items[6]\nwait 2\ntap ui_topmenu_menu/items/buttons[4]");
 		world.waitFor("ui_menu_modelchangecode");
 		world.until(() => world.find("not_publish_dialog") == null);
-		Assert.NotNull(world.find("publish_dialog"));
-		string code = (string)world.server.players.load(Env.PlayerID)["migration_code"];
-		Assert.Matches("^[0-9]{8}$", code);
+		string[] shown = world.text("publish_text").Split('\n');
+		Assert.Equal(MstData.LibraryTextData["mn-8"], shown[0]);
+		Assert.Equal(MstData.LibraryTextData["dt4801"] + " " + Env.PlayerID, shown[1]);
+		string id = shown[1].Split(' ')[1];
+		string code = shown[2].Substring(MstData.LibraryTextData["dt4802"].Length + 1);
 		world.run("wait 1\ntap btnOK");
 		world.until(() => world.scene == "ui_home" && world.find("ui_menu_modelchangecode") == null);
-	}
 
-	[Fact]
-	public void AnotherPlayersCodeAtTheTitleMovesThatPlayerHere()
-	{
-		var made = new PotServer.Call(world.server, new Dictionary<string, string> { { "device_id", "another" } });
-		PotServer.Api.handlers["player/create"](made);
-		made.player["migration_code"] = "12345678";
-		world.server.players.save(made.player);
-		long other = (long)made.player["player_id"];
-
+		world.newDevice();
 		world.waitFor("ui_title/title/back");
+		long mine = Env.PlayerID;
+		Assert.NotEqual(id, mine.ToString());
 		world.run("wait 1\ntap dataMigrationButton");
 		world.waitFor("dataMigrationDailogPrefab(Clone)");
 		// A wrong code is refused, and the input opens again.
-		long mine = Env.PlayerID;
-		world.run("wait 2\ntap usrId_button\ntype " + other + "\ntap code_button\ntype 1234-5679\ntap ui_data_migration/dataMigrationDailogPrefab(Clone)/buttons[0]");
+		world.run("wait 2\ntap usrId_button\ntype " + id + "\ntap code_button\ntype 1\ntap ui_data_migration/dataMigrationDailogPrefab(Clone)/buttons[0]");
 		world.waitFor("dataMigrationOkDailogPrefab(Clone)");
 		Assert.Equal(MstData.LibraryTextData["dt4901"], world.text("ui_data_migration/dataMigrationOkDailogPrefab(Clone)/value_text"));
 		Assert.Equal(mine, Env.PlayerID);
 		world.run("wait 2\ntap ui_data_migration/dataMigrationOkDailogPrefab(Clone)/buttons[0]");
 		world.waitFor("dataMigrationDailogPrefab(Clone)");
 
-		world.run("wait 2\ntap usrId_button\ntype " + other + "\ntap code_button\ntype 1234-5678\ntap ui_data_migration/dataMigrationDailogPrefab(Clone)/buttons[0]");
+		world.run("wait 2\ntap usrId_button\ntype " + id + "\ntap code_button\ntype " + code + "\ntap ui_data_migration/dataMigrationDailogPrefab(Clone)/buttons[0]");
 		world.waitFor("dataMigrationOkDailogPrefab(Clone)");
 		Assert.Equal(MstData.LibraryTextData["dt5001"], world.text("ui_data_migration/dataMigrationOkDailogPrefab(Clone)/value_text"));
-		Assert.Equal(other, Env.PlayerID);
-		Assert.Equal(Env.deviceUniqueIdentifier, (string)world.server.players.load(other)["device_id"]);
+		Assert.Equal(long.Parse(id), Env.PlayerID);
+		Assert.Equal(Env.deviceUniqueIdentifier, (string)world.server.players.load(long.Parse(id))["device_id"]);
 		world.run("wait 2\ntap ui_data_migration/dataMigrationOkDailogPrefab(Clone)/buttons[0]");
 		world.until(() => world.find("ui_title") == null);
 		world.waitFor("ui_title/title/back");
-		Assert.Equal(other, UsrData.Status.PlayerID);
+		Assert.Equal(long.Parse(id), UsrData.Status.PlayerID);
 	}
 }
