@@ -155,24 +155,34 @@ namespace UnityEngine
 	{
 	}
 
-	// A played system is alive for one second of simulated time; it plays from when it is made.
+	// A system plays from when it is made (or played) for its duration, or until it is stopped if
+	// it loops, and is alive until the last particle that it emitted has lived its start lifetime.
+	// The scene list may set these three; without art to say otherwise a system plays once for a
+	// second and its particles die with it.
 	public class ParticleSystem : Component
 	{
+		float	duration	= 1;
+		bool	loop;
+		float	startLifetime;
 		float	started	= Time.time;
-		bool	stopped;
+		float	stopped	= float.PositiveInfinity;
 
 		public bool enableEmission { get; set; }
 		public Color startColor { get; set; }
 
 		public void Play( bool withChildren )
 		{
-			started	= Time.time;
-			stopped	= false;
+			foreach ( ParticleSystem ps in systems( withChildren ) ) {
+				ps.started	= Time.time;
+				ps.stopped	= float.PositiveInfinity;
+			}
 		}
 
 		public void Stop( bool withChildren )
 		{
-			stopped	= true;
+			foreach ( ParticleSystem ps in systems( withChildren ) ) {
+				ps.stopped	= Mathf.Min( ps.stopped, Time.time );
+			}
 		}
 
 		public bool IsAlive()
@@ -182,7 +192,18 @@ namespace UnityEngine
 
 		public bool IsAlive( bool withChildren )
 		{
-			return !stopped && Time.time - started < 1.0f;
+			foreach ( ParticleSystem ps in systems( withChildren ) ) {
+				float	end	= ps.loop ? ps.stopped : Mathf.Min( ps.stopped, ps.started + ps.duration );
+				if ( Time.time < end + ps.startLifetime ) {
+					return true;
+				}
+			}
+			return false;
+		}
+
+		ParticleSystem[] systems( bool withChildren )
+		{
+			return withChildren ? GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[] { this };
 		}
 	}
 }

@@ -8,7 +8,8 @@
 //                    is an object (NAME|PATH, its collider's centre) or a world point X,Y
 //   type TEXT        finish the open on-screen keyboard with TEXT
 //   key escape       the back key
-//   fields NAME|PATH the fields of that object's scripts, to see what a screen is waiting for
+//   fields NAME|PATH where that object is and the fields of its scripts, to see what a screen is
+//                    waiting for
 //   quit
 // Usage: UnityPlayer [PROJECT_FOLDER (default 001_pot)] [--data FOLDER (default .player-data)]
 using System;
@@ -221,6 +222,7 @@ namespace UnityPlayer
 			if ( go == null ) {
 				throw new ArgumentException( "no active object " + name );
 			}
+			Console.WriteLine( "position {0} rotation {1}", go.transform.position, go.transform.eulerAngles );
 			foreach ( Component c in go.components ) {
 				if ( !( c is MonoBehaviour ) ) {
 					continue;
