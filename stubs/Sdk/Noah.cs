@@ -1,6 +1,8 @@
 // Stands in for the Noah ad and offer-wall SDK (outside code): it records what it is told in the
-// log and shows nothing. No banner, offer wall or offer is shown, no offer is available, and no
-// result is sent back to the handler.
+// log and shows nothing. Connect and Commit are answered OK through the handler object, as the
+// native side answers them; no banner, offer wall or offer is shown, no offer is available, and no
+// other result is sent back to the handler.
+using System.Text.Json;
 using UnityEngine;
 
 namespace NoahUnity
@@ -63,14 +65,22 @@ namespace NoahUnity
 			told( "SetDebugMode({0})", debug );
 		}
 
+		// The native side's answer: the handler's method of that name gets the result as JSON.
+		static void answer( string method, object result )
+		{
+			Engine.send( ( MonoBehaviour )Object.FindObjectOfType( typeof( NoahHandlerInterface ) ), method, JsonSerializer.Serialize( result ) );
+		}
+
 		public void Connect( string consumerKey, string secretKey, string actionId )
 		{
 			told( "Connect({0})", actionId );
+			answer( "OnConnect", new { result = ResultState.OK } );
 		}
 
 		public void Commit( string actionId )
 		{
 			told( "Commit({0})", actionId );
+			answer( "OnCommit", new { result = ResultState.OK, action_id = actionId } );
 		}
 
 		public void SetGUID( string guid )

@@ -92,25 +92,41 @@ namespace UnityEngine
 			return !mb.destroyed && mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy;
 		}
 
-		// Calls a message method (any visibility, declared on the script or a base of it). One that
-		// returns an IEnumerator runs as a coroutine. An exception is printed and the frame goes on.
-		internal static void send( MonoBehaviour mb, string message )
+		// Calls a message method with the arguments (any visibility, declared on the script or a base
+		// of it). One that returns an IEnumerator runs as a coroutine, which is returned. An exception
+		// is printed and the frame goes on.
+		internal static Coroutine send( MonoBehaviour mb, string message, params object[] args )
 		{
-			MethodInfo	method	= findMessage( mb.GetType(), message );
+			MethodInfo	method	= findMessage( mb.GetType(), message, Type.GetTypeArray( args ) );
 			if ( method == null ) {
-				return;
+				return null;
 			}
 			try {
-				object	result	= method.Invoke( mb, null );
+				object	result	= method.Invoke( mb, args );
 				if ( result is IEnumerator ) {
-					mb.StartCoroutine( ( IEnumerator )result );
+					return mb.StartCoroutine( ( IEnumerator )result );
 				}
 			} catch ( TargetInvocationException e ) {
 				Debug.LogException( e.InnerException );
 			}
+			return null;
 		}
 
-		static MethodInfo findMessage( Type type, string message )
+		// A message to every running script (OnApplicationPause, OnApplicationQuit); the coroutines
+		// that it starts.
+		internal static List<Coroutine> sendAll( string message, params object[] args )
+		{
+			List<Coroutine>	started	= new List<Coroutine>();
+			foreach ( MonoBehaviour mb in new List<MonoBehaviour>( behaviours ) ) {
+				Coroutine	co	= runs( mb ) ? send( mb, message, args ) : null;
+				if ( co != null ) {
+					started.Add( co );
+				}
+			}
+			return started;
+		}
+
+		static MethodInfo findMessage( Type type, string message, Type[] types )
 		{
 			string		key	= type.FullName + "." + message;
 			MethodInfo	found;
@@ -118,7 +134,7 @@ namespace UnityEngine
 				return found;
 			}
 			for ( Type t = type; t != null && t != typeof( MonoBehaviour ); t = t.BaseType ) {
-				found	= t.GetMethod( message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null );
+				found	= t.GetMethod( message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, types, null );
 				if ( found != null ) {
 					break;
 				}

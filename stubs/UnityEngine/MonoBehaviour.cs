@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: a script component. The engine calls its Awake, OnEnable, Start,
-// Update, LateUpdate, OnDisable and OnDestroy as Unity does, and runs its coroutines.
+// Update, LateUpdate, OnDisable and OnDestroy as Unity does, OnApplicationPause and
+// OnApplicationQuit as the player asks, and runs its coroutines.
 using System.Collections;
 using System.Reflection;
 

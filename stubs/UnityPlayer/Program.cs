@@ -9,7 +9,10 @@
 //   type TEXT        finish the open on-screen keyboard with TEXT
 //   key escape       the back key
 //   fields NAME|PATH the fields of that object's scripts, to see what a screen is waiting for
-//   quit
+//   pause            the game goes to the background: OnApplicationPause(true) to the scripts
+//   resume           and comes back: OnApplicationPause(false)
+//   quit             OnApplicationQuit to the scripts (one that is a coroutine runs to its end),
+//                    as at the end of the input or when the game quits
 // Usage: UnityPlayer [PROJECT_FOLDER (default 001_pot)] [--data FOLDER (default .player-data)]
 using System;
 using System.Globalization;
@@ -39,12 +42,13 @@ namespace UnityPlayer
 			while ( !Application.quitRequested && ( line = Console.ReadLine() ) != null ) {
 				try {
 					if ( !player.command( line.Trim() ) ) {
-						break;
+						return 0;
 					}
 				} catch ( Exception e ) {
 					Console.WriteLine( "player: " + e.Message );
 				}
 			}
+			player.command( "quit" );
 			return 0;
 		}
 	}
@@ -107,7 +111,16 @@ namespace UnityPlayer
 				Input.releaseKey( KeyCode.Escape );
 				frames( 1 );
 				break;
+			case "pause":
+			case "resume":
+				Engine.sendAll( "OnApplicationPause", verb == "pause" );
+				break;
 			case "quit":
+				// The frames go on until the coroutines that the message started end.
+				System.Collections.Generic.List<Coroutine>	quitting	= Engine.sendAll( "OnApplicationQuit" );
+				while ( quitting.Exists( co => !co.done ) ) {
+					frame();
+				}
 				return false;
 			default:
 				throw new ArgumentException( "unknown command " + verb );
@@ -118,11 +131,16 @@ namespace UnityPlayer
 		internal static void frames( int count )
 		{
 			for ( int i = 0; i < count && !Application.quitRequested; i++ ) {
-				try {
-					Engine.runFrame();
-				} catch ( Exception e ) {
-					Debug.LogException( e );
-				}
+				frame();
+			}
+		}
+
+		static void frame()
+		{
+			try {
+				Engine.runFrame();
+			} catch ( Exception e ) {
+				Debug.LogException( e );
 			}
 		}
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using pot;
 using UnityEngine;
 using Xunit;
@@ -96,6 +97,26 @@ public class HomeTests : System.IDisposable
 		Assert.Null(world.find("m_dialogNoYes(Clone)"));
 		world.run("key escape\nwait 2\ntap m_dialogNoYes(Clone)/buttons[0]\nwait 2");
 		Assert.True(Application.quitRequested);
+	}
+
+	[Fact]
+	public void PauseAndQuitLogWhenTheStaminaIsFullAndResumeAsksTheServersTimeAgain()
+	{
+		// A quest's three points spent: the stamina is full again 900 seconds later.
+		System.DateTime spent = ui_root.instance.GetNowTime();
+		Assert.True(UsrData.Status.consumeStamina(3));
+		world.run("pause");
+		// The log's last line, after its own time stamp.
+		System.DateTime full = System.DateTime.Parse(System.IO.File.ReadAllLines(Logger.console.path).Last().Substring(20));
+		Assert.InRange(full, spent.AddSeconds(899), spent.AddSeconds(901));
+		System.Func<string, int> asked = api => System.IO.File.ReadAllLines(Logger.api.path).Count(l => l.EndsWith(" " + api));
+		int times = asked("system/time");
+		world.run("resume\nwait 1");
+		Assert.Equal(times + 1, asked("system/time"));
+		Assert.Equal(2, asked("[Noah] OnCommit() = OK:" + NoahHandler.action_id));
+		world.run("quit");
+		Assert.Null(Env.SessionID);
+		Assert.EndsWith(" " + full, System.IO.File.ReadAllLines(Logger.console.path).Last());
 	}
 
 	[Fact]
