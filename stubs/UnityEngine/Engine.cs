@@ -31,6 +31,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			destroys.Clear();
 			pendingAwake.Clear();
+			Debug.exceptions.Clear();
 			building	= 0;
 			Time.reset();
 			Input.reset();

@@ -90,6 +90,7 @@ public class QuestBattleTests : IDisposable
 		// The result screen credits the coins that the server gave: the clear reward and the drops.
 		Assert.Equal((int)me["status"]["coin"], UsrData.Status.Coin);
 		Assert.Contains(friend, me["friend_requests"].AsArray().Select(f => (long)f));
+		Assert.Empty(UnityEngine.Debug.exceptions);
 	}
 
 	// No doll is put: the enemies break the crystal, and the game over is told.
