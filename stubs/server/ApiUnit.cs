@@ -1,7 +1,7 @@
 // Stands in for the game's server: the units. An enhance feeds material units to a base unit for
 // exp and coins, by the master tables as the client's StatusCalculate counts them; a class change
-// turns a unit into its class-changed master unit for materials and coins; a box extension buys
-// room with stones.
+// turns a unit into its class-changed master unit for materials and coins; a sale takes units out
+// of the box for coins; a box extension buys room with stones.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,6 +21,18 @@ namespace PotServer
 				.OrderBy( r => num( r, "level" ) ).LastOrDefault();
 		}
 
+		// The units of the call's comma-separated field, each once.
+		static List<long> unitIds( Call c, string key )
+		{
+			return ( c[ key ] ?? "" ).Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries ).Select( long.Parse ).Distinct().ToList();
+		}
+
+		// The units in the player's parties.
+		static HashSet<long> partyUnits( Call c )
+		{
+			return new HashSet<long>( decks( c.player ).SelectMany( d => d[ "unit_id" ].AsArray() ).Select( i => lng( i ) ) );
+		}
+
 		/// <summary>
 		/// Feeds the materials (material_ids, comma-separated) to base_id. A material gives its
 		/// master's enhance_exp, or by enhance_exp.json that of its rarity and level, half as much
@@ -35,8 +47,8 @@ namespace PotServer
 			long.TryParse( c[ "base_id" ], out baseId );
 			JsonObject	b		= unit( c, baseId );
 			JsonObject	bm		= masterUnit( c, num( b, "mst_id" ) );
-			List<long>	ids		= ( c[ "material_ids" ] ?? "" ).Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries ).Select( long.Parse ).Distinct().ToList();
-			HashSet<long>	used	= new HashSet<long>( decks( c.player ).SelectMany( d => d[ "unit_id" ].AsArray() ).Select( i => lng( i ) ) );
+			List<long>	ids		= unitIds( c, "material_ids" );
+			HashSet<long>	used	= partyUnits( c );
 			if ( ids.Count == 0 || ids.Contains( baseId ) || ids.Any( used.Contains ) || num( b, "level" ) >= num( bm, "max_level" ) ) {
 				throw new ApiError( Errors.BadRequest );
 			}
@@ -101,6 +113,31 @@ namespace PotServer
 			reply[ "before" ]	= before;
 			reply[ "after" ]	= b.DeepClone();
 			return reply;
+		}
+
+		/// <summary>
+		/// Sells the units (unit_ids, comma-separated) for their prices, as the client's
+		/// ui_dollmenu_sale.CharaPrice counts them: the rate_coin of enhance_rarity.json for the
+		/// unit's rarity times the base_coin of enhance_coin_spend.json for its level. The units
+		/// must be the player's and in no party.
+		/// </summary>
+		[Route( "unit/sale" )]
+		static JsonNode sale( Call c )
+		{
+			List<long>	ids		= unitIds( c, "unit_ids" );
+			if ( ids.Count == 0 || ids.Any( partyUnits( c ).Contains ) ) {
+				throw new ApiError( Errors.BadRequest );
+			}
+			List<JsonObject>	sold	= ids.Select( id => unit( c, id ) ).ToList();
+			JsonArray	spendTable	= c.server.contents.table( "enhance_coin_spend" );
+			foreach ( JsonObject u in sold ) {
+				JsonObject	m	= masterUnit( c, num( u, "mst_id" ) );
+				float	rate	= float.Parse( row( c, "enhance_rarity", "rarity", ( string )m[ "rarity" ] )[ "rate_coin" ].ToJsonString(), System.Globalization.CultureInfo.InvariantCulture );
+				float	coin	= float.Parse( byLevel( spendTable, null, num( u, "level" ) )[ "base_coin" ].ToJsonString(), System.Globalization.CultureInfo.InvariantCulture );
+				add( status( c ), "coin", ( int )( rate * coin ) );
+				units( c ).Remove( u );
+			}
+			return playerData( c );
 		}
 
 		// Makes the box bigger for the stones that use_stone.json sets, up to limit.json's max_dollbox.

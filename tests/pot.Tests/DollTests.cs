@@ -262,6 +262,41 @@ public class DollTests : System.IDisposable
 	}
 
 	[Fact]
+	public void ASaleTakesThePickedDollsOutOfTheBoxForTheirPrices()
+	{
+		start(31000200, 25001000);
+		int coins = (int)player["status"]["coin"];
+		dollMenu(3);
+		tapUnit(5);
+		tapUnit(6);
+		// Level 1 dolls: an N one fetches 1 * 100 coins, an SR one 5 * 100.
+		Assert.Equal("600", world.text("ui_dollmenu_sale/priceText"));
+		world.run("tap ui_dollmenu_sale/uiMaterialSelect/bottons[0]\nwait 2\ntap ui_dollmenu_sale/saleDialogPrefab(Clone)/buttons[0]\nwait 3");
+
+		Assert.Equal(new long[] { 1, 2, 3, 4 }, player["units"].AsArray().Select(u => (long)u["unit_id"]));
+		Assert.Equal(coins + 600, (int)player["status"]["coin"]);
+		Assert.Equal(coins + 600, world.find("labelCoin").GetComponent<headerNum>().value);
+		Assert.Equal(4, world.find("ui_dollmenu_sale/uiMaterialSelect/unitBoxPrefab(Clone)/itemBase").transform.childCount);
+		Assert.Equal("0", world.text("ui_dollmenu_sale/priceText"));
+	}
+
+	[Fact]
+	public void APartysDollStaysUnpickedAndNoSellsNothing()
+	{
+		start(31000200);
+		int coins = (int)player["status"]["coin"];
+		dollMenu(3);
+		tapUnit(1);
+		tapUnit(5);
+		Assert.Equal("100", world.text("ui_dollmenu_sale/priceText"));
+		world.run("tap ui_dollmenu_sale/uiMaterialSelect/bottons[0]\nwait 2\ntap ui_dollmenu_sale/saleDialogPrefab(Clone)/buttons[1]\nwait 3");
+
+		Assert.Null(world.find("saleDialogPrefab(Clone)"));
+		Assert.Equal(5, player["units"].AsArray().Count);
+		Assert.Equal(coins, (int)player["status"]["coin"]);
+	}
+
+	[Fact]
 	public void TheSaleAndClassChangeMenusOpenTheirScreensAndBackLeadsHome()
 	{
 		start();

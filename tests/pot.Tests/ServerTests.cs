@@ -183,6 +183,19 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
+	public void SaleRefusesAPartyUnitOrOneNotThePlayersAndSellsNothing()
+	{
+		create();
+		long[] ids = ok("player/sync")["unit"].AsArray().Select(u => (long)u["unit_id"]).ToArray();
+		int coins = num(saved()["status"]["coin"]);
+		Assert.Equal(0, call("unit/sale", ("unit_ids", ids[1])).Item1);
+		ok("player/update", ("deck", "{\"deck\":[{\"deck_id\":1,\"unit_id\":[" + ids[0] + ",0,0,0,0]}]}"));
+		Assert.Equal(0, call("unit/sale", ("unit_ids", ids[1] + "," + (ids.Max() + 1))).Item1);
+		Assert.Equal(ids.Length, saved()["units"].AsArray().Count);
+		Assert.Equal(coins, num(saved()["status"]["coin"]));
+	}
+
+	[Fact]
 	public void StonesBuyBoxRoomAndReceiptsAreRefused()
 	{
 		create();

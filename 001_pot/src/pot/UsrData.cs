@@ -819,6 +819,18 @@ namespace pot
 		}
 
 		/// <summary>
+		/// Sells the units for their prices (ui_dollmenu_sale.CharaPrice); the server takes them
+		/// out of the box and gives the coins. The reply is the player's data without them.
+		/// </summary>
+		public static void unitSale(long[] unit_ids, ApiService.API_EVENT callback, object usr_data)
+		{
+			Dictionary<string, object> fields = new Dictionary<string, object> {
+				{ "unit_ids", string.Join(",", Array.ConvertAll(unit_ids, i => i.ToString())) },
+			};
+			callLoad("unit/sale", fields, callback, usr_data);
+		}
+
+		/// <summary>
 		/// The tutorial's enhance, of units that aren't the player's: it is worked out here and
 		/// nothing goes to the server. Each material gives the exp of a level 1 unit of the base's
 		/// rarity.
