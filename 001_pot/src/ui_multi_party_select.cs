@@ -92,12 +92,14 @@ public class ui_multi_party_select : ui_template
 		return new MultiRoomListData(data);
 	}
 
-	// The plates of the room's players, shown again when the room changes; the room list shows
-	// only while the player is in no room, and the start only to the host.
+	// The plates of the room's players, shown again when its players or guest slots change (a guest
+	// that joins fills its slot after it is in); the room list shows only while the player is in no
+	// room, and the start only to the host.
 	void showMembers()
 	{
 		RoomInfo room = PhotonService.room;
-		string now = room == null ? "" : string.Join(",", new List<PhotonPlayer>(room.playerList).ConvertAll(p => p.userId).ToArray());
+		string now = room == null ? "" : string.Join(",", new List<PhotonPlayer>(room.playerList).ConvertAll(p => p.userId).ToArray())
+			+ "/" + room.customProperties["join_id1"] + "," + room.customProperties["join_id2"] + "," + room.customProperties["join_id3"];
 		if (now == shown)
 		{
 			return;

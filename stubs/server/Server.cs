@@ -21,6 +21,7 @@ namespace PotServer
 
 		public readonly Contents	contents;
 		public readonly Players		players;
+		public readonly Cloud		cloud		= new Cloud();
 		public readonly string		ApiUrl;
 
 		public Server( int port, string dataFolder, string stateFolder )

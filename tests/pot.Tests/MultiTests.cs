@@ -12,10 +12,8 @@ public class MultiTests : System.IDisposable
 
 	public MultiTests()
 	{
-		// The local cloud of Photon starts empty.
-		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
-		((IDictionary)typeof(PhotonService).GetField("players", flags).GetValue(null)).Clear();
-		((IList)typeof(PhotonService).GetField("rooms", flags).GetValue(null)).Clear();
+		// Photon's cloud is the one that this test's server keeps, as stubs/start gives it.
+		System.Environment.SetEnvironmentVariable("POT_SERVER", world.server.ApiUrl);
 		// Multiplayer opens with the clear of its map.
 		JsonObject player = world.server.players.load(Env.PlayerID);
 		foreach (int map in new[] { 1000102, 1000103 })
