@@ -95,7 +95,31 @@ public class develop_menu : SceneBase {
     }
 
     private IEnumerator apiEndpoint_tryChanges(string apiEndpointUrl) {
-        yield return null;
+
+        Logger.api.log("system/domain:{0}", apiEndpointUrl);
+        long timestamp = ApiService.unixTimestamp();
+        string hash = ApiService.generateHash(timestamp);
+        WWWForm form = new WWWForm();
+        form.AddField("hash", hash);
+        form.AddField("timestamp", timestamp.ToString());
+        form.AddField("player_id", pot.Env.PlayerID.ToString());
+        form.AddField("session_id", pot.Env.SessionID ?? "");
+
+        // The new address is tried first; the old one stays until a server of this game answers.
+        WWW www = new WWW(string.Format("{0}/system/domain", apiEndpointUrl), form);
+        yield return www;
+
+        ServerResult result;
+        if (!ApiService.response(www, out result) || result.Status != 1) {
+            Logger.api.log("error API endpoint : {0}", apiEndpointUrl);
+            yield break;
+        }
+
+        pot.Env.contentsUrl = apiEndpointUrl;
+        pot.Env.saveCurrentHostSetting();
+
+        Logger.api.log("restart");
+        this.root.restart();
     }
 
     /// <summary>

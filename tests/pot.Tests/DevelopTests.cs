@@ -63,6 +63,27 @@ public class DevelopTests : System.IDisposable
 	}
 
 	[Fact]
+	public void AnEndpointIsTakenOnlyWhereAServerOfTheGameAnswers()
+	{
+		string first = Env.contentsUrl;
+		using (PotServer.Server second = new PotServer.Server(ServerWorld.freePort(), System.IO.Path.Combine(ServerWorld.RepoRoot, "stubs/server/data"), System.IO.Path.Combine(world.dir, "second")))
+		{
+			develop();
+			world.run("tap develop_menu/inputAPIEndpoint\ntype http://127.0.0.1:" + ServerWorld.freePort() + "/pot/api\ntap develop_menu/apiEndpointCommit\nwait 2");
+			Assert.Equal(first, Env.contentsUrl);
+			Assert.Equal("develop_menu", world.scene);
+
+			// The player is not on the second server: its login fails, and the retry signs up there.
+			world.run("tap develop_menu/inputAPIEndpoint\ntype " + second.ApiUrl + "\ntap develop_menu/apiEndpointCommit");
+			world.waitFor("m_dialogOk(Clone)");
+			world.run("wait 1\ntap m_dialogOk(Clone)/buttons[0]");
+			world.waitFor("ui_title/title/back");
+			Assert.Equal(second.ApiUrl, PlayerPrefs.GetString("host"));
+			Assert.NotNull(second.players.load(Env.PlayerID));
+		}
+	}
+
+	[Fact]
 	public void TheTutorialResetStartsItAgainFromTheTitle()
 	{
 		develop();

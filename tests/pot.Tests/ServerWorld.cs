@@ -37,7 +37,7 @@ public class ServerWorld : IDisposable
 		}
 	}
 
-	static int freePort()
+	public static int freePort()
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
