@@ -126,7 +126,7 @@ public class DollEnhance_Result : ui_template
 		case newtutorial_3_6.TutorialPhase.step7:
 			isTutorial_3 = false;
 			tutorial_scene_3_6.SelfDestroy();
-			UsrData.tutolialStep(4);
+			UsrData.tutolialStep(4, 7);
 			UsrData.LocalSettings.TutorialStep2 = 1;
 			root.fadeToEnd("ui_home", false);
 			break;

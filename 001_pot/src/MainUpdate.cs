@@ -2755,7 +2755,7 @@ public class MainUpdate : SceneBase {
 		if( tutorial_wait >= 3f ) {
 			isTutorial_2				= false;
 			tutorial_scene_2.SelfDestroy();
-			UsrData.tutolialStep( 3, 1 );
+			UsrData.tutolialStep( 3, 8 );
 			UsrData.LocalSettings.TutorialStep2	= 1;
 			fadeToEnd( "ui_home" );
 		} else {

@@ -598,7 +598,7 @@ public class ui_gameClear_result : SceneBase
                     {
                         if (UsrData.LocalSettings.TutorialFirst == 0)
                         {
-                            UsrData.tutolialStep(3);
+                            UsrData.tutolialStep(3, 8);
                             UsrData.LocalSettings.TutorialStep2 = 1;
                             fadeToEnd("ui_home");
                         }
@@ -612,7 +612,7 @@ public class ui_gameClear_result : SceneBase
                     {
                         if (UsrData.LocalSettings.TutorialFirst == 1)
                         {
-                            UsrData.tutolialStep(6);
+                            UsrData.tutolialStep(6, 6);
                         }
                         else
                         {
@@ -1746,7 +1746,7 @@ public class ui_gameClear_result : SceneBase
                     int ref_map = MstData.ReferenceMapIdConvertMapNumber(pot.UsrData.GameSettings.ReferenceMapID);
                     if (UsrData.LocalSettings.TutorialStep == 2)
                     {
-                        UsrData.tutolialStep(3);
+                        UsrData.tutolialStep(3, 8);
                         UsrData.LocalSettings.TutorialStep2 = 1;
                         fadeToEnd("ui_home");
                     }
@@ -1754,7 +1754,7 @@ public class ui_gameClear_result : SceneBase
                     {
                         if (UsrData.LocalSettings.TutorialFirst == 1)
                         {
-                            UsrData.tutolialStep(6);
+                            UsrData.tutolialStep(6, 6);
                         }
                         else
                         {
@@ -2240,7 +2240,7 @@ public class ui_gameClear_result : SceneBase
         TutorialStep2 = Tutorial2Phase.step6;
         isTutorial_2 = false;
         tutorial_scene_2.SelfDestroy();
-        UsrData.tutolialStep(3);
+        UsrData.tutolialStep(3, 8);
         UsrData.LocalSettings.TutorialStep2 = 1;
         fadeToEnd("ui_home");
     }

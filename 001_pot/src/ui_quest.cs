@@ -305,7 +305,7 @@ public class ui_quest : SceneBase {
 					// reloads player status, and leaves for the home screen.
 					PlayerPrefs.SetInt("SkipTutorial",1);
 					isTutorial_1=false;
-					pot.UsrData.tutolialStep2(6,1);
+					pot.UsrData.tutolialStep2(6,6);
 					pot.UsrData.LocalSettings.TutorialStep2=1;
 					pot.UsrData.loadPlayerStatus(null,null);
 

@@ -1734,8 +1734,9 @@ public class ui_root : MonoBehaviour, FiveRocksActionRequestHandler
             case "ui_summon":
             {
                     // During the tutorial, result true blocks the selection. Only the listed step
-                    // combinations go through, and they set isTutorialTap. Outside the tutorial,
-                    // result stays false and everything goes through.
+                    // combinations go through, and they set isTutorialTap; at step 7 the home ends
+                    // the tutorial. Outside the tutorial, result stays false and everything goes
+                    // through.
                     if (pot.UsrData.LocalSettings.isTutorial && pot.UsrData.LocalSettings.TutorialStep == 6
                                                              && pot.UsrData.LocalSettings.TutorialSubStep == 6
                                                              && value == "ui_summon")
@@ -1743,6 +1744,11 @@ public class ui_root : MonoBehaviour, FiveRocksActionRequestHandler
                         result = false;
                         isTutorialTap = true;
                         pot.UsrData.LocalSettings.TutorialStep2 = 2;
+                    }
+                    else if (pot.UsrData.LocalSettings.isTutorial && pot.UsrData.LocalSettings.TutorialStep == 7
+                                                                  && value == "ui_home")
+                    {
+                        pot.UsrData.tutolialStep(8);
                     }
                     else if (pot.UsrData.LocalSettings.isTutorial)
                     {
@@ -1773,6 +1779,7 @@ public class ui_root : MonoBehaviour, FiveRocksActionRequestHandler
                     {
                         result = false;
                         isTutorialTap = true;
+                        pot.UsrData.LocalSettings.TutorialSubStep = 11;
                     }
                     // ステータスのシーンを2回押して開いたとき
                     else if (pot.UsrData.LocalSettings.isTutorial && pot.UsrData.LocalSettings.TutorialStep == 3

@@ -153,7 +153,9 @@ public class ui_title : SceneBase
 				{
 					// Steps 1 to 7 resume the tutorial where it was left and set TutorialStep2 to
 					// 1; steps 2 and 5 first build and send a tutorial game on map 99 before
-					// loading main. Any other step only moves to end without a fade.
+					// loading main, and at the home steps 3, 4 and 6 take the sub-step at which
+					// the shortcut bar lets the tutorial's next entry through. Any other step
+					// only moves to end without a fade.
 					switch(pot.UsrData.LocalSettings.TutorialStep)
 					{
 					case 0:
@@ -174,10 +176,12 @@ public class ui_title : SceneBase
 						break;
 					case 3:
 						pot.UsrData.LocalSettings.TutorialStep2 = 1;
+						pot.UsrData.LocalSettings.TutorialSubStep = 8;
 						fadeToEnd ("ui_home");
 						break;
 					case 4:
 						pot.UsrData.LocalSettings.TutorialStep2 = 1;
+						pot.UsrData.LocalSettings.TutorialSubStep = 7;
 						fadeToEnd ("ui_home");
 						break;
 					case 5:
@@ -188,6 +192,7 @@ public class ui_title : SceneBase
 						break;
 					case 6:
 						pot.UsrData.LocalSettings.TutorialStep2 = 1;
+						pot.UsrData.LocalSettings.TutorialSubStep = 6;
 						fadeToEnd ("ui_home");
 						break;
 					case 7:
