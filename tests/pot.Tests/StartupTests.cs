@@ -79,7 +79,23 @@ public class StartupTests : System.IDisposable
 	{
 		world.server.Dispose();
 		Assert.Equal(-1, check());
-		world.run(MstData.loadAccessDomain());
-		Assert.False(MstData.IsUrlready);
+	}
+
+	[Fact]
+	public void WithoutTheServerTheStartUpAsksAgainAndGoesOnToTheTitleOnceItIsUp()
+	{
+		using (GameWorld game = new GameWorld())
+		{
+			int port = new System.Uri(game.server.ApiUrl).Port;
+			game.server.Dispose();
+			game.run("wait 3");
+			Assert.False(MstData.IsUrlready);
+			// No call is under way as the server starts: a connection then can break HttpListener.Start.
+			game.until(() => !ApiService.isBusy);
+			using (new PotServer.Server(port, Path.Combine(ServerWorld.RepoRoot, "stubs/server/data"), Path.Combine(game.dir, "server")))
+			{
+				game.waitFor("ui_title/title/back");
+			}
+		}
 	}
 }

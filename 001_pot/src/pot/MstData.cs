@@ -109,20 +109,28 @@ namespace pot
 		public static MstLibraryHomeTextData LibraryHomeTextData { get { return home_text_data; } }
 
 		/// <summary>
-		/// Asks the server where its web pages are; IsUrlready turns true once it has answered.
+		/// Asks the server where its web pages are, again a second after each failed call;
+		/// IsUrlready turns true once it has answered.
 		/// </summary>
 		public static IEnumerator loadAccessDomain()
 		{
 			url_ready = false;
-			yield return ApiService.callRoutine("system/domain", null, delegate(int status, object result, object usr_data) {
-				if (status == 1)
+			while (!url_ready)
+			{
+				yield return ApiService.callRoutine("system/domain", null, delegate(int status, object result, object usr_data) {
+					if (status == 1)
+					{
+						Dictionary<string, object> json = result as Dictionary<string, object>;
+						Env.wevBaseUrl = JsonValue.get<string>(json, "web_url", Env.wevBaseUrl);
+						Env.isReviewMode = JsonValue.get<int>(json, "review", 0) != 0;
+						url_ready = true;
+					}
+				}, null);
+				if (!url_ready)
 				{
-					Dictionary<string, object> json = result as Dictionary<string, object>;
-					Env.wevBaseUrl = JsonValue.get<string>(json, "web_url", Env.wevBaseUrl);
-					Env.isReviewMode = JsonValue.get<int>(json, "review", 0) != 0;
-					url_ready = true;
+					yield return new WaitForSeconds(1.0f);
 				}
-			}, null);
+			}
 		}
 
 		/// <summary>
