@@ -13,7 +13,8 @@
 //   pause            the game goes to the background: OnApplicationPause(true) to the scripts
 //   resume           and comes back: OnApplicationPause(false)
 //   quit             OnApplicationQuit to the scripts (one that is a coroutine runs to its end),
-//                    as at the end of the input or when the game quits
+//                    then every object is destroyed (OnDisable and OnDestroy), as at the end of
+//                    the input or when the game quits
 // Usage: UnityPlayer [PROJECT_FOLDER (default 001_pot)] [--data FOLDER (default .player-data)]
 using System;
 using System.Globalization;
@@ -121,6 +122,12 @@ namespace UnityPlayer
 				System.Collections.Generic.List<Coroutine>	quitting	= Engine.sendAll( "OnApplicationQuit" );
 				while ( quitting.Exists( co => !co.done ) ) {
 					frame();
+				}
+				// Then every object goes, as when Unity's game ends: OnDisable and OnDestroy to the scripts.
+				foreach ( GameObject root in new System.Collections.Generic.List<GameObject>( Engine.rootObjects ) ) {
+					if ( root ) {
+						Engine.destroyNow( root );
+					}
 				}
 				return false;
 			default:

@@ -114,7 +114,19 @@ public class HomeTests : System.IDisposable
 		world.run("resume\nwait 1");
 		Assert.Equal(times + 1, asked("system/time"));
 		Assert.Equal(2, asked("[Noah] OnCommit() = OK:" + NoahHandler.action_id));
-		world.run("quit");
+		// Unity's console: the game's objects are destroyed after the logout, and the handler closes Noah.
+		System.IO.TextWriter stdout = System.Console.Out;
+		System.IO.StringWriter console = new System.IO.StringWriter();
+		System.Console.SetOut(console);
+		try
+		{
+			world.run("quit");
+		}
+		finally
+		{
+			System.Console.SetOut(stdout);
+		}
+		Assert.Contains("Noah.Close()", console.ToString());
 		Assert.Null(Env.SessionID);
 		Assert.EndsWith(" " + full, System.IO.File.ReadAllLines(Logger.console.path).Last());
 	}
