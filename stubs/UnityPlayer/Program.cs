@@ -125,9 +125,7 @@ namespace UnityPlayer
 				}
 				// Then every object goes, as when Unity's game ends: OnDisable and OnDestroy to the scripts.
 				foreach ( GameObject root in new System.Collections.Generic.List<GameObject>( Engine.rootObjects ) ) {
-					if ( root ) {
-						Engine.destroyNow( root );
-					}
+					Engine.destroyNow( root );
 				}
 				return false;
 			default:
