@@ -141,7 +141,7 @@ public class AcquireTelop : CommonDialog {
 	public void Init(AcquireTelop.TelopKind kind,pot.RarityKind rarity, string str) {
 		// res_sprite is indexed by kind minus one, so it must list a sprite for every kind after
 		// _none_, in enum order; for example coin (1) uses res_sprite[0].
-		if(VauleSprite.sprite != null) {
+		if(VauleSprite != null) {
 			if((int)kind - 1 >= 0)
 				VauleSprite.sprite = res_sprite[(int)kind - 1];
 		}
