@@ -109,8 +109,8 @@ public class BaseUiLoginBonus : ui_template
 				bonusData = pot.UsrData.LoginBonus.ContinuetyBonus;
 			}
 			else {
-				// With no consecutive-day data no dialog opens, and the show step waits with
-				// nothing to wait for.
+				// With no consecutive-day data the next section with data follows.
+				PhaseChangeCheck();
 				break;
 			}
 			
@@ -495,6 +495,11 @@ public class BaseUiLoginBonus : ui_template
 			break;
 		case ePhase.event_login:
 			// Moves on to the next event table before checking if one remains.
+			if (DialogStep == eDialogStep.delete || DialogStep == eDialogStep.end
+			    || (DialogStep == eDialogStep.delay_wait
+			        && (_next_dialog_step == eDialogStep.delete || _next_dialog_step == eDialogStep.end))) {
+				break;
+			}
 			event_count++;
 			if(event_count < pot.UsrData.LoginBonus.SpecialTableNum
 			   && event_count < pot.UsrData.LoginBonus.SpecialBonus.Count) {
