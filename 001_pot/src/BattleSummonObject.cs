@@ -176,8 +176,8 @@ public class BattleSummonObject : MonoBehaviour {
             onCreateEnemy(location, wave_data.units[create_count], summon_create_kind, this.gameObject.transform.localPosition);
 
             // Gate mode reads generation here. Stay never checks generation for null in this mode,
-            // so it must still exist.
-            if(isGenerationErase == false)
+            // so it is checked here.
+            if(isGenerationErase == false && generation != null)
             {
                 Vector3 effect_pos = generation.EffectPos;
                 effect_pos.z = -0.5f;
