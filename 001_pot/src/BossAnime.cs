@@ -191,8 +191,8 @@ public class BossAnime : MonoBehaviour {
 	public static CommonDialog show(GameObject prefab,Sprite sprite) {
 		GameObject dlg_object = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
 		CommonDialog dlg = dlg_object.GetComponent<CommonDialog>();
-		// The new sprite is set only if the prefab's sprite slot already holds a sprite.
-		if(dlg.VauleSprite.sprite != null) {
+		// The new sprite is set whenever the prefab has a sprite slot.
+		if(dlg.VauleSprite != null) {
 			dlg.VauleSprite.sprite = sprite;
 		}
 		return dlg;
