@@ -140,7 +140,7 @@ public class HomePartyFreeRanUnit : MonoBehaviour {
 					animId = ResUnitSprite.EAnim.STAND_R_ANIM;
 					time = 0;
 				}
-				else if (time > 2f)
+				else if (animId == ResUnitSprite.EAnim.STAND_R_ANIM && time > 2f)
 				{
 					System.Random rnd = new System.Random();
 					time = 0;
