@@ -94,8 +94,8 @@ public class HomePartyView : MonoBehaviour {
 			// The spin left after a release decays by 1/1.25 each frame.
 			verocity /= 1.25f;
 			float dHomeParty	= -verocity - x;
-			// This factor has the opposite sign from the drag branch.
-			float dG_A			= dHomeParty * 2.25f;
+			// This factor matches the drag branch.
+			float dG_A			= dHomeParty * -2.25f;
 			float dG_B			= dG_A * -0.75f;
 
 			partyBase.Rotate(new Vector3(0.0f,dHomeParty,0.0f));
