@@ -188,9 +188,8 @@ public class LoginBonusCard : MonoBehaviour {
 			return string.Empty;
 		}
 
-		// FindChild returns null for a missing child, so .gameObject throws before the null check
-		// below can run.
-		var sprite_object = card_object.transform.FindChild(image_name).gameObject;
+		// FindChild returns null for a missing child, which the null check below handles.
+		var sprite_object = card_object.transform.FindChild(image_name);
 		if (sprite_object == null)
 		{
 			return string.Empty;
@@ -206,7 +205,7 @@ public class LoginBonusCard : MonoBehaviour {
 			return;
 		}
 
-		var sprite_object = card_object.transform.FindChild(image_name).gameObject;
+		var sprite_object = card_object.transform.FindChild(image_name);
 		if (sprite_object == null)
 		{
 			return;
