@@ -74,7 +74,7 @@ public class MatchingSelectBox : MonoBehaviour
 		//残り時間
 		TimeSpan dt = ui_root.instance.GetNowTime() - f.LastLogin;
 		TimeSpan del_time = new TimeSpan(24,0,0);
-		dt += del_time;
+		dt = del_time - dt;
 		if( dt.Days >= 3 )
 		{
 			timeRemainingLabel.text = string.Format("あと{0}日以上",3);
