@@ -133,6 +133,7 @@ public class MenuPlate : MonoBehaviour {
             this.menuPlates[0].show();
 			// A text title uses no sprite, so the previous one is cleared.
 			textSprite = null;
+			this.text = text;
 
 			animator.SetInteger("state",(int)eState.show);
             return;
