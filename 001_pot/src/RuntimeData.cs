@@ -458,9 +458,8 @@ public class RuntimeData
 			return;
 		}
 
-		// The callback passed in is dropped, so the doll request runs without notifying the
-		// caller.
-		REQ req = new REQ(REQ_TYPE.UNIT_DOLL, mst_unit.Id,null);
+		// The callback passed in is notified when the doll request runs.
+		REQ req = new REQ(REQ_TYPE.UNIT_DOLL, mst_unit.Id,callback);
 
 		if(!requests.Contains(req)){
 			requests.Enqueue(req);
@@ -589,7 +588,7 @@ public class RuntimeData
 				string key = unit.ResName + "_mc";
 				AssetBundle asset = null;
 				// On a failed or missing bundle, the loop retries once with the fallback key. If
-				// the fallback is missing too, it loops forever.
+				// the fallback is missing too, the request is dropped.
 				while(true){
 					if(!libraryBundles.ContainsKey( key ) ){
 						if(MstData.LibraryAsset.contains(key)){
@@ -607,6 +606,7 @@ public class RuntimeData
 									req.callback( 0, unit.Id, 0);
 								}
 								// エラーの場合はnotfound代替
+								if(key == "0000_mc") break;
 								key = "0000_mc";
 								continue;
 							}
@@ -616,6 +616,7 @@ public class RuntimeData
 								req.callback(0, unit.Id, 0);
 							}
 							// 無ければ代替
+							if(key == "0000_mc") break;
 							key = "0000_mc";
 							continue;
 						}
@@ -628,7 +629,7 @@ public class RuntimeData
 					ResUnitSprite mc = new ResUnitSprite(unit, asset);
 					
 					// ライブラリに蓄積
-					libraryUnitSpriteMC.Add( unit.Id, mc);
+					libraryUnitSpriteMC[unit.Id] = mc;
 					
 					if(req.callback != null)
 					{
@@ -655,6 +656,7 @@ public class RuntimeData
 
 				// Relies on the BUNDLE request for "card" having been processed first.
 				// requestLoadCard enqueues it first.
+				if(GetBundle("card") == null) break;
 				Sprite mc = GetBundle("card").Load(key,typeof(Sprite)) as Sprite;
 				if(mc != null){
 					ResCardSprite sprite = new ResCardSprite(key, null, mc);
@@ -684,6 +686,7 @@ public class RuntimeData
 			case REQ_TYPE.UNIT_DP_FRAME:
 			{
 				string  key = getCardFrameResName(req.mst_id);
+				if(GetBundle("card") == null) break;
 					
 				Sprite mc = GetBundle("card").Load(key,typeof(Sprite)) as Sprite;
 				if(mc != null){
@@ -698,9 +701,8 @@ public class RuntimeData
 					if(req.callback != null){
 						req.callback(0, req.mst_id, 0);
 					}
-					// yield break ends the whole coroutine and leaves the remaining requests
-					// queued. busyLoading also stays true.
-					yield break;
+					// Skip to the next request.
+					break;
 				}
 			}
 				break;
@@ -727,7 +729,9 @@ public class RuntimeData
 									req.callback( 0, unit.Id, 0);
 								}
 								// Unlike UNIT_MC, this path never stores the downloaded doll
-								// bundle, so every request downloads it again.
+								// bundle, so every request downloads it again. A missing fallback
+								// drops the request.
+								if(key == "XX_hn_0000") break;
 								key = "XX_hn_0000";
 								continue;
 							}
@@ -737,6 +741,7 @@ public class RuntimeData
 							{
 								req.callback( 0, unit.Id, 0);
 							}
+							if(key == "XX_hn_0000") break;
 							key = "XX_hn_0000";
 							continue;
 						}
@@ -796,9 +801,8 @@ public class RuntimeData
 				if(asset != null){
 					// それをライブラリに蓄積
 					AudioClip voice = asset.mainAsset as AudioClip;
-					// Add throws if the name is already present. The request methods only guard
-					// against this for names that are not yet cached.
-					libraryUnitVoice.Add( req.res_name , voice);
+					// A name already present is replaced.
+					libraryUnitVoice[req.res_name] = voice;
 					// callback
 					if(req.callback != null) 
 					{
