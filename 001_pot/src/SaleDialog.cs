@@ -51,6 +51,7 @@ public class SaleDialog : MonoBehaviour {
 			{
 				dialog_state = "saledialog_none";
 				status = eStatus.none;
+				GetComponent<Animator>().SetInteger("state", (int)1);
 			}
 		}
 	}
