@@ -181,9 +181,9 @@ public class UnitDetail : MonoBehaviour {
 	void onDetailButtonTaped( Control sender, int id, int status )
 	{
 		if( UnitData!=null ){
-			// The detail button always opens with the favourite option on; holding the card uses
+			// The detail button and holding the card both use
 			// favorite_button, which FriendInit turns off.
-			dollstatus.show( UnitData, true );
+			dollstatus.show( UnitData, favorite_button );
 		}
 	}
 
