@@ -66,19 +66,28 @@ namespace calrivio {
             {
                 foreach (var s in this.segments)
                 {
-                    if (s.intersect(line, ref outPoint))
+                    Vector2 hit = outPoint;
+                    if (s.intersect(line, ref hit) && onSegment(s, hit))
                     {
+                        outPoint = hit;
                         return true;
                     }
                 }
                 return false;
             }
+            private static bool onSegment(Segment2D s, Vector2 p)
+            {
+                float k = Vector2.Dot(p - s.point0, s.normal);
+                return k >= 0f && k <= s.length;
+            }
             public bool intersect(Segment2D line, ref Vector2 outPoint)
             {
                 foreach (var s in this.segments)
                 {
-                    if (s.intersect(line, ref outPoint))
+                    Vector2 hit = outPoint;
+                    if (s.intersect(line, ref hit) && onSegment(s, hit) && onSegment(line, hit))
                     {
+                        outPoint = hit;
                         return true;
                     }
                 }
@@ -358,19 +367,18 @@ namespace calrivio {
                 Vector2 X = this.point;
                 Vector2 Y = line.point;
                 float AB = Vector2.Dot(A, B);
-                // Only exactly perpendicular directions are rejected here.
-                if (AB == 0)
+                // Only exactly parallel directions are rejected here.
+                if (AB * AB == 1)
                 {
                     return false;
                 }
-                // With unit directions d is zero for parallel lines, so t and s become non-finite
-                // and the distance check fails.
+                // With unit directions d is zero for parallel lines, which are rejected above.
                 float d = ((AB * AB) - 1);
                 Vector2 YX = Y - X;
                 // t and s are the parameters of the closest points on each line; in 2D these meet
                 // unless the lines are parallel.
                 float t = (AB * Vector2.Dot(YX, B) - Vector2.Dot(YX, A)) / d;
-                float s = (Vector2.Dot(YX, A) - AB * Vector2.Dot(YX, B)) / d;
+                float s = (Vector2.Dot(YX, B) - AB * Vector2.Dot(YX, A)) / d;
                 Vector2 Pa = X + t * A;
                 Vector2 Pb = Y + s * B;
                 // The two closest points must agree within 0.0001 to count as a crossing.
@@ -419,7 +427,7 @@ namespace calrivio {
                 Vector2 X = this.point0;
                 Vector2 Y = line.point;
                 float AB = Vector2.Dot(A, B);
-                if (AB == 0)
+                if (AB * AB == 1)
                 {
                     return false;
                 }
@@ -427,7 +435,7 @@ namespace calrivio {
                 float d = ((AB * AB) - 1);
                 Vector2 YX = Y - X;
                 float t = (AB * Vector2.Dot(YX, B) - Vector2.Dot(YX, A)) / d;
-                float s = (Vector2.Dot(YX, A) - AB * Vector2.Dot(YX, B)) / d;
+                float s = (Vector2.Dot(YX, B) - AB * Vector2.Dot(YX, A)) / d;
                 Vector2 Pa = X + t * A;
                 Vector2 Pb = Y + s * B;
                 if (Vector2.Distance(Pa, Pb) < 0.0001)
@@ -448,7 +456,7 @@ namespace calrivio {
                 Vector2 X = this.point0;
                 Vector2 Y = segment.point0;
                 float AB = Vector2.Dot(A, B);
-                if (AB == 0)
+                if (AB * AB == 1)
                 {
                     return false;
                 }
@@ -456,7 +464,7 @@ namespace calrivio {
                 float d = ((AB * AB) - 1);
                 Vector2 YX = Y - X;
                 float t = (AB * Vector2.Dot(YX, B) - Vector2.Dot(YX, A)) / d;
-                float s = (Vector2.Dot(YX, A) - AB * Vector2.Dot(YX, B)) / d;
+                float s = (Vector2.Dot(YX, B) - AB * Vector2.Dot(YX, A)) / d;
                 Vector2 Pa = X + t * A;
                 Vector2 Pb = Y + s * B;
                 if (Vector2.Distance(Pa, Pb) < 0.0001)
