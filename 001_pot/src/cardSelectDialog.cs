@@ -342,8 +342,10 @@ public class cardSelectDialog : Control {
 	void unitBox_onSelectCard( long idCard, unitBoxCard objCard ){
 		switch (select_mode) {
 		case SelectMode.single:
-			id_card = idCard;
-			obj_card = objCard;
+			if( unitselect_dialog == null ){
+				id_card = idCard;
+				obj_card = objCard;
+			}
 			SingleModeCardTapedEvent( objCard );
 			break;
 
