@@ -96,7 +96,9 @@ public class card_multiple_bar : Control {
 	/// </summary>
 	public void cardSelectDialog_CardEvent( long idCard, unitBoxCard objCard, int index )
 	{
-        deck.setUnit( index, pot.UsrData.GetUnit( idCard ) );
+        pot.UsrUnitData unit = pot.UsrData.GetUnit( idCard );
+        deck.setUnit( index, unit );
+        deck_unit_data[ index ] = unit;
         update();
 	}
 
