@@ -52,6 +52,9 @@ public class dialog : MonoBehaviour {
 	public static dialog show(GameObject prefab, string text, string btn_text_1, string btn_text_2){
 		GameObject go = (GameObject)GameObject.Instantiate(prefab);
 		dialog b = go.GetComponent<dialog>();
+		b.text = text;
+		b.buttons[0].Text = btn_text_1;
+		b.buttons[1].Text = btn_text_2;
 		return b;
 	}
 
@@ -64,6 +67,7 @@ public class dialog : MonoBehaviour {
 			if(value){
 				dialog_state = "dialog_none";
 				status = eStatus.none;
+				GetComponent<Animator>().SetInteger("state",(int)eStatus.open_in);
 			}
 		}
 	}
