@@ -72,9 +72,9 @@ public class memberPlate : Control {
 			playerInfo = new pot.UsrMultiPlayerInfo(sound);
 			Debug.Log(playerInfo.Json);
 		}
-		// Runs even when the property is absent; playerInfo is then null and InitJoin throws on
-		// its first member access.
-		InitJoin(playerInfo);
+		// Skipped when the property is absent, as playerInfo is then null.
+		if (playerInfo != null)
+			InitJoin(playerInfo);
 
 
 		// The plate toggles and name are applied after InitJoin, so the name given here replaces
