@@ -163,9 +163,8 @@ namespace pot
 		{
 			get
 			{
-				// Uses the regenerated Stamina, so this shrinks as time passes; the result is
-				// doubled.
-				return ((float)staminamax - (float)Stamina) * 300.0f * 2.0f;
+				// Uses the regenerated Stamina, so this shrinks as time passes.
+				return ((float)staminamax - (float)Stamina) * 300.0f;
 			}
 		}
 
