@@ -85,12 +85,12 @@ namespace pot
             var sb = new StringBuilder();
             sb.Append("{");
 
-            // The format string has no placeholder, so date is not written, only the key.
-            sb.AppendFormat("\"date\":",date);
+            // The date is written as a quoted string.
+            sb.AppendFormat("\"date\":\"{0}\"",date.ToString("yyyy-MM-dd HH:mm:ss"));
 
             // With no units the "unit" key is left out entirely.
             if (unit != null && unit.Length > 0){
-                sb.Append("\"unit\":[");
+                sb.Append(",\"unit\":[");
                 bool first = true;
                 foreach (var x in unit)
                 {
