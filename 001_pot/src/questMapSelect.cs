@@ -296,9 +296,13 @@ public class questMapSelect : Control {
         Bounds bound = new Bounds ();
 			
 		foreach (GameObject row in rows) {
-			// Fails if a row has no title sprite, for example when the quest bundle was not
-			// loaded.
-			Bounds local_bound = row.GetComponent<stageLabel>().titleSprite.bounds;
+			// Rows without a title sprite, for example when the quest bundle was not
+			// loaded, are left out of the bounds.
+			var title = row.GetComponent<stageLabel>().titleSprite;
+			if (title == null) {
+				continue;
+			}
+			Bounds local_bound = title.bounds;
 
 			bound.Encapsulate (local_bound);
 		}
