@@ -122,8 +122,8 @@ public class roomListPlate : Control {
 	}
 
 	/// <summary>
-	/// Same flow as memberPlate.InitRoom; without the "PlayerInfo" property InitJoin gets null and
-	/// throws.
+	/// Same flow as memberPlate.InitRoom; without the "PlayerInfo" property the card is shown
+	/// blank.
 	/// </summary>
 	public void InitRoom(string playerName, RoomInfo roomInfo)
 	{
@@ -136,7 +136,10 @@ public class roomListPlate : Control {
 			playerInfo = new pot.UsrMultiPlayerInfo(sound);
 			Debug.Log(playerInfo.Json);
 		}
-		InitJoin(playerInfo);
+		if (playerInfo != null)
+			InitJoin(playerInfo);
+		else
+			card.Blank();
 
 
 		joinedPlate.SetActive(true);
