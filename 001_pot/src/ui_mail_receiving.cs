@@ -193,15 +193,23 @@ public class ui_mail_receiving : ui_template
 	MailReciptDialog.eMode recipt_type = MailReciptDialog.eMode.all_recipt;
 	protected override bool onRequest()
 	{
+		this.requestMailbox();
+		// The mailbox load is asynchronous; onRequesting waits until mail_list has been filled. A
+		// failed load is requested again.
+		return base.onRequest();
+	}
+	private void requestMailbox()
+	{
 		pot.UsrData.loadMailbox((status, result, usr_data) => {
 			if(status == 1)
 			{
 				mail_list = result as pot.UsrLibraryMailData;
 			}
+			else
+			{
+				this.requestMailbox();
+			}
 		}, null);
-		// The mailbox load is asynchronous; onRequesting waits until mail_list has been filled. A
-		// failed load leaves it null and the wait goes on.
-		return base.onRequest();
 	}
 	protected override bool onRequesting()
 	{

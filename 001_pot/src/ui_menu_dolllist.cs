@@ -45,16 +45,22 @@ public class ui_menu_dolllist : ui_template
 	/// <returns><c>true</c> if this instance on request the specified dt; otherwise, <c>false</c>.</returns>
 	protected override bool onRequest()
 	{
+		this.requestBook();
+		
+		return base.onRequest();
+	}
+	private void requestBook()
+	{
 		//図鑑取得
 		UsrData.loadBook(delegate(int status, object result, object usr_data) {
 			if(status == 1) {
-				// state changes only on status 1, so a failed load leaves onRequesting false and
-				// the scene stays in its request phase.
+				// state changes only on status 1; a failed load is requested again.
 				state = eState.init;
 			}
+			else {
+				this.requestBook();
+			}
 		});
-		
-		return base.onRequest();
 	}
 	
 	/// <summary>
