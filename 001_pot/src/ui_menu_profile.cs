@@ -32,8 +32,7 @@ public class ui_menu_profile: ui_template
 		//!現在のデッキに登録されている先頭ユニットのデータを取得.
 		leader_unit = UsrData.Deck.GetDeck(UsrData.currentDeck.DeckID).Units[0];
 	
-		// With no leader the load is skipped; Init below still reads leader_unit with no null
-		// check.
+		// With no leader the load is skipped; Init below then leaves the leader fields unset.
 		if (leader_unit == null) {
 			return true;
 		}
@@ -85,10 +84,12 @@ public class ui_menu_profile: ui_template
 		profile_plate.player_id.text = string.Format("{0}", UsrData.Status.PlayerID);	
 		//! Rank
 		profile_plate.rank.text = string.Format("{0}", UsrData.Status.Rank);
-		//! Cost
-		profile_plate.cost.text = string.Format("{0}", leader_unit.Cost);
-		//! Unit Card
-		profile_plate.unit_card.sprite = RuntimeData.GetCardSprite(leader_unit.MstUnitData.Id).Sprite;
+		if (leader_unit != null) {
+			//! Cost
+			profile_plate.cost.text = string.Format("{0}", leader_unit.Cost);
+			//! Unit Card
+			profile_plate.unit_card.sprite = RuntimeData.GetCardSprite(leader_unit.MstUnitData.Id).Sprite;
+		}
 
 	}
 	
