@@ -72,6 +72,7 @@ public class ui_oppose_menu : ui_template {
 		case 1:	// プレイ
 			// 選択しているパーティに誰もいるかどうかのチェック
 			if( pot.UsrData.Deck[8].Units[0] == null ){
+				change_mode	= ChangeMode.none;
 				common_dialog	= CommonDialog.show( noPratyDialogPrefab );
 				common_dialog.transform.parent		= dialog_parent;
 				common_dialog.transform.localPosition	= Vector3.zero;
@@ -87,6 +88,7 @@ public class ui_oppose_menu : ui_template {
 		case 2:	// プレ防衛
 			// 選択しているパーティに誰もいるかどうかのチェック
 			if( pot.UsrData.Deck[7].Units[0] == null ){
+				change_mode	= ChangeMode.none;
 				common_dialog	= CommonDialog.show( noPratyDialogPrefab );
 				common_dialog.transform.parent		= dialog_parent;
 				common_dialog.transform.localPosition	= Vector3.zero;
