@@ -137,7 +137,7 @@ public class ui_oppose_result : SceneBase {
 		Time.timeScale	= 1;
 
 		Info.gp_text.setValue((int)0, headerNum.Anchor.left );
-		Info.ContinuityWinSetValue( 112 );
+		Info.ContinuityWinSetValue( opposeResult.ContinuityWinCnt );
 		Info.TotalWinSetValue( opposeResult.TotalWinCnt );
 		
 		win_reward.Init( opposeResult.WinItems.Data );

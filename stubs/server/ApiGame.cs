@@ -298,7 +298,8 @@ namespace PotServer
 				JsonObject	win	= new JsonObject { [ "item_kind" ] = ItemCoin, [ "amount" ] = 500 };
 				give( c.player, win );
 				add( s, "vs_win", 1 );
-				reply[ "oppose" ]	= new JsonObject { [ "map_id" ] = refMap, [ "total_win_cnt" ] = num( s, "vs_win" ), [ "win_items" ] = new JsonArray( win ) };
+				s[ "vs_continuity_win" ]	= c[ "retire" ] == "1" ? 0 : num( s, "vs_continuity_win" ) + 1;
+				reply[ "oppose" ]	= new JsonObject { [ "map_id" ] = refMap, [ "total_win_cnt" ] = num( s, "vs_win" ), [ "continuity_win_cnt" ] = num( s, "vs_continuity_win" ), [ "win_items" ] = new JsonArray( win ) };
 				reply[ "player" ]	= s.DeepClone();
 			}
 			return reply;

@@ -57,6 +57,7 @@ public class MultiDataTests : System.IDisposable
 		play(UsrGameRequest.eGameType.eVs);
 		play(UsrGameRequest.eGameType.eVs);
 		Assert.Equal(2, UsrData.OpposeResult.TotalWinCnt);
+		Assert.Equal(2, UsrData.OpposeResult.ContinuityWinCnt);
 		Assert.Equal(ItemKind.coin, UsrData.OpposeResult.WinItems.Data[0].itemKind);
 		Assert.Equal(coin + 2 * UsrData.OpposeResult.WinItems.Data[0].itemAmount, (int)status["coin"]);
 
