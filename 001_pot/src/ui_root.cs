@@ -1678,6 +1678,14 @@ public class ui_root : MonoBehaviour, FiveRocksActionRequestHandler
 			yield return www;
 			if (!string.IsNullOrEmpty(www.error)) {
 				Logger.Log(string.Format("error:{0}\n{1}", res_name, www.error));
+				www.Dispose();
+				if (currentBgm == res_name)
+				{
+					currentBgm = null;
+					source.Stop();
+					source.clip = null;
+				}
+				yield break;
 			}
 			var clip = www.assetBundle.mainAsset as AudioClip;
 			www.assetBundle.Unload(false);
