@@ -103,9 +103,8 @@ public class unitBox : Control
 		foreach (var card in materialList) {
 			if (card == null)
 				continue;
-			// Destroy is given the component, not its GameObject, so the card objects may stay in
-			// the scene.
-			Destroy (card);
+			// Destroy is given the card's GameObject, so the card objects leave the scene.
+			Destroy (card.gameObject);
 		}
 		materialList.Clear ();
 	}
