@@ -63,7 +63,7 @@ namespace Calrivio
                     // gives 56 seconds.
                     int second   = ((last_mod_file_time >> 0) & 31) << 1;
                     int minute   =  (last_mod_file_time >> 5) & 63;
-                    int houre    =  (last_mod_file_time >> 11) & 15;
+                    int houre    =  (last_mod_file_time >> 11) & 31;
                     
                     int day      =  (last_mod_file_date >> 0) & 31;
                     int month    =  (last_mod_file_date >> 5) & 15;
