@@ -142,7 +142,7 @@ public class WebViewObject : MonoBehaviour {
     /// </summary>
     public static void removeAllCachedResponses()
     {
-      AndroidJavaClass jc = new AndroidJavaClass("com/cyridex/potplugins/WebViewPlugin");
+      AndroidJavaClass jc = new AndroidJavaClass("com.cyridex.potplugin2.WebViewPlugin");
       jc.CallStatic("removeAllCachedResponses");
     }
 
