@@ -44,20 +44,20 @@ public class DollResultDialog : MonoBehaviour {
 			
 			switch (status) {
 			case eStatus._none:
-				animator.SetInteger("state", (int)0);
+				animator.SetInteger("state", (int)eStatus._none);
 				break;
 			case eStatus.open_in:
-				animator.SetInteger("state", (int)1);
+				animator.SetInteger("state", (int)eStatus.open_in);
 				break;
 			case eStatus.stay:
-				animator.SetInteger("state", (int)2);
+				animator.SetInteger("state", (int)eStatus.stay);
 				break;
 			case eStatus.close_out:
-				animator.SetInteger("state", (int)3);
+				animator.SetInteger("state", (int)eStatus.close_out);
 				break;
 			case eStatus.end:
 				// end resets the animator to state 0, the same as _none.
-				animator.SetInteger("state", (int)0);
+				animator.SetInteger("state", (int)eStatus._none);
 				break;
 			}
 		}

@@ -51,7 +51,7 @@ public class SaleDialog : MonoBehaviour {
 			{
 				dialog_state = "saledialog_none";
 				status = eStatus.none;
-				GetComponent<Animator>().SetInteger("state", (int)1);
+				GetComponent<Animator>().SetInteger("state", (int)eStatus.open_in);
 			}
 		}
 	}
@@ -100,7 +100,7 @@ public class SaleDialog : MonoBehaviour {
 			button.onTapedEvent += onTapedEvent;
 		}
 		
-		GetComponent<Animator>().SetInteger("state", (int)1);
+		GetComponent<Animator>().SetInteger("state", (int)eStatus.open_in);
 		status = eStatus.open_in;
 	}
 	

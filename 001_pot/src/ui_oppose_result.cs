@@ -136,7 +136,7 @@ public class ui_oppose_result : SceneBase {
 		// リザルト初期設定
 		Time.timeScale	= 1;
 
-		Info.gp_text.setValue((int)0, headerNum.Anchor.left );
+		Info.gp_text.setValue(0, headerNum.Anchor.left );
 		Info.ContinuityWinSetValue( opposeResult.ContinuityWinCnt );
 		Info.TotalWinSetValue( opposeResult.TotalWinCnt );
 		
