@@ -68,8 +68,8 @@ public class memberPlate : Control {
 		if (prop.ContainsKey("PlayerInfo"))
 		{
 			Debug.Log(prop["PlayerInfo"]);
-			var sound = Json.Deserialize(prop["PlayerInfo"] as string) as System.Collections.Generic.Dictionary<string, object>;
-			playerInfo = new pot.UsrMultiPlayerInfo(sound);
+			var json = Json.Deserialize(prop["PlayerInfo"] as string) as System.Collections.Generic.Dictionary<string, object>;
+			playerInfo = new pot.UsrMultiPlayerInfo(json);
 			Debug.Log(playerInfo.Json);
 		}
 		// Skipped when the property is absent, as playerInfo is then null.

@@ -132,8 +132,8 @@ public class roomListPlate : Control {
 		if (prop.ContainsKey("PlayerInfo"))
 		{
 			Debug.Log(prop["PlayerInfo"]);
-			var sound = Json.Deserialize(prop["PlayerInfo"] as string) as System.Collections.Generic.Dictionary<string, object>;
-			playerInfo = new pot.UsrMultiPlayerInfo(sound);
+			var json = Json.Deserialize(prop["PlayerInfo"] as string) as System.Collections.Generic.Dictionary<string, object>;
+			playerInfo = new pot.UsrMultiPlayerInfo(json);
 			Debug.Log(playerInfo.Json);
 		}
 		if (playerInfo != null)
