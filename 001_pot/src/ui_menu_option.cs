@@ -135,8 +135,8 @@ public class ui_menu_option : ui_template
 		case buttonKind.bgm_on: 	
 			//when you select "bgm_on"
 			UsrData.LocalSettings.SoundnBgmVolume = 1.0f;
-			// A tap only marks its partner button black; the tapped button's own colour is left as
-			// it was.
+			// A tap marks its partner button black; the tapped button has already cleared its own
+			// (OptionButton.onTaped).
 			buttons[1].Black = true;
 			break;
 		case buttonKind.bgm_off: 	
