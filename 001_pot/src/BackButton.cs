@@ -33,9 +33,9 @@ public class BackButton : CtrlButton {
     public void show()
     {
 		m_state = 1;
-        // The animator state is set before activation, so the object starts in the shown state.
-        gameObject.GetComponent<Animator>().SetInteger("state", m_state);
+        // The object is activated first: an inactive animator drops the parameter.
         gameObject.SetActive(true);
+        gameObject.GetComponent<Animator>().SetInteger("state", m_state);
     }
 
     //-----------------------------------------------------

@@ -41,13 +41,12 @@ public class RewardRankingBar : MonoBehaviour
         if (plate != null)
         {
             plate.ButtonEntable = false;
-        }
-        // These lines still run when show returned null, unlike the guarded line above.
-        plate.transform.parent = card_parent;
-        plate.transform.localPosition = Vector3.zero;
-        plate.transform.localScale = Vector3.one;
+            plate.transform.parent = card_parent;
+            plate.transform.localPosition = Vector3.zero;
+            plate.transform.localScale = Vector3.one;
 
-        GameObjectCommon.ChildLayerUnifyAll(plate.gameObject, this.gameObject.layer);
+            GameObjectCommon.ChildLayerUnifyAll(plate.gameObject, this.gameObject.layer);
+        }
 
         text.text = getItemText(item);
     }

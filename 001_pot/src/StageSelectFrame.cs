@@ -97,8 +97,6 @@ public class StageSelectFrame : MonoBehaviour {
 				break;
 			}
 			
-			// Forces every caption to unlocked, overriding the connection rules above.
-			first_lock = true;
 
             MapCaption cap = MapCaption.show(mapCaptionPrefab, msmd, MapCaption.eShowMode.stage, true, first_lock);
 			cap.transform.parent = this.map_select_origin;

@@ -525,9 +525,7 @@ public class doll_party_0 : Control {
 		
 		SelectDialogHide();
 		
-		// This path sets panelBase.enabled instead of calling AnimeShow, so the panel GameObject
-		// deactivated by AnimeHide is not reactivated here.
-		panelBase.enabled = true;
+		panelBase.gameObject.SetActive( true );
 		base.gameObject.GetComponent<Animator>().SetInteger("state",0);
 		
 		update();

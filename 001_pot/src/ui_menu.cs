@@ -97,7 +97,7 @@ public class ui_menu : ui_template
 			break;
 
 		case 11:{ //利用規約
-				webviewObj = webview.showUrl(webviewDialog, Env.wevBaseUrl + "/menu/info2", "利用規約");
+				webviewObj = webview.showUrl(webviewDialog, Env.wevBaseUrl + "/menu/others", "利用規約");
 			break;
 		}
 		case 12:{

@@ -116,6 +116,7 @@ public class DollTests : System.IDisposable
 		tapUnit(5);
 		world.run("tap ui_dollmenu_party/cardSelectDialogPrefab(Clone)/multipleBar/buttons[0]\nwait 2");
 		Assert.Null(world.find("cardSelectDialogPrefab(Clone)"));
+		Assert.NotNull(world.find("ui_dollmenu_party/party/panelBase"));
 		world.run("tap ui_dollmenu_party/rightButton\nwait 1\ntap ui_root/m_shortcutBar/items[0]\nwait 3");
 
 		Assert.Equal("ui_home", world.scene);

@@ -19,7 +19,8 @@ public class ParserTests
 		Vector2 v = Calrivio.Parser.ParseVector2("3 4 5");
 		Assert.Equal(3f, v.x);
 		Assert.Equal(4f, v.y);
-		Assert.Equal(7f, Calrivio.Parser.ParseVector4("7 8 9 10").x);
+		Assert.Equal(new Vector3(5, 6, 7), Calrivio.Parser.ParseVector3("5 6 7"));
+		Assert.Equal(new Vector4(7, 8, 9, 10), Calrivio.Parser.ParseVector4("7 8 9 10"));
 	}
 
 	[Fact]

@@ -96,6 +96,21 @@ public class ZipTests : IDisposable
 	}
 
 	[Fact]
+	public void ExtractTakesAnEntryWithAZeroedDateAndSixtyTwoSeconds()
+	{
+		string zip = writeZip();
+		using (FileStream f = File.OpenWrite(zip))
+		{
+			// The first local header's time (seconds field 31) and date (0).
+			f.Position = 10;
+			f.Write(new byte[] { 0x1f, 0, 0, 0 }, 0, 4);
+		}
+		string to = Path.Combine(dir, "storage");
+		Assert.True(Calrivio.Zip.Extract(zip, to));
+		assertUnpacked(to);
+	}
+
+	[Fact]
 	public void ExtractKeepsAFileNewerThanItsEntry()
 	{
 		string to = Path.Combine(dir, "storage");

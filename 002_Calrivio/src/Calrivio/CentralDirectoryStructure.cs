@@ -71,10 +71,9 @@ namespace Calrivio
                     int year     =  ((last_mod_file_date >> 9) & 63) + 1980; 
                     
                     
-                    // DateTime throws ArgumentOutOfRangeException for out-of-range parts. An
-                    // all-zero date (day 0, month 0) or a seconds field of 30 or 31 (60 or 62
-                    // seconds) throws here.
-                    return new DateTime(year, month, day, houre, minute, second);
+                    // Out-of-range parts roll over, as mktime does: an all-zero date (day 0,
+                    // month 0) gives 30 November 1979, and 60 or 62 seconds the next minute.
+                    return new DateTime(year, 1, 1).AddMonths(month - 1).AddDays(day - 1).AddHours(houre).AddMinutes(minute).AddSeconds(second);
                 }
             }	
 			

@@ -62,12 +62,12 @@ namespace Calrivio
 			float[]	f	= ParseFloat( value );
 			return new Vector2( f[ 0 ], f[ 1 ] );
 		}
-		public static Vector2 ParseVector3( string value )
+		public static Vector3 ParseVector3( string value )
 		{
 			float[]	f	= ParseFloat( value );
 			return new Vector3( f[ 0 ], f[ 1 ], f[ 2 ] );
 		}
-		public static Vector2 ParseVector4( string value )
+		public static Vector4 ParseVector4( string value )
 		{
 			float[]	f	= ParseFloat( value );
 			return new Vector4( f[ 0 ], f[ 1 ], f[ 2 ], f[ 3 ] );

@@ -331,7 +331,7 @@ namespace Calrivio
 					int		day		= ( last_mod_file_date ) & 0x1f;
 					int		month	= ( last_mod_file_date >> 5 ) & 0xf;
 					int		year	= ( ( last_mod_file_date >> 9 ) & 0x3f ) + 1980;
-					return new DateTime( year, month, day, hour, min, sec );
+					return new DateTime( year, 1, 1 ).AddMonths( month - 1 ).AddDays( day - 1 ).AddHours( hour ).AddMinutes( min ).AddSeconds( sec );
 				}
 			}
 
