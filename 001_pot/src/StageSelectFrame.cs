@@ -97,7 +97,6 @@ public class StageSelectFrame : MonoBehaviour {
 				break;
 			}
 			
-
             MapCaption cap = MapCaption.show(mapCaptionPrefab, msmd, MapCaption.eShowMode.stage, true, first_lock);
 			cap.transform.parent = this.map_select_origin;
 			cap.transform.localPosition = pos;

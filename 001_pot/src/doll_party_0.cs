@@ -525,8 +525,7 @@ public class doll_party_0 : Control {
 		
 		SelectDialogHide();
 		
-		panelBase.gameObject.SetActive( true );
-		base.gameObject.GetComponent<Animator>().SetInteger("state",0);
+		AnimeShow();
 		
 		update();
 	}
